@@ -1,0 +1,17 @@
+using System;
+using Android.Net.Http;
+using Java.Util.Logging;
+using Javax.Net.Ssl;
+
+namespace MobilKredit.Droid.Services
+{
+    internal class BypassHostnameVerifier : Java.Lang.Object, IHostnameVerifier
+    {
+        /// <summary>
+        /// Defers entirely to the platform default verifier, so hostname checks match plain
+        /// HttpsURLConnection.
+        /// </summary>
+        public bool Verify(string hostname, ISSLSession session)
+            => HttpsURLConnection.DefaultHostnameVerifier.Verify(hostname, session);
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Globalization;
+using MobilKredit.Symenex.Models;
+using static MobilKredit.Resources.MobilKredit;
+
+namespace MobilKredit.Converters
+{
+    public class OrderingItemCancellationModeConverter : Xamarin.Forms.IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return GetTextFromMode(value);
+        }
+
+        public static string GetTextFromMode(object value)
+        {
+            // The value must be an OrderCancellationMode, otherwise the cast throws.
+            var arg = (OrderCancellationMode)value;
+
+            switch (arg)
+            {
+                case OrderCancellationMode.CancelOrder:
+                    return CancelOrder;
+                case OrderCancellationMode.Undefined:
+                    return string.Empty;
+                case OrderCancellationMode.AddToExchange:
+                    return AddToExchange;
+                case OrderCancellationMode.TakeFromExchange:
+                    return TakeFromExchange;
+            }
+
+            // Returned for enum values outside the listed cases.
+            return "Unknown";
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Strings "1" to "4" map to the modes in the order listed; anything else gives
+            // CancelOrder.
+            var arg = (string) value;
+
+            switch (arg)
+            {
+                case "1":
+                    return OrderCancellationMode.CancelOrder;
+                case "2":
+                    return OrderCancellationMode.Undefined;
+                case "3":
+                    return OrderCancellationMode.AddToExchange;
+                case "4":
+                    return OrderCancellationMode.TakeFromExchange;
+                default:
+                    return OrderCancellationMode.CancelOrder;
+            }
+        }
+    }
+}

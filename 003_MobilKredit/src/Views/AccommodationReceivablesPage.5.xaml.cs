@@ -1,0 +1,12 @@
+using MobilKredit.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class AccommodationReceivablesPage : ContentPage {
+		public AccommodationReceivablesPage ()
+		{
+		}
+	}
+}

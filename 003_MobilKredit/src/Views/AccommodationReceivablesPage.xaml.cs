@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace MobilKredit.Views
+{
+    public partial class AccommodationReceivablesPage : ContentPage
+    {
+        /// <summary>
+        /// InitializeComponent loads the XAML layout; controls are null before it runs.
+        /// </summary>
+        public AccommodationReceivablesPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MenuPage : ContentPage
+    {
+        public MenuPage()
+        {
+            // Builds the controls declared in the compiled XAML; named elements are null before
+            // this call.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using MobilKredit.Models;
+using MobilKredit.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class OrdersPage  : ContentPage  {
+    }
+}

@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class OrdersPage : ContentPage
+	{
+		/// <summary>
+		/// Markup is compiled at build time, so XAML errors surface then, not at runtime.
+		/// </summary>
+		public OrdersPage()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using MobilKredit;
+using MobilKredit.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ReceiptsPage : ContentPage
+    {
+        public ReceiptsPage()
+        {
+            // Builds the XAML-defined layout, which is compiled ahead of time by the attribute.
+            InitializeComponent();
+        }
+    }
+}
