@@ -1,6 +1,5 @@
 using Symenex.Common.Services;
 using Symenex.Common.Services.Http;
-using Symenex.Common.Views;
 using Symenex.HttpClientMobile;
 using MobilKredit.Models;
 using MobilKredit.Resources;

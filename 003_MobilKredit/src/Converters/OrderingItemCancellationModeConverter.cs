@@ -19,11 +19,11 @@ namespace MobilKredit.Converters
 
             switch (arg)
             {
-                case OrderCancellationMode.CancelOrder:
+                case OrderCancellationMode.Cancel:
                     return CancelOrder;
-                case OrderCancellationMode.Undefined:
+                case OrderCancellationMode.None:
                     return string.Empty;
-                case OrderCancellationMode.AddToExchange:
+                case OrderCancellationMode.PlaceToExchange:
                     return AddToExchange;
                 case OrderCancellationMode.TakeFromExchange:
                     return TakeFromExchange;
@@ -42,15 +42,15 @@ namespace MobilKredit.Converters
             switch (arg)
             {
                 case "1":
-                    return OrderCancellationMode.CancelOrder;
+                    return OrderCancellationMode.Cancel;
                 case "2":
-                    return OrderCancellationMode.Undefined;
+                    return OrderCancellationMode.None;
                 case "3":
-                    return OrderCancellationMode.AddToExchange;
+                    return OrderCancellationMode.PlaceToExchange;
                 case "4":
                     return OrderCancellationMode.TakeFromExchange;
                 default:
-                    return OrderCancellationMode.CancelOrder;
+                    return OrderCancellationMode.Cancel;
             }
         }
     }

@@ -29,9 +29,9 @@ namespace MobilKredit.Converters
                     {
                         switch (menuItem.MenuSetting.VisiblePrices)
                         {
-                            case VisiblePrices.FirstOnly:
+                            case VisiblePrices.Subsidized:
                                 return true;
-                            case VisiblePrices.SecondOnly:
+                            case VisiblePrices.Unsubsidized:
                                 return false;
                             case VisiblePrices.Both:
                                 return true;
@@ -45,9 +45,9 @@ namespace MobilKredit.Converters
                     {
                         switch (menuItem.MenuSetting.VisiblePrices)
                         {
-                            case VisiblePrices.FirstOnly:
+                            case VisiblePrices.Subsidized:
                                 return false;
-                            case VisiblePrices.SecondOnly:
+                            case VisiblePrices.Unsubsidized:
                                 return true;
                             case VisiblePrices.Both:
                                 // With both prices enabled, the second one is shown only when it

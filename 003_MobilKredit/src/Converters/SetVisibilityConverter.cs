@@ -42,19 +42,19 @@ namespace MobilKredit.Converters
                 case string s:
                     return parameter == null;
                 case CampaignMode mode:
-                    return mode == CampaignMode.None ? parameter != null : parameter == null;
+                    return mode == CampaignMode.Disabled ? parameter != null : parameter == null;
                 case AccountHistoryItemType type:
-                    return type == AccountHistoryItemType.CashPayment ? parameter == null : parameter != null;
+                    return type == AccountHistoryItemType.CashWithdrawal ? parameter == null : parameter != null;
                 // Only Undefined depends on the parameter; every other mode is always visible.
                 case OrderCancellationMode orderCancellationMode:
                 {
                     switch (orderCancellationMode)
                     {
-                        case OrderCancellationMode.CancelOrder:
+                        case OrderCancellationMode.Cancel:
                             return true;
-                        case OrderCancellationMode.Undefined:
+                        case OrderCancellationMode.None:
                             return parameter != null;
-                        case OrderCancellationMode.AddToExchange:
+                        case OrderCancellationMode.PlaceToExchange:
                             return true;
                         case OrderCancellationMode.TakeFromExchange:
                             return true;

@@ -46,7 +46,7 @@ namespace MobilKredit.Extensions
 
             // The view type name is used as the dialog key, so it must be registered under that
             // name.
-            var result = await navigation.ShowDialogAsync(nameof(MobilKredit.Views.CustomDialog), parameters);
+            var result = await navigation.ShowDialogAsync(nameof(MobilKredit.Views.PopUp.CustomDialog), parameters);
 
             return result.Parameters;
         }

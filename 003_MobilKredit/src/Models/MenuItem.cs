@@ -207,12 +207,12 @@ namespace MobilKredit.Models
 
                 switch (MenuSetting.VisiblePrices)
                 {
-                    case Symenex.Models.VisiblePrices.Price1:
+                    case Symenex.Models.VisiblePrices.Subsidized:
                         // n2 gives two decimals in the current culture, e.g. 45.5 with Kč becomes
                         // "45.50 Kč"; a null price gives " Kč".
                         sbPrice.AppendLine(string.Format("{0:n2} {1}", Price, CurrencySymbol));
                         break;
-                    case Symenex.Models.VisiblePrices.Price2:
+                    case Symenex.Models.VisiblePrices.Unsubsidized:
                         sbPrice.AppendLine(string.Format("{0:n2} {1}", Price2, CurrencySymbol));
                         break;
                     case Symenex.Models.VisiblePrices.Both:

@@ -29,7 +29,7 @@ namespace MobilKredit.Services
         /// Catch order matters: the specific clauses must precede the general one, or timeouts and
         /// faults would be reported to App Center and mapped by message instead.
         /// </summary>
-        public async Task CallHttp(Func<Task> call, string name)
+        public async Task CallHttp(Func<Task> call, string name = null)
         {
             try
             {
@@ -59,7 +59,7 @@ namespace MobilKredit.Services
         /// <summary>
         /// Same mapping as the non-generic overload; keep the two in step.
         /// </summary>
-        public async Task<T> CallHttp<T>(Func<Task<T>> call, string name)
+        public async Task<T> CallHttp<T>(Func<Task<T>> call, string name = null)
         {
             try
             {
@@ -155,17 +155,16 @@ namespace MobilKredit.Services
             {
                 switch (faultType)
                 {
-                    case FaultErrorCode.MealAlreadyInserted:
-                    case FaultErrorCode.MealAlreadyDeleted:
+                    case FaultErrorCode.InsertOrderError:
+                    case FaultErrorCode.DeleteOrderError:
                         return new DeleteInsertOrderException(ex.ErrorCodeFault.Message, ex);
                     case FaultErrorCode.InstallationNotFound:
                         return new InstallationNotFoundException(ex.ErrorCodeFault.Message, ex);
-                    case FaultErrorCode.UserNameOrPasswordIsNotValid:
-                    case FaultErrorCode.SessionUserIsNotValid:
+                    case FaultErrorCode.LoginFailed: // bad user name or password, or a session user that is not valid
                         return new AuthenticationFailedException(ex.ErrorCodeFault.Message, ex);
                     case FaultErrorCode.SessionUserNotLoggedIn:
                         return new SessionUserNotLoggedInException(ex.ErrorCodeFault.Message, ex);
-                    case FaultErrorCode.InvalidAmount:
+                    case FaultErrorCode.ChargeAccountIsNotValidError:
                         return new ChargeAccountIsNotValidException(ex.ErrorCodeFault.Message, ex);
                     default:
                         return ex;

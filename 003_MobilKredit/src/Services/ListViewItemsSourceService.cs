@@ -10,6 +10,7 @@ using MobilKredit.Converters;
 using MobilKredit.Models.ListViewModels;
 using MobilKredit.Resources;
 using MobilKredit.Theme;
+using MenuItem = MobilKredit.Models.MenuItem;
 
 namespace MobilKredit.Services
 {
@@ -321,14 +322,14 @@ namespace MobilKredit.Services
                     // unknown VisiblePrices value throws instead of being silently hidden.
                     switch (menuItem.MenuSetting.VisiblePrices)
                     {
-                        case Symenex.Models.VisiblePrices.NormalPrice:
+                        case Symenex.Models.VisiblePrices.Subsidized:
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceSubsidFull, menuItem.Price, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
                                 listFile.Add(viewDataTemplateSource);
                             }
                             break;
-                        case Symenex.Models.VisiblePrices.DiscountPrice:
+                        case Symenex.Models.VisiblePrices.Unsubsidized:
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceNotSubsidFull, menuItem.Price2, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
@@ -336,7 +337,7 @@ namespace MobilKredit.Services
                             }
 
                             break;
-                        case Symenex.Models.VisiblePrices.NormalAndDiscountPrice:
+                        case Symenex.Models.VisiblePrices.Both:
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceSubsidFull, menuItem.Price, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
@@ -350,7 +351,7 @@ namespace MobilKredit.Services
                             }
 
                             break;
-                        case Symenex.Models.VisiblePrices.HiddenPrice:
+                        case Symenex.Models.VisiblePrices.None:
                             viewDataTemplateSource = null;
                             break;
                         default:
@@ -624,13 +625,13 @@ namespace MobilKredit.Services
         {
             switch (cancellationMode)
             {
-                case Symenex.Models.OrderCancellationMode.Canceled:
+                case Symenex.Models.OrderCancellationMode.Cancel:
                     return MobilKredit.CancelOrder;
                 case Symenex.Models.OrderCancellationMode.None:
                     return string.Empty;
-                case Symenex.Models.OrderCancellationMode.ForExchange:
+                case Symenex.Models.OrderCancellationMode.PlaceToExchange:
                     return MobilKredit.AddToExchange;
-                case Symenex.Models.OrderCancellationMode.Redeem:
+                case Symenex.Models.OrderCancellationMode.TakeFromExchange:
                     return MobilKredit.TakeFromExchange;
                 default:
                     return "Unknown";

@@ -1,4 +1,5 @@
 using MobilKredit.Symenex.Services;
+using MobilKredit.Symenex.Models;
 using MobilKredit.Exceptions;
 using MobilKredit.Extensions;
 using MobilKredit.Models;

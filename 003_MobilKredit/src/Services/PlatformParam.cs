@@ -11,7 +11,7 @@ namespace MobilKredit.Services
         public static void Droid(object component)
         {
             // Components other than a ListView are ignored.
-            if (component is ListView lv)
+            if (component is Xamarin.Forms.ListView lv)
             {
                 lv.On<Xamarin.Forms.PlatformConfiguration.Android>().SetIsFastScrollEnabled(true);
             }

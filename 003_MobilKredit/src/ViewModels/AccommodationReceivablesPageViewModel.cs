@@ -1,4 +1,3 @@
-using Symenex.Models;
 using MobilKredit.Exceptions;
 using MobilKredit.Models;
 using MobilKredit.Resources;

@@ -5,7 +5,7 @@ using MobilKredit.Resources;
 using MobilKredit.Services;
 using MobilKredit.Services.Gdpr;
 using MobilKredit.Views;
-using MobilKredit.Views.PopupViews;
+using MobilKredit.Views.PopUp;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services;

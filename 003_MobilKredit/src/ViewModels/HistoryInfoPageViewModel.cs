@@ -69,7 +69,7 @@ namespace MobilKredit.ViewModels
                 SelectedItem = (AccountHistoryItem)parameters[AccountHistoryItemParam];
                 // Credit balance entries get their own row layout; every other item type is shown
                 // with the meal layout.
-                if (SelectedItem.ItemType == Symenex.Models.AccountHistoryItemType.CreditBalance)
+                if (SelectedItem.ItemType == Symenex.Models.AccountHistoryItemType.EndCreditBalance)
                 {
                     HistoryItemInfoListView = _lwItemSourceService.CreateEndCreditBalance(SelectedItem).ToList();
                 }

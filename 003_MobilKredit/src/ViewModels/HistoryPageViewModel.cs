@@ -1,7 +1,6 @@
 using Symenex.Common.Services;
 using MobilKredit.Exceptions;
 using MobilKredit.Models;
-using MobilKredit.Models.Interfaces;
 using MobilKredit.Resources;
 using MobilKredit.Services;
 using Prism.Commands;

@@ -3,9 +3,7 @@ using Symenex.Common.Services.Http;
 using MobilKredit.Extensions;
 using MobilKredit.Models;
 using MobilKredit.Resources;
-using MobilKredit.Serilog;
 using MobilKredit.Theme;
-using Plugin.Essential.Interfaces;
 using Prism.Commands;
 using Prism.Navigation;
 using System;
@@ -128,7 +126,7 @@ namespace MobilKredit.ViewModels
         /// </summary>
         public async void OnNavigatedTo(INavigationParameters parameters)
         {
-            if (parameters.GetNavigationMode() == NavigationMode.Back)
+            if (parameters.GetNavigationMode() == Prism.Navigation.NavigationMode.Back)
             {
                 if (parameters.ContainsKey("ReturnValue"))
                 {

@@ -1,5 +1,3 @@
-using AsyncAwaitBestPractices;
-using Essential.Interfaces;
 using Microsoft.Extensions.Logging;
 using MobilKredit.Exceptions;
 using MobilKredit.Extensions;
@@ -7,7 +5,6 @@ using MobilKredit.Models;
 using MobilKredit.Resources;
 using MobilKredit.Services;
 using Prism.Commands;
-using Prism.Modularity;
 using Prism.Navigation;
 using Prism.Services;
 using System;

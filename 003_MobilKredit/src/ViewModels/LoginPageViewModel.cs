@@ -326,7 +326,7 @@ namespace MobilKredit.ViewModels
 
                 var selectedTapPage = "?selectedTab=MenuPage";
                 // Survey campaigns open on the rating tab instead of the menu.
-                if (GlobalInfo.SystemSettings.CampaignMode == Ordering.Domain.Models.CampaignMode.Survey)
+                if (GlobalInfo.SystemSettings.CampaignMode == Ordering.Domain.Models.CampaignMode.ShowAtStartup)
                 {
                     selectedTapPage = "?selectedTab=RatingPage";
                 }
@@ -390,6 +390,31 @@ namespace MobilKredit.ViewModels
 
         public void OnNavigatedFrom(INavigationParameters parameters)
         {
+        }
+
+        /// <summary>
+        /// Takes the choice made in the pop-ups this page opens: a page from the menu, or a saved
+        /// login that fills the fields.
+        /// </summary>
+        public async void OnNavigatedTo(INavigationParameters parameters)
+        {
+            if (parameters.GetNavigationMode() != NavigationMode.Back || !parameters.ContainsKey("ReturnValue"))
+                return;
+
+            switch (parameters["ReturnValue"] as string)
+            {
+                case PopUpNavigationPage when parameters[PopUpNavigationPage] is string caption:
+                    if (pages[caption] == "ProviderListPage")
+                        await ChangeProvider();
+                    else
+                        await NavigationService.NavigateAsync(pages[caption]);
+                    break;
+                case PopUpSavedUser when parameters[PopUpSavedUser] is string login:
+                    var savedUser = SavedUsers.First(x => x.Login == login);
+                    Username = savedUser.Login;
+                    Password = savedUser.Password;
+                    break;
+            }
         }
 
         protected override void DestroyInt()

@@ -7,6 +7,7 @@ using MobilKredit.Models;
 using MobilKredit.Services;
 using Prism.Navigation;
 using Xamarin.Forms;
+using MenuItem = MobilKredit.Models.MenuItem;
 
 namespace MobilKredit.ViewModels
 {

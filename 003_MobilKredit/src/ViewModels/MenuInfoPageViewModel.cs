@@ -8,6 +8,7 @@ using Prism.Services;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using MenuItem = MobilKredit.Models.MenuItem;
 
 namespace MobilKredit.ViewModels
 {

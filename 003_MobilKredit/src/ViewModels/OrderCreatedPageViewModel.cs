@@ -32,7 +32,7 @@ namespace MobilKredit.ViewModels
         /// sends OrderItem, DateMin and DateMax but no SelectedItem.
         /// </summary>
         public const string OrderItemParam = nameof(OrderItem);
-        public const string SelectedItemParam = nameof(SelectedItem);
+        public const string SelectedItemParam = "SelectedItem";
         public const string DateMinParam = nameof(DateMin);
         public const string DateMaxParam = nameof(DateMax);
 
@@ -90,10 +90,10 @@ namespace MobilKredit.ViewModels
                     case OrderCancellationMode.Cancel:
                         message = Resources.MobilKredit.OrderCanceled;
                         break;
-                    case OrderCancellationMode.ToAuction:
+                    case OrderCancellationMode.PlaceToExchange:
                         message = Resources.MobilKredit.OrderAddToAuction;
                         break;
-                    case OrderCancellationMode.FromAuction:
+                    case OrderCancellationMode.TakeFromExchange:
                         message = Resources.MobilKredit.OrderFromAuction;
                         break;
                     default:
@@ -244,12 +244,12 @@ namespace MobilKredit.ViewModels
                     break;
                 // Undefined leaves ButtonText unset, so no cancel or exchange label is shown for
                 // such orders.
-                case OrderCancellationMode.Undefined:
+                case OrderCancellationMode.None:
                     break;
-                case OrderCancellationMode.ToAuction:
+                case OrderCancellationMode.PlaceToExchange:
                     ButtonText = Resources.MobilKredit.AddToExchange;
                     break;
-                case OrderCancellationMode.FromAuction:
+                case OrderCancellationMode.TakeFromExchange:
                     ButtonText = Resources.MobilKredit.TakeFromExchange;
                     break;
                 default:

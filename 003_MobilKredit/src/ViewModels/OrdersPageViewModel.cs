@@ -9,7 +9,6 @@ using MobilKredit.Models;
 using MobilKredit.Services;
 using Prism;
 using Prism.Services;
-using AsyncAwaitBestPractices;
 using MobilKredit.Symenex.Models;
 using MobilKredit.Exceptions;
 using Xamarin.Forms;
@@ -257,7 +256,7 @@ namespace MobilKredit.ViewModels
                         // Orders that can be neither cancelled nor traded are not shown as on the
                         // exchange, even if the server flags them that way.
                         foreach (var orderItem in Orders.Where((x) =>
-                            x.CancellationMode == OrderCancellationMode.Undefined && x.IsInExchange))
+                            x.CancellationMode == OrderCancellationMode.None && x.IsInExchange))
                         {
                             orderItem.IsInExchange = false;
                         }

@@ -223,10 +223,10 @@ namespace MobilKredit.ViewModels
         {
             if (parameters.GetNavigationMode() == NavigationMode.Back)
             {
-                if (parameters.ContainsKey(nameof(ReturnValue)))
+                if (parameters.ContainsKey("ReturnValue"))
                 {
                     INavigationParameters param = new NavigationParameters();
-                    switch (parameters[nameof(ReturnValue)] as string)
+                    switch (parameters["ReturnValue"] as string)
                     {
                         case PopUpNavigationPage:
                             // navigate to other page

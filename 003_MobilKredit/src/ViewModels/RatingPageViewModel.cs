@@ -6,7 +6,6 @@ using Symenex.Common.Utils;
 using MobilKredit.Exceptions;
 using MobilKredit.Models;
 using MobilKredit.Services;
-using MobilKredit.TemplateModels;
 using Prism;
 using Prism.Commands;
 using Prism.Navigation;
@@ -252,10 +251,10 @@ namespace MobilKredit.ViewModels
 				_oldSelected = null;
 				switch (GlobalInfo.SystemSettings.CampaignMode)
 				{
-					case Ordering.Domain.Models.CampaignMode.NotActive:
+					case Ordering.Domain.Models.CampaignMode.Disabled:
 						InformationText = Resources.MobilKredit.NoRating;
 						break;
-					case Ordering.Domain.Models.CampaignMode.GetFirst:
+					case Ordering.Domain.Models.CampaignMode.Enabled:
 						var data = await _operatorService.GetAllCampaignAsync(token);
 						if (data == null || !data.Any())
 						{
@@ -264,7 +263,7 @@ namespace MobilKredit.ViewModels
 
 						Campaign = new ObservableCollection<CampaignQuestionItem>(data);
 						break;
-					case Ordering.Domain.Models.CampaignMode.All:
+					case Ordering.Domain.Models.CampaignMode.ShowAtStartup:
 						var data_2 = await _operatorService.GetAllCampaignAsync(token);
 						if (data_2 == null)
 						{

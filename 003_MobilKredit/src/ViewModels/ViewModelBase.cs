@@ -2,10 +2,11 @@ using MobilKredit.Exceptions;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;
-using Resources = MobilKredit.Resources.MobilKredit;
 
 namespace MobilKredit.ViewModels
 {
+    using Resources = MobilKredit.Resources.MobilKredit;
+
     /// <summary>
     /// Busy state is a counter, so overlapping BeginUpdate and EndUpdate pairs keep IsBusy true
     /// until the last one ends.

@@ -16,7 +16,7 @@ namespace MobilKredit.Views
             InitializeComponent();
 
             var globalInformation = ServiceLocator.Current.GetInstance<IGlobalInformation>();
-            if (globalInformation.SystemSettings.CampaignMode == CampaignMode.NoCampaign)
+            if (globalInformation.SystemSettings.CampaignMode == CampaignMode.Disabled)
             {
                 // Tabs are found by the page's ToString text, which by default is its type name.
                 // "ReceiptsPage" would also match "AccommodationReceivablesPage", so receivables

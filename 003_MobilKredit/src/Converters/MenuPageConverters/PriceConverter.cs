@@ -51,7 +51,7 @@ namespace MobilKredit.Converters.MenuPageConverters
                         case VisiblePrices.Subsidized:
                             str.AppendLine($"{variableItem.Price:n2} {variableItem.CurrencySymbol}");
                             break;
-                        case VisiblePrices.NotSubsidized:
+                        case VisiblePrices.Unsubsidized:
                             str.AppendLine($"{variableItem.Price2:n2} {variableItem.CurrencySymbol}");
                             break;
                         case VisiblePrices.Both:

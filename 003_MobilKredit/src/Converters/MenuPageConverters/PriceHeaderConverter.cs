@@ -19,7 +19,7 @@ namespace MobilKredit.Converters.MenuPageConverters
             return priceSetting switch
             {
                 VisiblePrices.Subsidized => Resources.MobilKredit.PriceSubsid,
-                VisiblePrices.NotSubsidized => Resources.MobilKredit.PriceNotSubsid,
+                VisiblePrices.Unsubsidized => Resources.MobilKredit.PriceNotSubsid,
                 VisiblePrices.Both => Resources.MobilKredit.PriceSubsid + "\n" + Resources.MobilKredit.PriceNotSubsid,
                 VisiblePrices.None => string.Empty,
                 _ => throw new ArgumentOutOfRangeException(nameof(priceSetting), priceSetting, "Nepodporovana hodnota"),

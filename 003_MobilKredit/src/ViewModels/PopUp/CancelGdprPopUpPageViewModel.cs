@@ -7,10 +7,11 @@ using MobilKredit.Services.Gdpr;
 using Prism.Commands;
 using Prism.Navigation;
 using Prism.Services;
-using Resources = MobilKredit.Resources.MobilKredit;
 
 namespace MobilKredit.ViewModels.PopUp
 {
+    using Resources = MobilKredit.Resources.MobilKredit;
+
     /// <summary>
     /// Popup that revokes data-privacy consent, optionally together with ending the meal service,
     /// then returns to the caller.
