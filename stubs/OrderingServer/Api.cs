@@ -159,7 +159,7 @@ namespace OrderingServer
 				"GET salesslips/preview" => Preview(t, u, Q("salesSlipNumber")),
 				"GET campaigns" => t.Campaigns.Where(q => (int?)t.Settings["CampaignMode"] != 0 && !u.Answers.ContainsKey(q.Id)).Select(Question),
 				"POST campaigns" => Answer(u, t.Campaigns.FirstOrDefault(q => q.Id == Id(Q("idQuestion"))), Id(Q("idAnswer"))),
-				"GET gdprInfo" => Gdpr(u),
+				"GET gdprInfo" => Gdpr(t, u),
 				"GET gdprPermission" => new
 				{
 					HasPermission = u.Consent, IsOnline = u.ConsentOnline, IsFromStaff = u.ConsentFromStaff, TimeStamp = u.ConsentTime,
@@ -437,11 +437,12 @@ namespace OrderingServer
 			return Question(q);
 		}
 
-		private static JsonObject Gdpr(User u)
+		private static JsonObject Gdpr(Tenant t, User u)
 		{
 			var info = (JsonObject)u.Gdpr.DeepClone();
 			info["HasPermission"] = u.Consent;
 			info["ShowDetail"] = u.Consent;
+			info["ExpirationMonths"] = t.GdprExpirationMonths;
 			info["AdditionalInfo"] = new JsonArray();
 			info["LoginName"] = u.Login;
 			info["Cards"] = new JsonArray(u.Cards.Select(card => (JsonNode)card).ToArray());

@@ -1,6 +1,7 @@
 // Stands in for the servers' database: the seed (dates relative to today) and the in-memory state it becomes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Encodings.Web;
@@ -40,13 +41,13 @@ namespace OrderingServer
 	}
 
 	/// <summary>
-	/// Dates go on the wire without offset, as the client's own "s" format.
+	/// Dates go on the wire without offset, as the client's own "s" format (invariant, whatever the server's culture).
 	/// </summary>
 	public class DateConverter : JsonConverter<DateTime>
 	{
-		public override DateTime Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options) => DateTime.Parse(reader.GetString());
+		public override DateTime Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options) => DateTime.Parse(reader.GetString(), CultureInfo.InvariantCulture);
 
-		public override void Write(Utf8JsonWriter writer, DateTime value, JsonSerializerOptions options) => writer.WriteStringValue(value.ToString("yyyy-MM-dd'T'HH:mm:ss"));
+		public override void Write(Utf8JsonWriter writer, DateTime value, JsonSerializerOptions options) => writer.WriteStringValue(value.ToString("s", CultureInfo.InvariantCulture));
 	}
 
 	public class Installation
