@@ -24,6 +24,7 @@ namespace Android.Content
 	public class Intent : Java.Lang.Object
 	{
 		public const string ActionSendto = "android.intent.action.SENDTO";
+		public const string ActionInsert = "android.intent.action.INSERT";
 
 		public Intent(Context context, Type type)
 		{
@@ -202,7 +203,7 @@ namespace Android.App
 		{
 			Looper?.Quit();
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
-			Java.Util.Locale.SetDefault(Java.Util.Locale.ForCulture(culture));
+			Java.Util.Locale.SetDefault(Java.Util.Locale.ForLanguageTag(culture.Name));
 			Looper = new Looper(culture);
 			_stack.Clear();
 			Dialogs.Clear();

@@ -38,16 +38,17 @@ namespace Java.Util
 			Country = country;
 		}
 
-		public static Locale Default { get; private set; } = ForCulture(CultureInfo.CurrentCulture);
+		public static Locale Default { get; private set; } = ForLanguageTag(CultureInfo.CurrentCulture.Name);
 
 		public string Language { get; }
 		public string Country { get; }
 
 		public static void SetDefault(Locale locale) => Default = locale;
 
-		internal static Locale ForCulture(CultureInfo culture)
+		/// <summary>The locale of an IETF language tag ("cs-CZ").</summary>
+		public static Locale ForLanguageTag(string languageTag)
 		{
-			var parts = culture.Name.Split('-');
+			var parts = languageTag.Split('-');
 			return new Locale(parts[0], parts.Length > 1 ? parts[parts.Length - 1] : "");
 		}
 
