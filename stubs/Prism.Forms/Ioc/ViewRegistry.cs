@@ -27,6 +27,13 @@ namespace Prism.Ioc
             => Pages.FirstOrDefault(p => p.Value == type).Key ?? type.Name;
 
         /// <summary>
+        /// Creates a view through its parameterless constructor when it has one (the container
+        /// would take the longest, such as NavigationPage(Page root)), else through the container.
+        /// </summary>
+        public static object CreateView(Type type, IContainerProvider container)
+            => type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : container.Resolve(type);
+
+        /// <summary>
         /// The registered view model, else by convention: X.Views.NamePage has
         /// X.ViewModels.NamePageViewModel (a NameView has NameViewModel) in the view's assembly.
         /// </summary>

@@ -95,31 +95,29 @@ namespace Prism.Navigation
         {
             try
             {
-                Page popped;
+                NavigationParameters back = Copy(parameters, NavigationMode.Back);
                 IReadOnlyList<PopupPage> popups = PopupNavigation.Instance.PopupStack;
                 NavigationPage navigationPage = PageUtilities.FindNavigationPage(Anchor);
                 if (popups.Count > 0)
                 {
-                    popped = popups[popups.Count - 1];
+                    PopupPage popped = popups[popups.Count - 1];
                     await PopupNavigation.Instance.PopAsync();
+                    PageUtilities.OnWentBack(popped, back);
                 }
                 else if (navigationPage != null && navigationPage.Navigation.NavigationStack.Count > 1)
                 {
-                    popped = await navigationPage.PopAsync();
+                    // The NavigationPage's Popped handler (PageUtilities.HandlePops) goes on.
+                    PageUtilities.AnnounceBack(back);
+                    await navigationPage.PopAsync();
                 }
                 else if (ApplicationNavigation.ModalStack.Count > 0)
                 {
-                    popped = await ApplicationNavigation.PopModalAsync();
+                    PageUtilities.OnWentBack(await ApplicationNavigation.PopModalAsync(), back);
                 }
                 else
                 {
                     throw new InvalidOperationException("There is no page to go back to.");
                 }
-
-                NavigationParameters back = Copy(parameters, NavigationMode.Back);
-                PageUtilities.OnNavigatedFrom(popped, back);
-                PageUtilities.OnNavigatedTo(PageUtilities.GetTopPage(), back);
-                PageUtilities.Destroy(popped);
                 return new NavigationResult();
             }
             catch (Exception ex)
@@ -190,7 +188,9 @@ namespace Prism.Navigation
                 pageParameters.SetQuery(segment.Substring(query + 1));
 
             Type type = ViewRegistry.GetPageType(query < 0 ? segment : segment.Substring(0, query));
-            var page = (Page)_container.Resolve(type);
+            var page = (Page)ViewRegistry.CreateView(type, _container);
+            if (page is NavigationPage navigationPage)
+                PageUtilities.HandlePops(navigationPage);
             if (page is TabbedPage tabbedPage && pageParameters["selectedTab"] is string tab)
             {
                 tabbedPage.CurrentPage = tabbedPage.Children.FirstOrDefault(child => ViewRegistry.GetPageName(child.GetType()) == tab)

@@ -11,6 +11,8 @@ namespace Prism.Navigation
 {
     internal static class PageUtilities
     {
+        private static NavigationParameters _backParameters;
+
         /// <summary>
         /// The page shown under the popups: the top modal page, else the main page, followed into
         /// the current page of a NavigationPage (a TabbedPage is returned itself).
@@ -71,6 +73,35 @@ namespace Prism.Navigation
 
         public static void OnNavigatedTo(Page page, INavigationParameters parameters)
             => Invoke<INavigatedAware>(WithCurrentTab(page), aware => aware.OnNavigatedTo(parameters));
+
+        /// <summary>
+        /// Tells the page gone and the page now shown, then destroys the page gone.
+        /// </summary>
+        public static void OnWentBack(Page popped, NavigationParameters parameters)
+        {
+            OnNavigatedFrom(popped, parameters);
+            OnNavigatedTo(GetTopPage(), parameters);
+            Destroy(popped);
+        }
+
+        /// <summary>
+        /// Runs OnWentBack for each page popped from the NavigationPage, whether GoBackAsync
+        /// popped it (with the parameters it announced) or the system's back button did.
+        /// </summary>
+        public static void HandlePops(NavigationPage navigationPage)
+        {
+            navigationPage.Popped += (sender, e) =>
+            {
+                NavigationParameters parameters = _backParameters ?? new NavigationParameters { Mode = NavigationMode.Back };
+                _backParameters = null;
+                OnWentBack(e.Page, parameters);
+            };
+        }
+
+        /// <summary>
+        /// The parameters for the next page popped from a NavigationPage.
+        /// </summary>
+        public static void AnnounceBack(NavigationParameters parameters) => _backParameters = parameters;
 
         /// <summary>
         /// Destroys the page with the pages it holds (a navigation stack, tabs).

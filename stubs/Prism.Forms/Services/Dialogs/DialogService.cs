@@ -60,7 +60,7 @@ namespace Prism.Services.Dialogs
 
         public async Task<IDialogResult> ShowDialogAsync(string name, IDialogParameters parameters = null)
         {
-            var view = (View)_container.Resolve(ViewRegistry.GetDialogType(name));
+            var view = (View)ViewRegistry.CreateView(ViewRegistry.GetDialogType(name), _container);
             var background = new Grid();
             var popup = new PopupPage { Content = background };
             if (view.BindingContext == null)
