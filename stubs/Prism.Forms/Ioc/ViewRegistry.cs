@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace Prism.Ioc
 {
@@ -31,7 +33,21 @@ namespace Prism.Ioc
         /// would take the longest, such as NavigationPage(Page root)), else through the container.
         /// </summary>
         public static object CreateView(Type type, IContainerProvider container)
-            => type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : container.Resolve(type);
+        {
+            if (type.GetConstructor(Type.EmptyTypes) == null)
+                return container.Resolve(type);
+
+            try
+            {
+                return Activator.CreateInstance(type);
+            }
+            catch (TargetInvocationException ex)
+            {
+                // The constructor's own exception, not the reflection wrapper, is what failed.
+                ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                throw;
+            }
+        }
 
         /// <summary>
         /// The registered view model, else by convention: X.Views.NamePage has
