@@ -5,13 +5,13 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Text;
 using Android.Util;
 using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Xamarin.Forms.Color;
 
+[assembly: ExportImageSourceHandler(typeof(FontImageSource), typeof(MobilKredit.Droid.Helpers.FontImageSourceHandler))]
 namespace MobilKredit.Droid.Helpers
 {
     public sealed class FontImageSourceHandler : IImageSourceHandler

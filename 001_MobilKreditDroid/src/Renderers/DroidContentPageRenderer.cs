@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics;
-using Android.Media;
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
@@ -10,6 +9,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ContentPage), typeof(MobilKredit.Droid.Renderers.DroidContentPageRenderer))]
 namespace MobilKredit.Droid.Renderers
 {
     public class DroidContentPageRenderer : PageRenderer

@@ -1,6 +1,4 @@
 using System;
-using Android.Net.Http;
-using Java.Util.Logging;
 using Javax.Net.Ssl;
 
 namespace MobilKredit.Droid.Services

@@ -1,0 +1,268 @@
+// Stands in for the phone's screen: what a person sees of the app, as text, with a number for each thing a finger can use.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Android.App;
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace Device
+{
+	/// <summary>Something on screen that a command can use: tap it, or set its value.</summary>
+	public sealed class Target
+	{
+		public Target(string kind, Action tap, Action<string> set = null)
+		{
+			Kind = kind;
+			Tap = tap;
+			Set = set;
+		}
+
+		/// <summary>tap, row, tab, toolbar, answer, switch, entry, picker or date.</summary>
+		public string Kind { get; }
+		public Action Tap { get; }
+		public Action<string> Set { get; }
+	}
+
+	/// <summary>
+	/// The screen as text, one element per line. The top layer (an alert, else the top popup, else the
+	/// current page) is shown; a numbered line "[N] ..." is something to use. Lines:
+	///   "== Title ==" (a page, "== popup ==", "== alert: Title =="), "[N] toolbar: Text", "[N] tab: Title" ("*" marks the current tab),
+	///   plain text (labels, web pages, rows that cannot be tapped), "[N] Text" (buttons, tappable views, rows),
+	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text".
+	/// </summary>
+	public sealed class Screen
+	{
+		private readonly List<string> _lines = new List<string>();
+
+		public List<Target> Targets { get; } = new List<Target>();
+
+		public string Text => string.Join("\n", _lines);
+
+		/// <summary>Reads the screen; call it on the main thread.</summary>
+		public static Screen Read(FormsAppCompatActivity activity)
+		{
+			var screen = new Screen();
+			var dialog = ActivityHost.Dialogs.LastOrDefault();
+			var popup = PopupNavigation.Instance.PopupStack.LastOrDefault(p => p.Parent == activity?.Application);
+			if (dialog != null)
+				screen.Dialog(dialog);
+			else if (popup != null)
+			{
+				screen._lines.Add("== popup" + (string.IsNullOrEmpty(popup.Title) ? "" : ": " + popup.Title) + " ==");
+				screen.Walk(popup.Content, 0);
+			}
+			else if (activity?.Application?.MainPage != null)
+				screen.Pages(Platform.VisiblePages(activity.Application));
+			else
+				screen._lines.Add(ActivityHost.Activities.Count == 0 ? "(the app is closed)" : "(starting)");
+			return screen;
+		}
+
+		private void Dialog(AlertDialog dialog)
+		{
+			_lines.Add($"== alert: {dialog.Title} ==");
+			Plain(dialog.Message, 0);
+			if (dialog.Input != null)
+				Add(0, "entry: " + dialog.Input, new Target("entry", null, text => dialog.Input = text));
+			for (int i = 0; i < dialog.Buttons.Count; i++)
+			{
+				int button = i;
+				Add(0, dialog.Buttons[i], new Target("answer", () => dialog.Answer(button)));
+			}
+		}
+
+		private void Pages(List<Page> pages)
+		{
+			var titled = pages.SkipWhile(p => !(p is NavigationPage)).Skip(1).FirstOrDefault() ?? pages.Last();
+			if (!string.IsNullOrEmpty(titled.Title))
+				_lines.Add($"== {titled.Title} ==");
+			foreach (var item in pages.SelectMany(p => p.ToolbarItems))
+				Add(0, "toolbar: " + item.Text, new Target("toolbar", () => ((IMenuItemController)item).Activate()));
+			foreach (var tabbed in pages.OfType<TabbedPage>())
+				foreach (var tab in tabbed.Children)
+					Add(0, "tab: " + tab.Title + (tab == tabbed.CurrentPage ? " *" : ""), new Target("tab", () => tabbed.CurrentPage = tab));
+			if (pages.Last() is ContentPage content)
+				Walk(content.Content, 0);
+		}
+
+		private void Walk(Element element, int indent)
+		{
+			if (element is VisualElement visual && !visual.IsVisible)
+				return;
+			var tap = Tapper(element);
+			if (tap != null)
+			{
+				Add(indent, Collapse(element) ?? "", new Target("tap", tap));
+				Inputs(element, indent + 2, skip: element);
+				return;
+			}
+			switch (element)
+			{
+				case Label label:
+					Plain(LabelText(label), indent);
+					return;
+				case Entry entry:
+					Add(indent, "entry: " + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text),
+						new Target("entry", null, text => entry.Text = text));
+					return;
+				case Editor editor:
+					Add(indent, "editor: " + editor.Text, new Target("entry", null, text => editor.Text = text));
+					return;
+				case Switch toggle:
+					Add(indent, "switch: " + (toggle.IsToggled ? "on" : "off"), new Target("switch", () => toggle.IsToggled = !toggle.IsToggled));
+					return;
+				case CheckBox box:
+					Add(indent, "checkbox: " + (box.IsChecked ? "on" : "off"), new Target("switch", () => box.IsChecked = !box.IsChecked));
+					return;
+				case Picker picker:
+					var items = picker.Items.ToList();
+					Add(indent, $"picker: {(picker.SelectedIndex >= 0 && picker.SelectedIndex < items.Count ? items[picker.SelectedIndex] : $"({picker.Title})")} ({string.Join(" / ", items)})",
+						new Target("picker", null, text => picker.SelectedIndex = int.TryParse(text, out int n) ? n - 1 : items.IndexOf(text)));
+					return;
+				case DatePicker date:
+					Add(indent, "date: " + date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format),
+						new Target("date", null, text => date.Date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture)));
+					return;
+				case ActivityIndicator busy:
+					if (busy.IsRunning)
+						_lines.Add(new string(' ', indent) + "(busy)");
+					return;
+				case WebView web:
+					if (web.Source is HtmlWebViewSource html)
+						Plain(HtmlText(html.Html), indent);
+					else if (web.Source is UrlWebViewSource url)
+						Plain("web: " + url.Url, indent);
+					return;
+				case ItemsView _:
+				case ListView _:
+					Rows((View)element, indent);
+					return;
+			}
+			foreach (var child in ((IElementController)element)?.LogicalChildren ?? Enumerable.Empty<Element>())
+				Walk(child, indent);
+		}
+
+		private void Rows(View collection, int indent)
+		{
+			foreach (var row in Platform.Rows(collection))
+			{
+				var content = row.Content is ViewCell cell ? cell.View : row.Content as Element;
+				if (content is VisualElement visual && !visual.IsVisible)
+					continue;
+				string text = content == null ? row.Content?.ToString() : Collapse(content) ?? "";
+				if (row.Kind == RowKind.Header || row.Kind == RowKind.Footer)
+				{
+					if (content != null)
+						Walk(content, indent);
+					else
+						Plain(text, indent);
+				}
+				else if (row.Kind == RowKind.GroupHeader)
+					Plain("# " + text, indent);
+				else if (row.Kind == RowKind.Empty)
+					Plain(text, indent);
+				else
+				{
+					var tap = content == null ? null : Tapper(content);
+					if (collection is ListView list)
+						tap = () => list.NotifyRowTapped(Math.Max(row.Group, 0), row.Index, (Cell)row.Content);
+					else if (tap == null && collection is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
+						tap = () => selectable.SelectedItem = row.Item;
+					if (tap != null)
+						Add(indent, text, new Target("row", tap));
+					else
+						Plain(text, indent);
+					if (content != null)
+						Inputs(content, indent + 2, skip: content);
+				}
+			}
+		}
+
+		/// <summary>The numbered things inside a line that shows a whole view (a tappable view or a row).</summary>
+		private void Inputs(Element element, int indent, Element skip)
+		{
+			if (element is VisualElement visual && !visual.IsVisible)
+				return;
+			if (element != skip && (Tapper(element) != null || element is InputView || element is Switch || element is CheckBox || element is Picker || element is DatePicker || element is ItemsView || element is ListView))
+			{
+				Walk(element, indent);
+				return;
+			}
+			foreach (var child in ((IElementController)element).LogicalChildren)
+				Inputs(child, indent, skip);
+		}
+
+		/// <summary>What a finger on the element does: a button's click or a tap gesture; null when it does nothing.</summary>
+		private static Action Tapper(Element element)
+		{
+			if (element is Button button)
+				return button.IsEnabled ? button.SendClicked : (Action)(() => { });
+			if (element is ImageButton image)
+				return image.IsEnabled ? image.SendClicked : (Action)(() => { });
+			var gesture = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+			return gesture == null ? null : () => gesture.SendTapped((View)element);
+		}
+
+		/// <summary>The visible texts of a view and the views under it, joined with " | ".</summary>
+		private static string Collapse(object element)
+		{
+			var texts = new List<string>();
+			void Collect(Element e)
+			{
+				if (e is VisualElement v && !v.IsVisible)
+					return;
+				string text = e switch
+				{
+					Label label => LabelText(label),
+					Button button => button.Text,
+					Entry entry => entry.Text,
+					ImageButton image => image.Source is FileImageSource file ? file.File : null,
+					_ => null,
+				};
+				if (!string.IsNullOrWhiteSpace(text))
+					texts.Add(text.Replace("\n", " / ").Trim());
+				if (e is ItemsView || e is ListView)
+					return;
+				foreach (var child in ((IElementController)e).LogicalChildren)
+					Collect(child);
+			}
+			if (element is Element root)
+				Collect(root);
+			else
+				return element?.ToString();
+			return texts.Count == 0 ? null : string.Join(" | ", texts);
+		}
+
+		private static string LabelText(Label label)
+			=> label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+
+		private static string HtmlText(string html)
+		{
+			var text = Regex.Replace(html ?? "", @"<(script|style)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, @"<br\s*/?>|</(p|div|li|h\d|tr)>", "\n", RegexOptions.IgnoreCase);
+			return WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
+		}
+
+		private void Plain(string text, int indent)
+		{
+			foreach (var line in (text ?? "").Split('\n').Select(l => Regex.Replace(l, @"\s+", " ").Trim()).Where(l => l.Length > 0))
+				_lines.Add(new string(' ', indent) + line);
+		}
+
+		private void Add(int indent, string text, Target target)
+		{
+			Targets.Add(target);
+			_lines.Add($"{new string(' ', indent)}[{Targets.Count}] {text}");
+		}
+
+		public void AddToasts(IEnumerable<string> toasts)
+		{
+			foreach (var toast in toasts)
+				_lines.Add("toast: " + toast);
+		}
+	}
+}
