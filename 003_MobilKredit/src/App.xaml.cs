@@ -92,6 +92,11 @@ namespace MobilKredit
 
         }
 
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            // The registrations come with the issue that starts the app (with MainActivity).
+        }
+
 
         /// <summary>
         /// Reports only exception objects to App Center; other thrown objects are ignored.
