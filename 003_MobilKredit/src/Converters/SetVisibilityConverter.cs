@@ -45,7 +45,7 @@ namespace MobilKredit.Converters
                     return mode == CampaignMode.Disabled ? parameter != null : parameter == null;
                 case AccountHistoryItemType type:
                     return type == AccountHistoryItemType.CashWithdrawal ? parameter == null : parameter != null;
-                // Only Undefined depends on the parameter; every other mode is always visible.
+                // Only None depends on the parameter; every other mode is always visible.
                 case OrderCancellationMode orderCancellationMode:
                 {
                     switch (orderCancellationMode)

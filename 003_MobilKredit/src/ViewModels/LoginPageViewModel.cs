@@ -325,7 +325,7 @@ namespace MobilKredit.ViewModels
                     _secureStorage.SaveLogin(RemovePrefix(username), password, SaveLogin);
 
                 var selectedTapPage = "?selectedTab=MenuPage";
-                // Survey campaigns open on the rating tab instead of the menu.
+                // ShowAtStartup campaigns open on the rating tab instead of the menu.
                 if (GlobalInfo.SystemSettings.CampaignMode == Ordering.Domain.Models.CampaignMode.ShowAtStartup)
                 {
                     selectedTapPage = "?selectedTab=RatingPage";

@@ -97,7 +97,7 @@ namespace MobilKredit.ViewModels
                         message = Resources.MobilKredit.OrderFromAuction;
                         break;
                     default:
-                        // Undefined lands here after a successful call, so the finally still ends
+                        // None lands here after a successful call, so the finally still ends
                         // the update but the exception leaves the command.
                         throw new ArgumentOutOfRangeException();
                 }
@@ -242,7 +242,7 @@ namespace MobilKredit.ViewModels
                 case OrderCancellationMode.Cancel:
                     ButtonText = Resources.MobilKredit.CancelOrder;
                     break;
-                // Undefined leaves ButtonText unset, so no cancel or exchange label is shown for
+                // None leaves ButtonText unset, so no cancel or exchange label is shown for
                 // such orders.
                 case OrderCancellationMode.None:
                     break;

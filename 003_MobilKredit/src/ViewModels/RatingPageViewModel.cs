@@ -239,8 +239,8 @@ namespace MobilKredit.ViewModels
 		}
 
 		/// <summary>
-		/// Fills Campaign according to the server's CampaignMode. Only All preselects the first
-		/// question; GetFirst leaves nothing selected.
+		/// Fills Campaign according to the server's CampaignMode. Only ShowAtStartup preselects the
+		/// first question; Enabled leaves nothing selected.
 		/// </summary>
 		async Task SetRating(CancellationToken token)
 		{
