@@ -4,8 +4,15 @@ using Symenex.HttpClientMobile;
 using MobilKredit.Models;
 using MobilKredit.Resources;
 using MobilKredit.Services;
+using MobilKredit.Services.Accommodation;
+using MobilKredit.Services.Gdpr;
+using MobilKredit.Symenex.Services;
 using MobilKredit.Theme;
+using MobilKredit.ViewModels;
+using MobilKredit.ViewModels.PopUp;
 using MobilKredit.Views;
+using MobilKredit.Views.PopUp;
+using CommonServiceLocator;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -20,6 +27,9 @@ using Prism.Navigation;
 using Prism.Unity;
 using Unity;
 using Unity.Microsoft.Logging;
+using Unity.ServiceLocation;
+using Xamarin.Essentials.Implementation;
+using Xamarin.Essentials.Interfaces;
 using Xamarin.Forms;
 
 namespace MobilKredit
@@ -92,9 +102,71 @@ namespace MobilKredit
 
         }
 
+        /// <summary>
+        /// Classes that keep state for the whole app (caches, the session, the chosen canteen) are
+        /// singletons; ViewModelTasksExecutioner and its token queue are made per view model, which
+        /// disposes them.
+        /// </summary>
         protected override void RegisterTypes(IContainerRegistry containerRegistry)
         {
-            // The registrations come with the issue that starts the app (with MainActivity).
+            containerRegistry.RegisterSingleton<IGlobalInformation, GlobalInformation>();
+            // One instance answers both interfaces, so the address set through one is read through the other.
+            var serverConfig = new ServerConfigProvider();
+            containerRegistry.RegisterInstance<IServerConfigProvider>(serverConfig);
+            containerRegistry.RegisterInstance<IServerConfigConfig>(serverConfig);
+            containerRegistry.RegisterSingleton<IHttpClientFactory, HttpClientFactory>();
+            containerRegistry.RegisterSingleton<ICatchException, CatchException>();
+            containerRegistry.RegisterSingleton<SessionTokenService>();
+            containerRegistry.RegisterSingleton<PolicyClientFactory>();
+            containerRegistry.RegisterSingleton<IOrderingProxy, OrderingProxy>();
+            containerRegistry.RegisterSingleton<ICentralConfigService, CentralConfigService>();
+            containerRegistry.RegisterSingleton<IToastMessageService, ToastMessageService>();
+            containerRegistry.RegisterSingleton<IMainThread, MainThreadImplementation>();
+            containerRegistry.RegisterSingleton<HttpClientCallerService>();
+            containerRegistry.RegisterSingleton<SecureStorage>();
+            containerRegistry.RegisterSingleton<PictogramService>();
+            containerRegistry.RegisterSingleton<MenuService>();
+            containerRegistry.RegisterSingleton<UserInfoService>();
+            containerRegistry.RegisterSingleton<OrderingService>();
+            containerRegistry.RegisterSingleton<RatingService>();
+            containerRegistry.RegisterSingleton<ReceiptsService>();
+            containerRegistry.RegisterSingleton<AccountBalanceService>();
+            containerRegistry.RegisterSingleton<AccountHistoryItemService>();
+            containerRegistry.RegisterSingleton<CentralConfigurationService>();
+            containerRegistry.RegisterSingleton<GdprService>();
+            containerRegistry.RegisterSingleton<AccommodationService>();
+            containerRegistry.RegisterSingleton<LoginMethodService>();
+            containerRegistry.RegisterSingleton<ApplicationInitializer>();
+            containerRegistry.RegisterSingleton<OperatorService>();
+            containerRegistry.RegisterSingleton<SmsMessagesService>();
+            containerRegistry.RegisterSingleton<ListViewItemsSourceService>();
+            containerRegistry.RegisterSingleton<ShowSessionExpiredService>();
+            containerRegistry.RegisterSingleton<OrderCalendar>();
+            containerRegistry.Register<ViewModelsCancellationTokensQueueService>();
+            containerRegistry.Register<ViewModelTasksExecutioner>();
+
+            containerRegistry.RegisterForNavigation<NavigationPage>();
+            containerRegistry.RegisterForNavigation<ProviderListPage, ProviderListPageViewModel>();
+            containerRegistry.RegisterForNavigation<OtherProviderPage, OtherProviderPageViewModel>();
+            containerRegistry.RegisterForNavigation<HowToLoginPage, HowToLoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<MenuInfoPage, MenuInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<MenuInfoDetailPage, MenuInfoDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<MenuInfoImagePage, MenuInfoImagePageViewModel>();
+            containerRegistry.RegisterForNavigation<OrderCreatedPage, OrderCreatedPageViewModel>();
+            containerRegistry.RegisterForNavigation<HistoryInfoPage, HistoryInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReceiptsDetailPage, ReceiptsDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<AccommodationReceivablesDetailPage, AccommodationReceivablesDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<UserInfoPage, UserInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
+            containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
+            containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();
+            containerRegistry.RegisterForNavigation<CancelGdprPopUpPage, CancelGdprPopUpPageViewModel>();
+            containerRegistry.RegisterDialog<CustomDialog, CustomDialogViewModel>();
+            containerRegistry.RegisterDialog<PaymentBrowserDialog, PaymentBrowserDialogViewModel>();
+
+            // Views/MainPage.xaml.cs asks CommonServiceLocator for the global information.
+            ServiceLocator.SetLocatorProvider(() => new UnityServiceLocator(Container.Resolve<IUnityContainer>()));
         }
 
 
