@@ -11,7 +11,7 @@ using Android.App;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms.Platform.Android;
 
-namespace Device
+namespace DeviceStandIn
 {
 	/// <summary>
 	/// The app running on the phone. Start launches the app's MainLauncher activity on a new main
@@ -134,7 +134,7 @@ namespace Device
 		private Screen Read()
 		{
 			CheckCrash();
-			var screen = Looper.Invoke(() => Device.Screen.Read(ActivityHost.Activities.OfType<FormsAppCompatActivity>().LastOrDefault()), background: true);
+			var screen = Looper.Invoke(() => DeviceStandIn.Screen.Read(ActivityHost.Activities.OfType<FormsAppCompatActivity>().LastOrDefault()), background: true);
 			screen.AddToasts(_toasts);
 			return screen;
 		}

@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-namespace Device
+namespace DeviceStandIn
 {
 	public static class Program
 	{

@@ -9,7 +9,7 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-namespace Device
+namespace DeviceStandIn
 {
 	/// <summary>Something on screen that a command can use: tap it, or set its value.</summary>
 	public sealed class Target

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using DeviceStandIn;
+using Microsoft.AspNetCore.Builder;
+using OrderingServer;
+using Xunit;
+
+namespace MobilKredit.Tests
+{
+	/// <summary>
+	/// Runs the app as the program joins it: the stand-in server in-process on a free loopback port,
+	/// and the device in-process with its hosts setting pointing the app's host names at it and a
+	/// fresh data folder; tests then type the commands a user types.
+	/// </summary>
+	public abstract class AppTests : IAsyncLifetime
+	{
+		private WebApplication _server;
+		private string _data;
+
+		protected Phone Phone { get; private set; }
+
+		public async Task InitializeAsync()
+		{
+			_server = await Server.StartAsync("--urls", "http://127.0.0.1:0");
+			var address = new Uri(_server.Urls.First()).Authority;
+			Environment.SetEnvironmentVariable("DEVICE_HOSTS", $"configservice.example={address};ordering-server.example={address}");
+			_data = Directory.CreateTempSubdirectory("device-data-").FullName;
+			Environment.SetEnvironmentVariable("DEVICE_DATA", _data);
+			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);
+		}
+
+		public async Task DisposeAsync()
+		{
+			Phone?.Dispose();
+			await _server.DisposeAsync();
+			Directory.Delete(_data, true);
+		}
+
+		/// <summary>Taps the numbered line that shows the text; returns the screen after it.</summary>
+		protected string Tap(string text) => Phone.Do("tap " + Phone.Find(text));
+	}
+
+	public class AppStartTests : AppTests
+	{
+		[Fact]
+		public void ShowsThePublicProviders()
+		{
+			var screen = Phone.WaitFor("Demo canteens");
+
+			Assert.Contains("North school canteen", screen);
+			Assert.DoesNotContain("Company canteen", screen);
+		}
+	}
+}
