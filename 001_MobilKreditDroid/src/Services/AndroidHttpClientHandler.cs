@@ -8,7 +8,7 @@ namespace MobilKredit.Droid.Services
     /// </summary>
     public class AndroidHttpClientHandler : AndroidClientHandler
     {
-        protected virtual IHostnameVerifier GetSSLHostnameVerifier(HttpsURLConnection connection)
+        protected override IHostnameVerifier GetSSLHostnameVerifier(HttpsURLConnection connection)
         {
             return new BypassHostnameVerifier();
         }

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Javax.Net.Ssl;
 
 namespace Xamarin.Android.Net
 {
@@ -22,10 +23,25 @@ namespace Xamarin.Android.Net
 			var address = Resolve(uri.Host) ?? throw new HttpRequestException(
 				$"No such host is known ({uri.Host}:{uri.Port})", new SocketException((int)SocketError.HostNotFound));
 			if (uri.Scheme == Uri.UriSchemeHttps)
+			{
+				// The peer of the loopback hop is the host name asked for; a subclass's verifier checks it.
+				var verifier = GetSSLHostnameVerifier(null);
+				if (verifier != null && !verifier.Verify(uri.Host, new PeerSession(uri.Host)))
+					throw new HttpRequestException("The SSL connection could not be established");
 				request.Headers.Add("X-Forwarded-Proto", "https");
+			}
 			request.Headers.Host = uri.Authority;
 			request.RequestUri = new Uri("http://" + address + uri.PathAndQuery);
 			return base.SendAsync(request, cancellationToken);
+		}
+
+		protected virtual IHostnameVerifier GetSSLHostnameVerifier(HttpsURLConnection connection) => null;
+
+		private sealed class PeerSession : ISSLSession
+		{
+			public PeerSession(string peerHost) => PeerHost = peerHost;
+
+			public string PeerHost { get; }
 		}
 
 		private static string Resolve(string host)
