@@ -40,6 +40,17 @@ namespace MobilKredit.Tests
 
 		/// <summary>Taps the numbered line that shows the text; returns the screen after it.</summary>
 		protected string Tap(string text) => Phone.Do("tap " + Phone.Find(text));
+
+		/// <summary>Answers the alert with its button that shows the text; returns the screen after it.</summary>
+		protected string Answer(string text) => Phone.Do("answer " + Phone.Find(text));
+
+		/// <summary>Closes the app and starts it again on the same data folder; returns the screen.</summary>
+		protected string Restart()
+		{
+			Phone.Dispose();
+			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);
+			return Phone.Screen;
+		}
 	}
 
 	public class AppStartTests : AppTests
