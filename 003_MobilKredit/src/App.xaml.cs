@@ -160,6 +160,7 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<UserInfoPage, UserInfoPageViewModel>();
             containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
             containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
+            containerRegistry.RegisterForNavigation<SettingPage, SettingPageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();
             containerRegistry.RegisterForNavigation<CancelGdprPopUpPage, CancelGdprPopUpPageViewModel>();
             containerRegistry.RegisterDialog<CustomDialog, CustomDialogViewModel>();

@@ -61,7 +61,7 @@ namespace MobilKredit.Models
 
         public bool SalesSupport { get; }
 
-        public bool GdprSupport { get; }
+        public bool GdprSupport { get; set; }
 
         public GdprSettingsItem GdprSettings { get; }
 
@@ -70,7 +70,7 @@ namespace MobilKredit.Models
 
         public bool CanNotOrder { get; }
 
-        public bool IsSmsMessages { get; }
+        public bool IsSmsMessages { get; set; }
 
         public Symenex.Models.AuthorizationType? AuthorizationType { get; }
 

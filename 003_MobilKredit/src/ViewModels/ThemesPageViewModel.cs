@@ -64,6 +64,9 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private void OnThemeSelected(AppTheme selectedTheme)
         {
+            // The theme already in use is neither stored again nor restarted.
+            if (selectedTheme.ThemeId == ThemeManager.CurrentTheme())
+                return;
 
             foreach (var theme in Themes)
             {
@@ -150,10 +153,11 @@ namespace MobilKredit.ViewModels
                 });
             }
             // If the stored theme is not in this list, for example FenritecTheme for another
-            // operator or Light, FirstOrDefault returns null and the next line throws.
+            // operator or Light, FirstOrDefault returns null and no theme is marked.
             var defaultTheme = Themes.FirstOrDefault(x => x.ThemeId == ThemeManager.CurrentTheme());
 
-            defaultTheme.SelectedColor = Xamarin.Forms.Color.Green;
+            if (defaultTheme != null)
+                defaultTheme.SelectedColor = Xamarin.Forms.Color.Green;
 
         }
     }

@@ -7,15 +7,16 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MobilKredit.Symenex;
-using MobilKredit.Localization;
 using MobilKredit.Resources;
 using MobilKredit.ViewModels;
+using Prism.Mvvm;
 
 namespace MobilKredit.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SettingPage : ContentPage
 	{
+		private SettingPageViewModel vm => (SettingPageViewModel)BindingContext;
+
 		#region Logout
 
 		/// <summary>
@@ -294,6 +295,8 @@ namespace MobilKredit.Views
         /// </summary>
         private void InitializeComponent()
         {
+            ViewModelLocator.SetAutowireViewModel(this, true);
+
             var languageButton = new Button();
             languageButton.SetBinding(Button.CommandProperty, nameof(SettingPageViewModel.ChangeLanguageCommand));
             languageButton.SetBinding(Button.TextProperty, nameof(SettingPageViewModel.Language));
@@ -335,6 +338,9 @@ namespace MobilKredit.Views
 
             var gdprLabel = new Label { Text = "GDPR" };
             gdprLabel.SetBinding(VisualElement.IsVisibleProperty, "GlobalInfo.SystemSettings.GdprSupport");
+            var gdprTap = new TapGestureRecognizer();
+            gdprTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(SettingPageViewModel.GdprCommand));
+            gdprLabel.GestureRecognizers.Add(gdprTap);
 
             Content = new ScrollView
             {
