@@ -234,7 +234,23 @@ namespace DeviceStandIn
 				Collect(root);
 			else
 				return element?.ToString();
+			if (texts.Count == 0 && element is IElementController colored)
+				texts.AddRange(colored.Descendants().Where(e => !(e is VisualElement v) || v.IsVisible).Select(Colors).Where(c => c != null));
 			return texts.Count == 0 ? null : string.Join(" | ", texts);
+		}
+
+		/// <summary>What a view without text shows: a box's colour, or a picture's colours at its left and right end.</summary>
+		private static string Colors(Element element)
+		{
+			static string Hex(Color c) => $"#{(int)(c.R * 255):X2}{(int)(c.G * 255):X2}{(int)(c.B * 255):X2}";
+			if (element is BoxView box)
+				return box.Color != Color.Default ? Hex(box.Color) : box.BackgroundColor != Color.Default ? Hex(box.BackgroundColor) : null;
+			if (element is SkiaSharp.Views.Forms.SKCanvasView canvas && canvas.Picture is SkiaSharp.SKBitmap picture)
+			{
+				static string Pixel(SkiaSharp.SKColor c) => $"#{c.Red:X2}{c.Green:X2}{c.Blue:X2}";
+				return Pixel(picture.GetPixel(0, picture.Height / 2)) + " → " + Pixel(picture.GetPixel(picture.Width - 1, picture.Height / 2));
+			}
+			return null;
 		}
 
 		private static string LabelText(Label label)

@@ -6,18 +6,25 @@ namespace SkiaSharp.Views.Forms
 {
     /// <summary>
     /// Paints (OnPaintSurface) on a new raster surface of the view's size whenever it is
-    /// invalidated or resized; nothing is painted while the view has no size.
+    /// invalidated or resized. The headless device lays nothing out, so a view without a size is
+    /// painted at its requested size, else at 100 by 10. Picture keeps what was painted last, for
+    /// the device's screen.
     /// </summary>
     public class SKCanvasView : View
     {
+        public SKBitmap Picture { get; private set; }
+
         public void InvalidateSurface()
         {
-            var info = new SKImageInfo((int)Math.Ceiling(Width), (int)Math.Ceiling(Height));
-            if (info.Width <= 0 || info.Height <= 0)
-                return;
+            int Side(double size, double request, int fallback) => size > 0 ? (int)Math.Ceiling(size) : request > 0 ? (int)Math.Ceiling(request) : fallback;
+            var info = new SKImageInfo(Side(Width, WidthRequest, 100), Side(Height, HeightRequest, 10));
 
             using (SKSurface surface = SKSurface.Create(info))
+            {
                 OnPaintSurface(new SKPaintSurfaceEventArgs(surface, info));
+                using (SKImage image = surface.Snapshot())
+                    Picture = SKBitmap.FromImage(image);
+            }
         }
 
         protected virtual void OnPaintSurface(SKPaintSurfaceEventArgs e)
