@@ -150,6 +150,13 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<OtherProviderPage, OtherProviderPageViewModel>();
             containerRegistry.RegisterForNavigation<HowToLoginPage, HowToLoginPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginPage, LoginPageViewModel>();
+            containerRegistry.RegisterForNavigation<MainPage, MainPageViewModel>();
+            containerRegistry.RegisterForNavigation<MenuPage, MenuPageViewModel>();
+            containerRegistry.RegisterForNavigation<OrdersPage, OrdersPageViewModel>();
+            containerRegistry.RegisterForNavigation<HistoryPage, HistoryPageViewModel>();
+            containerRegistry.RegisterForNavigation<RatingPage, RatingPageViewModel>();
+            containerRegistry.RegisterForNavigation<ReceiptsPage, ReceiptsPageViewModel>();
+            containerRegistry.RegisterForNavigation<AccommodationReceivablesPage, AccommodationReceivablesPageViewModel>();
             containerRegistry.RegisterForNavigation<MenuInfoPage, MenuInfoPageViewModel>();
             containerRegistry.RegisterForNavigation<MenuInfoDetailPage, MenuInfoDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<MenuInfoImagePage, MenuInfoImagePageViewModel>();

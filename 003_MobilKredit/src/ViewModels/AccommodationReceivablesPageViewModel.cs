@@ -331,7 +331,7 @@ namespace MobilKredit.ViewModels
 
         private async Task OpenSettings()
         {
-            await NavigationService.NavigateAsync(nameof(SettingPage));
+            await NavigationService.NavigateAsync("SettingPage");
         }
         #endregion
     }

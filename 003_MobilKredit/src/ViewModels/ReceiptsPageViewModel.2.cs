@@ -14,7 +14,7 @@ using Xamarin.Forms;
 
 namespace MobilKredit.ViewModels
 {
-    public class ReceiptsPageViewModel : ViewModelBase, IActiveAware
+    public partial class ReceiptsPageViewModel : ViewModelBase, IActiveAware
     {
         #region Enum
         enum DatePickerMinMax

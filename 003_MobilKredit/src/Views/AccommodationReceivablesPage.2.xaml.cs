@@ -6,13 +6,5 @@ namespace MobilKredit.Views
 {
     public partial class AccommodationReceivablesPage : ContentPage
     {
-        /// <summary>
-        /// Binding context comes from Prism autowiring declared in the XAML.
-        /// </summary>
-        public AccommodationReceivablesPage()
-        {
-            // Must run first so named XAML elements and bindings exist.
-            InitializeComponent();
-        }
     }
 }

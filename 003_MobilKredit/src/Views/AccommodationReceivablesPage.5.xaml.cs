@@ -3,10 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AccommodationReceivablesPage : ContentPage {
-		public AccommodationReceivablesPage ()
-		{
-		}
 	}
 }

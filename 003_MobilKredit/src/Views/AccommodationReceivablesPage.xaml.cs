@@ -10,6 +10,9 @@ namespace MobilKredit.Views
         public AccommodationReceivablesPage()
         {
             InitializeComponent();
+            ReceivablesList.ItemTemplate = new DataTemplate(new ReceivableItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
         }
+
+        private sealed partial class ReceivableItemTemplate { internal object[] parentValues; }
     }
 }

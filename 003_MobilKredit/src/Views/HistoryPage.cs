@@ -11,7 +11,7 @@ namespace MobilKredit.Views
 		/// <summary>
 		/// Builds the page in code; bindings resolve against the page's BindingContext.
 		/// </summary>
-		private void InitializeComponent()
+		private void InitializeComponentInCode()
 		{
 			var userNameLabel = new Label();
 			userNameLabel.SetBinding(Label.TextProperty, "GlobalInfo.User.Name");

@@ -13,6 +13,8 @@ namespace MobilKredit.Views
         {
             // Must run first, or XAML-named elements stay null.
             InitializeComponent();
+            HistoryList.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            HistoryList.ItemTemplate = LoadDataTemplate();
         }
     }
 }

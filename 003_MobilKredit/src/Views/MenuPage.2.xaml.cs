@@ -1,11 +1,11 @@
 using Symenex.Common.Extensions;
 using MobilKredit.ViewModels;
+using Prism.Behaviors;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuPage : ContentPage
     {
         private ContentPage @this;
@@ -31,7 +31,9 @@ namespace MobilKredit.Views
 
             datePicker = new DatePickerAlign { IsVisible = false };
             datePicker.SetBinding(DatePicker.DateProperty, nameof(MenuPageViewModel.MenuDate), BindingMode.TwoWay);
-            datePicker.SetBinding(DatePickerAlign.DateSelectedCommandProperty, nameof(MenuPageViewModel.SelectNewDateTimeCommand));
+            var dateBehavior = new EventToCommandBehavior { EventName = "DateSelected", EventArgsConverter = (IValueConverter)Application.Current.Resources["ItemTappedEventArgsConverter"] };
+            dateBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(MenuPageViewModel.SelectNewDateTimeCommand));
+            datePicker.Behaviors.Add(dateBehavior);
 
             var canteenLabel = new Label
             {
@@ -75,6 +77,9 @@ namespace MobilKredit.Views
             menuList.SetBinding(ListView.IsRefreshingProperty, nameof(MenuPageViewModel.IsRefreshing));
             menuList.SetBinding(ListView.RefreshCommandProperty, nameof(MenuPageViewModel.RefreshCommand));
             menuList.SetBinding(ListView.ItemsSourceProperty, nameof(MenuPageViewModel.MenuItems));
+            menuList.IsGroupingEnabled = true;
+            menuList.GroupHeaderTemplate = new DataTemplate(() => new ViewCell { View = (View)CreateGroupHeaderTemplate().CreateContent() });
+            menuList.ItemTemplate = new DataTemplate(() => new ViewCell { View = (View)CreateMenuItemView() });
 
             var busyIndicator = new ActivityIndicator { HorizontalOptions = LayoutOptions.Center };
             busyIndicator.SetBinding(ActivityIndicator.IsRunningProperty, nameof(MenuPageViewModel.IsBusy));

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuPage : ContentPage {
         private DataTemplate CreateGroupHeaderTemplate() {
             return new DataTemplate(() => {

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MenuPage : ContentPage
     {
         /// <summary>

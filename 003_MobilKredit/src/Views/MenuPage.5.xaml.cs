@@ -4,7 +4,6 @@ using MenuItem = MobilKredit.Models.MenuItem;
 
 namespace MobilKredit.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MenuPage : ContentPage
 	{
 		/// <summary>
@@ -44,9 +43,6 @@ namespace MobilKredit.Views
 			return image;
 		});
 
-		public MenuPage()
-		{
-			InitializeComponent();
-		}
+		private object CreatePictogramView() => PictogramTemplate.CreateContent();
 	}
 }

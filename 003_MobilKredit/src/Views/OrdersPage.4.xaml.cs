@@ -5,7 +5,6 @@ using MobilKredit.Models;
 
 namespace MobilKredit.Views
 {    
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class OrdersPage : ContentPage
     {
         private DataTemplate CreateGroupHeaderTemplate()

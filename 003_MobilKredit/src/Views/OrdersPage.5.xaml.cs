@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class OrdersPage : ContentPage
     {
-        public OrdersPage ()
-		{
-			InitializeComponent ();
-		}
-
 		/// <summary>
 		/// Looks up a resource on this page first, then in the application's resources; returns
 		/// null when neither has the key, so a cast of the result to double fails for a missing

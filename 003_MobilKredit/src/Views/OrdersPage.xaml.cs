@@ -12,6 +12,8 @@ namespace MobilKredit.Views
 		public OrdersPage()
 		{
 			InitializeComponent();
+			OrdersList.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+			OrdersList.ItemTemplate = CreateOrderItemTemplate();
 		}
 	}
 }

@@ -4,7 +4,6 @@ namespace MobilKredit.Views {
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 
-	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public partial class RatingPage : global::Xamarin.Forms.ContentPage {
 		private global::Xamarin.Forms.ContentPage ratingPage;
 		private global::Xamarin.Forms.CollectionView listView;

@@ -64,7 +64,7 @@ namespace MobilKredit.Views {
                 Grid.SetRow(ratingAnswers, 0);
                 ratingAnswers.SetBinding(VisualElement.IsVisibleProperty,
                     new Binding("RenderAsRating", converter: (IValueConverter)FindResource("SetVisibilityConverter")));
-                ratingAnswers.SetValue(Layout.PaddingProperty, new Thickness(0, 10, 0, 10));
+                ratingAnswers.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 10, 0, 10));
                 // Both answer lists bind to the same Answers collection; only one is visible at a
                 // time, chosen by RenderAsRating, and the list variant passes "negat" to invert
                 // it.
@@ -76,7 +76,7 @@ namespace MobilKredit.Views {
                 // Both lists sit in row 0 and overlap; visibility keeps them apart.
                 Grid.SetRow(listAnswers, 0);
                 listAnswers.SetValue(ScrollView.OrientationProperty, ScrollOrientation.Vertical);
-                listAnswers.SetValue(Layout.PaddingProperty, new Thickness(0, 0, 0, 10));
+                listAnswers.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(0, 0, 0, 10));
                 // Same converter as the rating list but with "negat", so exactly one of the two
                 // lists shows for a given RenderAsRating value.
                 listAnswers.SetBinding(VisualElement.IsVisibleProperty,

@@ -92,7 +92,7 @@ namespace MobilKredit.Views
             listView.SetBinding(VisualElement.IsVisibleProperty, new Binding("Campaign", converter: (IValueConverter)GetStaticResource("VisibleIfAny")));
 
             var itemTemplate = new DataTemplate();
-            var itemTemplateLoader = new CampaignItemTemplate();
+            var itemTemplateLoader = new QuestionTemplate();
             itemTemplateLoader.parentValues = new object[] { itemTemplate, listView, refreshView, listGrid, contentGrid, rootGrid, this };
             itemTemplateLoader.root = this;
             ((IDataTemplate)itemTemplate).LoadTemplate = itemTemplateLoader.LoadDataTemplate;
@@ -199,5 +199,13 @@ namespace MobilKredit.Views
                 return value;
             return Application.Current.Resources[key];
         }
+
+        private sealed partial class QuestionTemplate { internal object[] parentValues; internal RatingPage root; }
+
+        private sealed class RatingAnswerTemplate { internal RatingPage root; internal object LoadDataTemplate() => root.CreateAnswerTemplate().CreateContent(); }
+
+        private sealed class AnswerListTemplate { internal RatingPage root; internal object LoadDataTemplate() => new y.aa { parentValues = new object[] { root } }.LoadDataTemplate(); }
+
+        private sealed partial class y { internal sealed partial class aa { internal object[] parentValues; } }
     }
 }

@@ -12,6 +12,8 @@ namespace MobilKredit.Views
 {
     public partial class ReceiptsPage : ContentPage
     {
+        private CollectionView listView;
+
         /// <summary>
         /// Builds the page in code; date pickers bound to DateMin/DateMax so neither can cross the
         /// other.
@@ -174,6 +176,7 @@ namespace MobilKredit.Views
             refreshView.SetBinding(RefreshView.CommandProperty, new Binding("RefreshCommand"));
 
             var receiptsView = new CollectionView();
+            listView = receiptsView;
             receiptsView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("Receipts"));
             receiptsView.SetBinding(VisualElement.IsVisibleProperty, new Binding("Receipts", converter: (IValueConverter)Resource("VisibleIfAny")));
 
@@ -232,13 +235,6 @@ namespace MobilKredit.Views
             headerGrid.Children.Add(headerDivider);
 
             receiptsView.Header = headerGrid;
-
-            var receiptTemplate = new DataTemplate();
-            var receiptTemplateLoader = new ReceiptTemplateLoader();
-            receiptTemplateLoader.parentValues = new object[] { receiptTemplate, receiptsView, refreshView, contentGrid, rootGrid, this };
-            receiptTemplateLoader.root = this;
-            ((Xamarin.Forms.Internals.IDataTemplate)receiptTemplate).LoadTemplate = receiptTemplateLoader.LoadDataTemplate;
-            receiptsView.ItemTemplate = receiptTemplate;
 
             refreshView.Content = receiptsView;
             contentGrid.Children.Add(refreshView);

@@ -8,10 +8,5 @@ namespace MobilKredit.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReceiptsPage : ContentPage
     {
-        public ReceiptsPage()
-        {
-            // Builds the XAML-defined layout, which is compiled ahead of time by the attribute.
-            InitializeComponent();
-        }
     }
 }

@@ -103,14 +103,12 @@ namespace MobilKredit.Views
                 });
             }
 
-            ((ReceiptsPageViewModel)BindingContext).Items.ForEach(
-                (v, i) => v.ViewData = BindingContext);
             listView.ItemTemplate = LoadDataTemplate();
 #if DEBUG
         }
             catch (Exception e)
             {
-                ((IXamarinFormLogService)((PrismApplicationBase)PrismApplicationBase.Current).Container.Resolve(typeof(IXamarinFormLogService))).SendLog(e);
+                Microsoft.AppCenter.Crashes.Crashes.TrackError(e);
                 throw;
             }
 #endif
