@@ -20,6 +20,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Prism;
 using Prism.Ioc;
@@ -55,6 +56,12 @@ namespace MobilKredit
         {
 
             InitializeComponent();
+            // Code reads the platform's font sizes and icon font, and the converters, from the
+            // resources as plain values, as XAML's StaticResource gets them through the conversion
+            // of OnPlatform and ContainerProvider.
+            foreach (var key in Resources.Keys.ToList())
+                if (Resources[key]?.GetType().Name is "OnPlatform`1" or "ContainerProvider`1")
+                    Resources[key] = Resources[key].GetType().GetMethod("op_Implicit").Invoke(null, new[] { Resources[key] });
 
             AppCenter.Start("android=<android-app-secret>;" +
                     "ios=<ios-app-secret>",

@@ -43,7 +43,7 @@ namespace MobilKredit.Services
             {
                 throw Exceptions400(ex);
             }
-            catch (System.InvalidOperationException i) when (i.Message == "Session dosud není zadána")
+            catch (System.InvalidOperationException i) when (i.Message.StartsWith("Session dosud není zadána"))
             {
                 throw new SessionUserNotLoggedInException(i.Message, i);
             }
@@ -75,7 +75,7 @@ namespace MobilKredit.Services
             {
                 throw Exceptions400(ex);
             }
-            catch (System.InvalidOperationException i) when (i.Message == "Session dosud není zadána")
+            catch (System.InvalidOperationException i) when (i.Message.StartsWith("Session dosud není zadána"))
             {
                 throw new SessionUserNotLoggedInException(i.Message, i);
             }

@@ -361,16 +361,15 @@ namespace MobilKredit.ViewModels
         }
 
         /// <summary>
-        /// The login-method flags are reset here on every navigation to this page. SavedUsers is
-        /// replaced through its field, so no change notification is raised and IsVisibleSaveUsers
-        /// is not updated.
+        /// The login-method flags are reset here on every navigation to this page, then set from
+        /// the provider's settings. A saved login handed over by the provider list is used at once.
         /// </summary>
         public async Task InitializeAsync(INavigationParameters parameters)
         {
             IsOidcLogin = false;
             IsKreditLogin = false;
             SaveLogin = await _secureStorage.GetCanAutoLoginAsync();
-            _savedUsers = new ObservableCollection<SaveUsers>();
+            SavedUsers = new ObservableCollection<SaveUsers>();
             if (parameters.ContainsKey(OperatorParam))
             {
                 var installationInfo = parameters[OperatorParam];
@@ -381,11 +380,54 @@ namespace MobilKredit.ViewModels
                     if (parameters.ContainsKey(OtherUserParam))
                     { 
                         GlobalInfo.Operator = selectedOperator;
+                        await SetLoginMethod();
                         return;
                     }
                     GlobalInfo.Operator = selectedOperator;
+                    await SetLoginMethod();
+                    if (parameters.ContainsKey(SavedUsersParameter) && parameters[SavedUsersParameter] is SaveUsers savedUser)
+                        await LoginSavedUser(savedUser);
                 }
             }    
+        }
+
+        /// <summary>
+        /// Points the calls at the provider's ordering server, reads its settings (they need no
+        /// session) and shows the fields and buttons that its authorization type calls for: name
+        /// and password for the Kredit and LDAP kinds, the OIDC button for the OIDC kinds, both
+        /// for OIDC combined with Kredit. Settings that cannot be read leave name and password.
+        /// </summary>
+        private async Task SetLoginMethod()
+        {
+            SavedUsers = new ObservableCollection<SaveUsers>(await _secureStorage.GetSaveUsers(GlobalInfo.Operator.Key));
+            BeginUpdate();
+            try
+            {
+                _applicationInitializer.InitUrl(GlobalInfo.Operator.ServerUrl);
+                GlobalInfo.SystemSettings = null;
+                GlobalInfo.SystemSettings = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(true, _operatorService.GetSettingsAsync);
+            }
+            catch (NetworkErrorException ex)
+            {
+                _toastMessageService.LongAlert(ex.Message);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+            var type = GlobalInfo.SystemSettings?.AuthorizationType;
+            IsOidcLogin = type == AuthorizationType.Oidc || type == AuthorizationType.OidcKreditCombined;
+            IsKreditLogin = type != AuthorizationType.Oidc;
+        }
+
+        /// <summary>
+        /// A saved login fills the fields and logs in.
+        /// </summary>
+        private async Task LoginSavedUser(SaveUsers savedUser)
+        {
+            Username = savedUser.Login;
+            Password = savedUser.Password;
+            await Login();
         }
 
         public void OnNavigatedFrom(INavigationParameters parameters)
@@ -410,9 +452,7 @@ namespace MobilKredit.ViewModels
                         await NavigationService.NavigateAsync(pages[caption]);
                     break;
                 case PopUpSavedUser when parameters[PopUpSavedUser] is string login:
-                    var savedUser = SavedUsers.First(x => x.Login == login);
-                    Username = savedUser.Login;
-                    Password = savedUser.Password;
+                    await LoginSavedUser(SavedUsers.First(x => x.Login == login));
                     break;
             }
         }

@@ -3,15 +3,12 @@ using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class LoginPage : ContentPage
+    public partial class LoginPage : ContentPage
     {
-        public LoginPage() => InitializeComponent();
-
         /// <summary>
         /// Binding paths are strings, so renaming view-model properties silently breaks them.
         /// </summary>
-        private void InitializeComponent()
+        private void InitializeComponentInCode()
         {
             var hamburgerButton = new Button { Text = "≡", HorizontalOptions = LayoutOptions.Start };
             hamburgerButton.SetBinding(Button.CommandProperty, "HamburgerCommand");

@@ -1,6 +1,7 @@
 using Symenex.Common.Extensions;
 using MobilKredit.ViewModels;
 using Prism.Behaviors;
+using Prism.Mvvm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,6 +19,7 @@ namespace MobilKredit.Views
         private void InitializeComponent()
         {
             @this = this;
+            ViewModelLocator.SetAutowireViewModel(this, true);
 
             var dateLabel = new Label
             {

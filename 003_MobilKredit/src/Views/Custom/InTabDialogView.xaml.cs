@@ -38,7 +38,7 @@ namespace MobilKredit.Views.Custom {
 		/// The panel's XAML binds to these by name through x:Reference, so each registered name
 		/// must match its property name.
 		/// </summary>
-		public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(InTabDialogView), string.Empty, BindingMode.TwoWay, null);
+		public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(InTabDialogView), string.Empty, BindingMode.OneWay, null);
 		public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(InTabDialogView), null, BindingMode.TwoWay, null);
 		public static readonly BindableProperty IsRetryButtonVisibleProperty = BindableProperty.Create("IsRetryButtonVisible", typeof(bool), typeof(InTabDialogView), false, BindingMode.TwoWay, null);
 
