@@ -40,6 +40,25 @@ namespace MobilKredit.Tests
 
 		/// <summary>Taps the numbered line that shows the text; returns the screen after it.</summary>
 		protected string Tap(string text) => Phone.Do("tap " + Phone.Find(text));
+
+		/// <summary>Types the text into the numbered line that shows the field; returns the screen after it.</summary>
+		protected string Type(string field, string text) => Phone.Do($"type {Phone.Find(field)} {text}");
+
+		/// <summary>Quits the app and starts it again on the same data; returns the screen.</summary>
+		protected string Restart()
+		{
+			Phone.Dispose();
+			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);
+			return Phone.Screen;
+		}
+
+		/// <summary>Starts the server again at its address: the sessions it held are gone.</summary>
+		protected async Task RestartServerAsync()
+		{
+			var url = _server.Urls.First();
+			await _server.DisposeAsync();
+			_server = await Server.StartAsync("--urls", url);
+		}
 	}
 
 	public class AppStartTests : AppTests

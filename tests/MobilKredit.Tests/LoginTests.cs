@@ -1,0 +1,121 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Logging.Abstractions;
+using MobilKredit.Exceptions;
+using MobilKredit.Models;
+using MobilKredit.Services;
+using MobilKredit.Symenex.Services;
+using Xunit;
+
+namespace MobilKredit.Tests
+{
+	/// <summary>
+	/// Logging in on LoginPage (J4), with a saved login (J5), and back to it when the session has
+	/// expired (J31).
+	/// </summary>
+	public class LoginTests : AppTests
+	{
+		/// <summary>
+		/// Stores the provider, and the saved logins, in the device as the app does, then starts the
+		/// app again: it opens on LoginPage.
+		/// </summary>
+		private string StartWith(string provider, params SaveUsers[] savedLogins)
+		{
+			var storage = new SecureStorage(NullLogger<SecureStorage>.Instance);
+			storage.SetOperator(new InstallationInfo { Key = provider, Name = provider, ServerUrl = "https://ordering-server.example/ordering.svc/" + provider }).Wait();
+			storage.SaveUsers(savedLogins);
+			return Restart();
+		}
+
+		/// <summary>With several canteens the menu tab first asks for one.</summary>
+		private string PastCanteenChoice(string screen) => screen.Contains("Main canteen") ? Tap("Main canteen") : screen;
+
+		[Fact]
+		public void ANewUserLogsInToTheMainPageWithItsTabsAndIsRememberedAtTheNextStart()
+		{
+			Phone.WaitFor("Demo canteens");
+			Tap("Demo canteens");
+			Phone.Do("answer " + Phone.Find("Complete"));
+			Tap("Next");
+			Type("(User)", "svobodova");
+			Type("(Password)", "heslo2");
+			Phone.Do("flip " + Phone.Find("switch: off"));
+
+			var screen = PastCanteenChoice(Tap("] Login"));
+
+			Assert.Contains("tab: Menu *", screen);
+			foreach (var tab in new[] { "Meal order", "History", "Rating", "Receipts", "Outstanding" })
+				Assert.Contains("tab: " + tab, screen);
+			Assert.Contains("Eva Svobodová", screen);
+
+			screen = Restart();
+			Assert.Contains("== Login ==", screen);
+			Assert.Contains("entry: svobodova", screen);
+			Assert.Contains("switch: on", screen);
+		}
+
+		[Fact]
+		public void EmptyFieldsGiveTheAlertAndAWrongPasswordKeepsTheUserOnLoginPage()
+		{
+			StartWith("demo");
+
+			var screen = Tap("] Login");
+			Assert.Contains("== alert: Information ==", screen);
+			Phone.Do("answer 1");
+
+			Type("(User)", "novak");
+			Type("(Password)", "wrong");
+			screen = Tap("] Login");
+			Assert.Contains("== Login ==", screen);
+			Assert.Contains("toast:", screen);
+			Assert.DoesNotContain("tab:", screen);
+		}
+
+		[Fact]
+		public void ASavedLoginChosenOnLoginPageLogsIn()
+		{
+			var screen = StartWith("demo",
+				new SaveUsers { Login = "dvorak", Password = "heslo3", ProviderKey = "demo" },
+				new SaveUsers { Login = "kral", Password = "heslo", ProviderKey = "north" });
+
+			screen = Tap("Select user");
+			Assert.Contains("dvorak", screen);
+			Assert.DoesNotContain("kral", screen);
+
+			screen = PastCanteenChoice(Tap("dvorak"));
+			Assert.Contains("tab: Menu *", screen);
+			Assert.Contains("Petr Dvořák", screen);
+		}
+
+		[Fact]
+		public async Task ASessionTheServerNoLongerKnowsLeadsBackToLoginPage()
+		{
+			StartWith("private");
+			Type("(User)", "host");
+			Type("(Password)", "host");
+			// This provider's campaigns open the rating tab first.
+			Assert.Contains("tab: Rating *", Tap("] Login"));
+
+			await RestartServerAsync();
+			var screen = Phone.Do("refresh");
+			Assert.Contains("== alert: Login ==", screen);
+			Assert.Contains("not logged in", screen);
+
+			screen = Phone.Do("answer 1");
+			Assert.Contains("== Login ==", screen);
+			Assert.Contains("entry: (User)", screen);
+		}
+	}
+
+	public class HttpClientCallerServiceTests
+	{
+		[Fact]
+		public async Task TheProxysRefusalOfACallBeforeLoginIsSessionNotLoggedIn()
+		{
+			var proxy = new OrderingProxy(null, null, new CatchException(), null, null, null);
+			await Assert.ThrowsAsync<SessionUserNotLoggedInException>(() =>
+				new HttpClientCallerService().CallHttp(() => proxy.GetMenuAsync(DateTime.Today, 1, CancellationToken.None)));
+		}
+	}
+}
