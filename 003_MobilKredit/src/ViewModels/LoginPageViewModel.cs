@@ -362,7 +362,7 @@ namespace MobilKredit.ViewModels
 
         /// <summary>
         /// The login-method flags are reset here on every navigation to this page, then set from
-        /// the provider's settings. A saved login handed over by the provider list is used at once.
+        /// the provider's settings. A saved login handed over by the provider list fills the fields.
         /// </summary>
         public async Task InitializeAsync(INavigationParameters parameters)
         {
@@ -386,7 +386,10 @@ namespace MobilKredit.ViewModels
                     GlobalInfo.Operator = selectedOperator;
                     await SetLoginMethod();
                     if (parameters.ContainsKey(SavedUsersParameter) && parameters[SavedUsersParameter] is SaveUsers savedUser)
-                        await LoginSavedUser(savedUser);
+                    {
+                        Username = savedUser.Login;
+                        Password = savedUser.Password;
+                    }
                 }
             }    
         }
@@ -420,16 +423,6 @@ namespace MobilKredit.ViewModels
             IsKreditLogin = type != AuthorizationType.Oidc;
         }
 
-        /// <summary>
-        /// A saved login fills the fields and logs in.
-        /// </summary>
-        private async Task LoginSavedUser(SaveUsers savedUser)
-        {
-            Username = savedUser.Login;
-            Password = savedUser.Password;
-            await Login();
-        }
-
         public void OnNavigatedFrom(INavigationParameters parameters)
         {
         }
@@ -452,7 +445,10 @@ namespace MobilKredit.ViewModels
                         await NavigationService.NavigateAsync(pages[caption]);
                     break;
                 case PopUpSavedUser when parameters[PopUpSavedUser] is string login:
-                    await LoginSavedUser(SavedUsers.First(x => x.Login == login));
+                    var savedUser = SavedUsers.First(x => x.Login == login);
+                    Username = savedUser.Login;
+                    Password = savedUser.Password;
+                    await Login();
                     break;
             }
         }
