@@ -44,7 +44,10 @@ namespace MobilKredit.Tests
 		/// <summary>Types the text into the numbered line that shows the field; returns the screen after it.</summary>
 		protected string Type(string field, string text) => Phone.Do($"type {Phone.Find(field)} {text}");
 
-		/// <summary>Quits the app and starts it again on the same data; returns the screen.</summary>
+		/// <summary>Answers the alert with its button that shows the text; returns the screen after it.</summary>
+		protected string Answer(string text) => Phone.Do("answer " + Phone.Find(text));
+
+		/// <summary>Closes the app and starts it again on the same data folder; returns the screen.</summary>
 		protected string Restart()
 		{
 			Phone.Dispose();

@@ -36,7 +36,7 @@ namespace MobilKredit.Tests
 		{
 			Phone.WaitFor("Demo canteens");
 			Tap("Demo canteens");
-			Phone.Do("answer " + Phone.Find("Complete"));
+			Answer("Complete");
 			Tap("Next");
 			Type("(User)", "svobodova");
 			Type("(Password)", "heslo2");
@@ -62,7 +62,7 @@ namespace MobilKredit.Tests
 
 			var screen = Tap("] Login");
 			Assert.Contains("== alert: Information ==", screen);
-			Phone.Do("answer 1");
+			Answer("Ok");
 
 			Type("(User)", "novak");
 			Type("(Password)", "wrong");
@@ -102,7 +102,7 @@ namespace MobilKredit.Tests
 			Assert.Contains("== alert: Login ==", screen);
 			Assert.Contains("not logged in", screen);
 
-			screen = Phone.Do("answer 1");
+			screen = Answer("Ok");
 			Assert.Contains("== Login ==", screen);
 			Assert.Contains("entry: (User)", screen);
 		}
