@@ -204,7 +204,7 @@ namespace Android.App
 			Looper?.Quit();
 			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = culture;
 			Java.Util.Locale.SetDefault(Java.Util.Locale.ForLanguageTag(culture.Name));
-			Looper = new Looper(culture);
+			Looper = new Looper();
 			_stack.Clear();
 			Dialogs.Clear();
 			var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);

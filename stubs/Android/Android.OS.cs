@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Threading;
 
 namespace Android.OS
@@ -41,9 +40,13 @@ namespace Android.OS
 		private int _pending;
 		private long _runs;
 
-		public Looper(CultureInfo culture)
+		/// <summary>
+		/// The thread keeps the process' default culture (the phone's language), as a phone's
+		/// main thread does, so an app that changes the default changes it.
+		/// </summary>
+		public Looper()
 		{
-			_thread = new Thread(Loop) { IsBackground = true, Name = "main", CurrentCulture = culture, CurrentUICulture = culture };
+			_thread = new Thread(Loop) { IsBackground = true, Name = "main" };
 			MainLooper = this;
 			_thread.Start();
 		}
