@@ -244,8 +244,13 @@ namespace OrderingServer
 			return t.Orders.Count(o => o.User == u && o.Item.Date >= month && o.Item.Date < month.AddMonths(1));
 		}
 
+		/// <summary>
+		/// The range's entries between a start and an end balance row; a range without entries has no rows.
+		/// </summary>
 		private static IEnumerable<object> History(Tenant t, User u, DateTime start, DateTime end)
 		{
+			if (!u.Ledger.Any(e => e.Date >= start && e.Date <= end))
+				return [];
 			var total = u.Ledger.Where(e => e.Date < start).Sum(e => e.Amount);
 			object Row(int type, DateTime date, DateTime? time, string text, string location, string canteen, decimal amount) => new
 			{
