@@ -160,6 +160,8 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<UserInfoPage, UserInfoPageViewModel>();
             containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
             containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
+            containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginManagePage, LoginManagePageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();
             containerRegistry.RegisterForNavigation<CancelGdprPopUpPage, CancelGdprPopUpPageViewModel>();
             containerRegistry.RegisterDialog<CustomDialog, CustomDialogViewModel>();

@@ -220,8 +220,16 @@ namespace Android.App
 				Top?.OnBackPressed();
 		}
 
+		/// <summary>Raised with each mail the app sends (a SENDTO intent); with a subscriber, the phone has a mail app that takes it.</summary>
+		public static event Action<Content.Intent> MailSent;
+
 		internal static void Start(Content.Intent intent)
 		{
+			if (intent.Component == null && intent.Action == Content.Intent.ActionSendto && MailSent != null)
+			{
+				MailSent(intent);
+				return;
+			}
 			if (intent.Component == null)
 				throw new Content.ActivityNotFoundException($"No activity found to handle {intent.Action} {intent.Data}");
 			Looper.Post(() =>

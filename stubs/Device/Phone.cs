@@ -25,6 +25,7 @@ namespace DeviceStandIn
 
 		private static int _requests;
 		private readonly ConcurrentQueue<string> _toasts = new ConcurrentQueue<string>();
+		private readonly ConcurrentQueue<string> _opened = new ConcurrentQueue<string>();
 
 		static Phone()
 		{
@@ -47,6 +48,8 @@ namespace DeviceStandIn
 			foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
 				PopupNavigation.Instance.RemovePageAsync(popup);
 			ActivityHost.ToastShown += _toasts.Enqueue;
+			Xamarin.Essentials.Launcher.Opened += Open;
+			ActivityHost.MailSent += Mail;
 			ActivityHost.Launch(app, CultureInfo.GetCultureInfo(Environment.GetEnvironmentVariable("DEVICE_LOCALE") ?? "en-US"));
 		}
 
@@ -70,6 +73,7 @@ namespace DeviceStandIn
 			var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			Toasts.AddRange(_toasts);
 			_toasts.Clear();
+			_opened.Clear();
 			if (words.Length == 0 || words[0] == "show")
 				return WaitIdle();
 			if (words[0] == "back")
@@ -122,6 +126,11 @@ namespace DeviceStandIn
 			throw new ArgumentException("Nothing on the screen can be refreshed.");
 		}
 
+		/// <summary>An address the app opened (the browser takes it) or a mail it sent (the mail app takes it), shown as "opened: ...".</summary>
+		private void Open(Uri uri) => _opened.Enqueue(uri.ToString());
+
+		private void Mail(Android.Content.Intent intent) => _opened.Enqueue(intent.Data);
+
 		/// <summary>Runs the action on the main thread as the app's own work: what it throws ends the app.</summary>
 		private void Run(Action action)
 		{
@@ -136,6 +145,7 @@ namespace DeviceStandIn
 			CheckCrash();
 			var screen = Looper.Invoke(() => DeviceStandIn.Screen.Read(ActivityHost.Activities.OfType<FormsAppCompatActivity>().LastOrDefault()), background: true);
 			screen.AddToasts(_toasts);
+			screen.AddToasts(_opened, "opened");
 			return screen;
 		}
 
@@ -200,6 +210,8 @@ namespace DeviceStandIn
 		public void Dispose()
 		{
 			ActivityHost.ToastShown -= _toasts.Enqueue;
+			Xamarin.Essentials.Launcher.Opened -= Open;
+			ActivityHost.MailSent -= Mail;
 			if (Looper.Crash == null)
 				Looper.Invoke(() =>
 				{

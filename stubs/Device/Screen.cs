@@ -32,7 +32,7 @@ namespace DeviceStandIn
 	/// current page) is shown; a numbered line "[N] ..." is something to use. Lines:
 	///   "== Title ==" (a page, "== popup ==", "== alert: Title =="), "[N] toolbar: Text", "[N] tab: Title" ("*" marks the current tab),
 	///   plain text (labels, web pages, rows that cannot be tapped), "[N] Text" (buttons, tappable views, rows),
-	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text".
+	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text", "opened: address".
 	/// </summary>
 	public sealed class Screen
 	{
@@ -259,10 +259,10 @@ namespace DeviceStandIn
 			_lines.Add($"{new string(' ', indent)}[{Targets.Count}] {text}");
 		}
 
-		public void AddToasts(IEnumerable<string> toasts)
+		public void AddToasts(IEnumerable<string> toasts, string kind = "toast")
 		{
 			foreach (var toast in toasts)
-				_lines.Add("toast: " + toast);
+				_lines.Add(kind + ": " + toast);
 		}
 	}
 }

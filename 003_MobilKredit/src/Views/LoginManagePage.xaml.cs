@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobilKredit.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoginManagePage : ContentPage
+    {
+        public LoginManagePage()
+        {
+            InitializeComponent();
+        }
+    }
+}
