@@ -41,6 +41,9 @@ namespace MobilKredit.Tests
 		/// <summary>Taps the numbered line that shows the text; returns the screen after it.</summary>
 		protected string Tap(string text) => Phone.Do("tap " + Phone.Find(text));
 
+		/// <summary>Types the text into the numbered line that shows the field; returns the screen after it.</summary>
+		protected string Type(string field, string text) => Phone.Do($"type {Phone.Find(field)} {text}");
+
 		/// <summary>Answers the alert with its button that shows the text; returns the screen after it.</summary>
 		protected string Answer(string text) => Phone.Do("answer " + Phone.Find(text));
 
@@ -50,6 +53,14 @@ namespace MobilKredit.Tests
 			Phone.Dispose();
 			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);
 			return Phone.Screen;
+		}
+
+		/// <summary>Starts the server again at its address: the sessions it held are gone.</summary>
+		protected async Task RestartServerAsync()
+		{
+			var url = _server.Urls.First();
+			await _server.DisposeAsync();
+			_server = await Server.StartAsync("--urls", url);
 		}
 	}
 
