@@ -7,7 +7,7 @@ namespace MobilKredit.Tests
 	/// </summary>
 	public class SavedLoginsAndAboutTests : AppTests
 	{
-		/// <summary>Opens a page of the menu on the provider list.</summary>
+		/// <summary>Opens a page of the menu (the first toolbar item) on the provider list or LoginPage.</summary>
 		private string OpenFromMenu(string entry)
 		{
 			Phone.WaitFor("Demo canteens");
@@ -16,36 +16,42 @@ namespace MobilKredit.Tests
 		}
 
 		[Fact]
-		public void ALoginSavedForAProviderIsOfferedOnLoginAndCanBeDeleted()
+		public void ALoginSavedForAProviderLogsInOnLoginPageAndCanBeDeleted()
 		{
+			Phone.WaitFor("Demo canteens");
+			Tap("Demo canteens");
+			Answer("Complete");
+			Tap("Next");
 			// The saved-logins entry of the menu shows the neutral text of its resource.
 			OpenFromMenu("Variable symbol:");
 			Tap("Catering");
 			Tap("Demo canteens");
-			Phone.Do("type 2 novak");
+			Type("(User)", "novak");
 			Assert.Contains("== alert: Information ==", Tap("Remember login"));
 			Answer("Cancel");
 
-			Phone.Do("type 3 heslo");
+			Type("(Password)", "heslo");
 			var saved = Tap("Remember login");
 			Assert.Contains("novak | Demo canteens", saved);
 			Assert.Contains("entry: (User)", saved);
 
-			Phone.Do("type 2 NOVAK");
-			Phone.Do("type 3 other");
+			Type("(User)", "NOVAK");
+			Type("(Password)", "other");
 			Assert.Contains("User is saved", Tap("Remember login"));
 			Answer("Cancel");
 
-			Assert.Contains("== alert: User: novak ==", Tap("novak | Demo canteens"));
-			var deleted = Answer("Ok");
-			Assert.DoesNotContain("novak | Demo canteens", deleted);
-			Assert.DoesNotContain("novak | Demo canteens", OpenFromMenuAfterRestart());
-		}
+			Phone.Do("back");
+			Tap("Select user");
+			Tap("novak");
+			Assert.Contains("Jan Novák", Tap("Main canteen"));
 
-		private string OpenFromMenuAfterRestart()
-		{
 			Restart();
-			return OpenFromMenu("Variable symbol:");
+			OpenFromMenu("Variable symbol:");
+			Assert.Contains("== alert: User: novak ==", Tap("novak | Demo canteens"));
+			Assert.DoesNotContain("novak | Demo canteens", Answer("Ok"));
+			var login = Phone.Do("back");
+			Assert.Contains("== Login ==", login);
+			Assert.DoesNotContain("Select user", login);
 		}
 
 		[Fact]

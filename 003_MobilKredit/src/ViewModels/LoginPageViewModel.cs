@@ -429,10 +429,13 @@ namespace MobilKredit.ViewModels
 
         /// <summary>
         /// Takes the choice made in the pop-ups this page opens: a page from the menu, or a saved
-        /// login that fills the fields.
+        /// login that fills the fields. Coming back, the saved logins are read again: they may
+        /// have been changed on LoginManagePage.
         /// </summary>
         public async void OnNavigatedTo(INavigationParameters parameters)
         {
+            if (parameters.GetNavigationMode() == NavigationMode.Back && GlobalInfo.Operator != null)
+                SavedUsers = new ObservableCollection<SaveUsers>(await _secureStorage.GetSaveUsers(GlobalInfo.Operator.Key));
             if (parameters.GetNavigationMode() != NavigationMode.Back || !parameters.ContainsKey("ReturnValue"))
                 return;
 
