@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
@@ -25,7 +26,8 @@ namespace OrderingServer
 
 		/// <summary>
 		/// Builds the server from command-line arguments (--urls, default DefaultUrl), seeds it from
-		/// seed.json beside the assembly and starts it; app.Urls gives the address it listens on.
+		/// seed.json beside the assembly and starts it; app.Urls gives the address it listens on, and
+		/// app.Services the Store it keeps (an in-process test reads what the client sent there).
 		/// </summary>
 		public static async Task<WebApplication> StartAsync(params string[] args)
 		{
@@ -33,8 +35,10 @@ namespace OrderingServer
 			if (builder.Configuration["urls"] == null)
 				builder.WebHost.UseUrls(DefaultUrl);
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
+			var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+			builder.Services.AddSingleton(store);
 			var app = builder.Build();
-			var api = new Api(Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json")));
+			var api = new Api(store);
 
 			// The client sends some paths with a doubled slash; routing comes after the repair.
 			app.Use((c, next) =>

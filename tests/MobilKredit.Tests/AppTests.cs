@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using DeviceStandIn;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using OrderingServer;
 using Xunit;
 
@@ -20,6 +21,9 @@ namespace MobilKredit.Tests
 		private string _data;
 
 		protected Phone Phone { get; private set; }
+
+		/// <summary>The server's state: what the app sent it.</summary>
+		protected Store Store => _server.Services.GetRequiredService<Store>();
 
 		public async Task InitializeAsync()
 		{

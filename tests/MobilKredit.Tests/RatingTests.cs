@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace MobilKredit.Tests
+{
+	/// <summary>Answering a campaign's questions on the Rating tab (J20).</summary>
+	public class RatingTests : AppTests
+	{
+		[Fact]
+		public void AnAnswerChosenAndSentIsStoredOnTheServerAndTheQuestionLeavesTheList()
+		{
+			Phone.WaitFor("Demo canteens");
+			Tap("Demo canteens");
+			Answer("Complete");
+			Tap("Next");
+			Type("(User)", "dvorak");
+			Type("(Password)", "heslo3");
+			Tap("] Login");
+			var answers = Store.Tenants["demo"].Users.Single(u => u.Login == "dvorak").Answers;
+
+			Phone.Do("tab " + Phone.Find("tab: Rating"));
+			var question = Phone.Find("How did you like your lunch?");
+			Tap("How did you like your lunch?");
+			var screen = Tap("] Rate now");
+			Assert.Contains("Select rating", screen);
+			Assert.Empty(answers);
+			Answer("Cancel");
+
+			// The fourth of the five stars.
+			Phone.Do($"tap {question + 4}");
+			Assert.Contains("Thank you for your rating", Tap("] Rate now"));
+			screen = Answer("Cancel");
+			Assert.DoesNotContain("How did you like your lunch?", screen);
+			Assert.Equal(new Dictionary<int, int> { [1] = 4 }, answers);
+
+			question = Phone.Find("How was the portion size?");
+			Tap("How was the portion size?");
+			// Too small, Just right, Too big.
+			Phone.Do($"tap {question + 2}");
+			Tap("] Rate now");
+			Assert.Contains("No rating", Answer("Cancel"));
+			Assert.Equal(new Dictionary<int, int> { [1] = 4, [2] = 2 }, answers);
+		}
+	}
+}
