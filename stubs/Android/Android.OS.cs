@@ -39,7 +39,6 @@ namespace Android.OS
 		private readonly BlockingCollection<(Action Work, bool Counted)> _queue = new BlockingCollection<(Action, bool)>();
 		private readonly Thread _thread;
 		private int _pending;
-		private long _runs;
 
 		public Looper(CultureInfo culture)
 		{
@@ -54,9 +53,6 @@ namespace Android.OS
 
 		/// <summary>No counted work is queued or running.</summary>
 		public bool IsIdle => Volatile.Read(ref _pending) == 0;
-
-		/// <summary>How many counted work items have run; it changes whenever the app did something.</summary>
-		public long Runs => Interlocked.Read(ref _runs);
 
 		public Exception Crash { get; private set; }
 
@@ -111,10 +107,7 @@ namespace Android.OS
 				{
 					work();
 					if (counted)
-					{
 						ranCounted = true;
-						Interlocked.Increment(ref _runs);
-					}
 					if (ranCounted && _queue.Count == 0)
 					{
 						ranCounted = false;

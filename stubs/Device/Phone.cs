@@ -147,13 +147,14 @@ namespace DeviceStandIn
 
 		/// <summary>
 		/// Waits until nothing is queued on the main thread, no request is on the way and the screen
-		/// has stayed the same for a while; returns the screen.
+		/// has stayed the same for a while; returns the screen. Work that the app keeps handing to
+		/// the main thread without changing what it shows, such as the steps of an endless
+		/// animation, does not keep it from settling.
 		/// </summary>
 		public string WaitIdle(TimeSpan? timeout = null)
 		{
 			var end = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(30));
 			string last = null;
-			long runs = -1;
 			int quiet = 0;
 			while (DateTime.UtcNow < end)
 			{
@@ -164,9 +165,8 @@ namespace DeviceStandIn
 					continue;
 				}
 				var text = Screen;
-				quiet = text == last && runs == Looper.Runs ? quiet + 1 : 0;
+				quiet = text == last ? quiet + 1 : 0;
 				last = text;
-				runs = Looper.Runs;
 				if (quiet >= 10)
 					return text;
 			}

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Android.App;
 using Rg.Plugins.Popup.Services;
@@ -91,12 +92,12 @@ namespace DeviceStandIn
 
 		private void Walk(Element element, int indent)
 		{
-			if (element is VisualElement visual && !visual.IsVisible)
+			if (Hidden(element))
 				return;
 			var tap = Tapper(element);
 			if (tap != null)
 			{
-				Add(indent, Collapse(element) ?? "", new Target("tap", tap));
+				Add(indent, Collapse(element, paint: true) ?? "", new Target("tap", tap));
 				Inputs(element, indent + 2, skip: element);
 				return;
 			}
@@ -151,7 +152,7 @@ namespace DeviceStandIn
 			foreach (var row in Platform.Rows(collection))
 			{
 				var content = row.Content is ViewCell cell ? cell.View : row.Content as Element;
-				if (content is VisualElement visual && !visual.IsVisible)
+				if (Hidden(content))
 					continue;
 				string text = content == null ? row.Content?.ToString() : Collapse(content) ?? "";
 				if (row.Kind == RowKind.Header || row.Kind == RowKind.Footer)
@@ -185,7 +186,7 @@ namespace DeviceStandIn
 		/// <summary>The numbered things inside a line that shows a whole view (a tappable view or a row).</summary>
 		private void Inputs(Element element, int indent, Element skip)
 		{
-			if (element is VisualElement visual && !visual.IsVisible)
+			if (Hidden(element))
 				return;
 			if (element != skip && (Tapper(element) != null || element is InputView || element is Switch || element is CheckBox || element is Picker || element is DatePicker || element is ItemsView || element is ListView))
 			{
@@ -207,13 +208,19 @@ namespace DeviceStandIn
 			return gesture == null ? null : () => gesture.SendTapped((View)element);
 		}
 
-		/// <summary>The visible texts of a view and the views under it, joined with " | ".</summary>
-		private static string Collapse(object element)
+		/// <summary>Not seen: not visible, or wholly transparent.</summary>
+		private static bool Hidden(Element element) => element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0);
+
+		/// <summary>
+		/// The visible texts of a view and the views under it, joined with " | "; with paint, also
+		/// the colour of an empty painted view (a box, or a layout with nothing in it) as "(red)".
+		/// </summary>
+		private static string Collapse(object element, bool paint = false)
 		{
 			var texts = new List<string>();
 			void Collect(Element e)
 			{
-				if (e is VisualElement v && !v.IsVisible)
+				if (Hidden(e))
 					return;
 				string text = e switch
 				{
@@ -221,6 +228,8 @@ namespace DeviceStandIn
 					Button button => button.Text,
 					Entry entry => entry.Text,
 					ImageButton image => image.Source is FileImageSource file ? file.File : null,
+					BoxView box when paint => ColorName(box.Color == Color.Default ? box.BackgroundColor : box.Color),
+					Layout layout when paint && ((IElementController)layout).LogicalChildren.Count == 0 => ColorName(layout.BackgroundColor),
 					_ => null,
 				};
 				if (!string.IsNullOrWhiteSpace(text))
@@ -235,6 +244,16 @@ namespace DeviceStandIn
 			else
 				return element?.ToString();
 			return texts.Count == 0 ? null : string.Join(" | ", texts);
+		}
+
+		/// <summary>"(red)" for a named colour, else its hex value; null for none.</summary>
+		private static string ColorName(Color color)
+		{
+			if (color == Color.Default || color.A <= 0)
+				return null;
+			var named = typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
+				.FirstOrDefault(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == color);
+			return "(" + (named?.Name.ToLowerInvariant() ?? color.ToHex()) + ")";
 		}
 
 		private static string LabelText(Label label)
