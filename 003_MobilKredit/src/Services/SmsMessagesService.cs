@@ -82,6 +82,8 @@ namespace MobilKredit.Services
                         await Task.Delay(100);
                     }
                 }
+                // The sign goes once the pulse stops.
+                await Device.InvokeOnMainThreadAsync(() => FadedOpacity = 0);
 
             });
         }
@@ -107,13 +109,14 @@ namespace MobilKredit.Services
         }
 
         /// <summary>
-        /// Starts the pulse only when the server reports unread messages. Nothing here stops it.
+        /// Starts the pulse only when the server reports unread messages, and returns without
+        /// waiting for it to end, so a tab's refresh ends. Nothing here stops it.
         /// </summary>
         public async Task IsUnreadSmsMessagesAnimation(CancellationToken token)
         {
             if (await IsUnreadSmsMessages(token))
             {
-                await IndicateSmsMessages();
+                _ = IndicateSmsMessages();
             }
         }
 

@@ -118,13 +118,14 @@ namespace MobilKredit.Views
                 FormattedText = new FormattedString { Spans = { balanceSpan, currencySpan } }
             };
 
-            var userBar = new StackLayout
+            // The unread-messages sign is a red layer under the texts, as on the other tabs.
+            var fadeOverlay = new Grid { BackgroundColor = Color.Red, Margin = new Thickness(-10) };
+            fadeOverlay.SetBinding(VisualElement.OpacityProperty, "SmsMessagesService.FadedOpacity");
+            var userBar = new Grid
             {
-                Orientation = StackOrientation.Horizontal,
                 Padding = new Thickness(10),
-                Children = { userNameLabel, balanceLabel }
+                Children = { fadeOverlay, userNameLabel, balanceLabel }
             };
-            userBar.SetBinding(VisualElement.OpacityProperty, "SmsMessagesService.FadedOpacity");
             var selectUserTap = new TapGestureRecognizer();
             selectUserTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(MenuPageViewModel.SelectUserCommand));
             userBar.GestureRecognizers.Add(selectUserTap);
