@@ -172,6 +172,7 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<ReceiptsDetailPage, ReceiptsDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<AccommodationReceivablesDetailPage, AccommodationReceivablesDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<UserInfoPage, UserInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<SmsMessageDetailPage, SmsMessageDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
             containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();

@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Logging.Abstractions;
+using MobilKredit.Models;
+using MobilKredit.Services;
+using Prism;
+using Prism.Ioc;
+using Symenex.Common.Utils;
+using Xunit;
+
+namespace MobilKredit.Tests
+{
+	/// <summary>
+	/// The balance on the tabs' user bar and the user's information (J15); the messages, their
+	/// unread sign and reading one (J16).
+	/// </summary>
+	public class UserInfoTests : AppTests
+	{
+		/// <summary>
+		/// Logs novak (one unread message) in on the demo provider, with the "show messages after
+		/// start" setting stored as the app stores it; returns the screen after the login.
+		/// </summary>
+		private string LogIn(bool showMessagesAfterStartup)
+		{
+			var storage = new SecureStorage(NullLogger<SecureStorage>.Instance);
+			storage.SetOperator(new InstallationInfo { Key = "demo", Name = "demo", ServerUrl = "https://ordering-server.example/ordering.svc/demo" }).Wait();
+			storage.SetShowMessagesAfterStartup(showMessagesAfterStartup);
+			Restart();
+			Type("(User)", "novak");
+			Type("(Password)", "heslo");
+			var screen = Tap("] Login");
+			return screen.Contains("Main canteen") ? Tap("Main canteen") : screen;
+		}
+
+		private string OpenTab(string title) => Phone.Do("tab " + Phone.Find("tab: " + title));
+
+		/// <summary>The sign ends with the pulse it is in; waits for it to go.</summary>
+		private string WaitUntilGone(string text)
+		{
+			var end = DateTime.UtcNow.AddSeconds(10);
+			string screen;
+			while ((screen = Phone.Do("show")).Contains(text) && DateTime.UtcNow < end)
+			{
+			}
+			return screen;
+		}
+
+		[Fact]
+		public void TheUserBarShowsTheBalanceAndOpensTheUsersInformation()
+		{
+			LogIn(false);
+			var screen = OpenTab("History");
+			var bar = screen.Split('\n').Single(l => l.Contains("Jan Novák"));
+			var balance = bar.Split(" | ")[^2];
+
+			screen = Tap("Jan Novák");
+			Assert.Contains("== User information ==", screen);
+			Assert.Contains("User | Jan Novák", screen);
+			Assert.Contains($"Balance | {balance} Kč", screen);
+			Assert.Contains("Balance after operation (CZK) | ", screen);
+			Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("Voucher count:")));
+		}
+
+		[Fact]
+		public async Task UnreadMessagesShowTheSignUntilTheMessageIsRead()
+		{
+			// Shown after the login, as the setting asks.
+			var screen = LogIn(true);
+			Assert.Contains("== User information ==", screen);
+			Phone.Do("back");
+
+			// The tab's refresh ends while the sign pulses: its orders open again.
+			OpenTab("Meal order");
+			Assert.Contains("(red) | Jan Novák", Phone.WaitFor("(red) | Jan Novák"));
+			Assert.Contains("== Order information ==", Tap("| Lunch"));
+			Phone.Do("back");
+
+			screen = Tap("Jan Novák");
+			Assert.Contains(FontAwesomeIcons.CloseMail + " | Main canteen | Your credit", screen);
+			screen = Phone.Do("pick " + Phone.Find("Your credit"));
+			Assert.Contains("== Message from catering ==", screen);
+			Assert.Contains("Main canteen", screen);
+			Assert.Contains("Your credit is running low, please top up.", screen);
+
+			screen = Phone.Do("back");
+			Assert.Contains(FontAwesomeIcons.OpenMail + " | Main canteen | Your credit", screen);
+
+			// Opening a message read long ago leaves its read date as it is.
+			var messages = ((PrismApplicationBase)Xamarin.Forms.Application.Current).Container.Resolve<SmsMessagesService>();
+			async Task<DateTime?> ReadDate() => (await messages.GetAllSmsMessagesAsync(default)).Single(m => m.Text.StartsWith("The canteen")).ReadDate;
+			var readDate = await ReadDate();
+			Assert.Contains("The canteen is closed on the national holiday.", Phone.Do("pick " + Phone.Find("The canteen")));
+			screen = Phone.Do("back");
+			Assert.Contains(FontAwesomeIcons.OpenMail + " | Main canteen | The canteen", screen);
+			Assert.Equal(readDate, await ReadDate());
+
+			Phone.Do("back");
+			OpenTab("History");
+			screen = WaitUntilGone("(red)");
+			Assert.Contains("Jan Novák", screen);
+			Assert.DoesNotContain("(red)", screen);
+		}
+	}
+}
