@@ -1,11 +1,8 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Microsoft.Extensions.Logging.Abstractions;
 using MobilKredit.Models;
 using MobilKredit.Services;
-using Prism;
-using Prism.Ioc;
 using Symenex.Common.Utils;
 using Xunit;
 
@@ -63,7 +60,7 @@ namespace MobilKredit.Tests
 		}
 
 		[Fact]
-		public async Task UnreadMessagesShowTheSignUntilTheMessageIsRead()
+		public void UnreadMessagesShowTheSignUntilTheMessageIsRead()
 		{
 			// Shown after the login, as the setting asks.
 			var screen = LogIn(true);
@@ -87,13 +84,12 @@ namespace MobilKredit.Tests
 			Assert.Contains(FontAwesomeIcons.OpenMail + " | Main canteen | Your credit", screen);
 
 			// Opening a message read long ago leaves its read date as it is.
-			var messages = ((PrismApplicationBase)Xamarin.Forms.Application.Current).Container.Resolve<SmsMessagesService>();
-			async Task<DateTime?> ReadDate() => (await messages.GetAllSmsMessagesAsync(default)).Single(m => m.Text.StartsWith("The canteen")).ReadDate;
-			var readDate = await ReadDate();
+			var message = Store.Tenants["demo"].Users.Single(u => u.Login == "novak").Sms.Single(m => m.Text.StartsWith("The canteen"));
+			var readDate = message.ReadDate;
 			Assert.Contains("The canteen is closed on the national holiday.", Phone.Do("pick " + Phone.Find("The canteen")));
 			screen = Phone.Do("back");
 			Assert.Contains(FontAwesomeIcons.OpenMail + " | Main canteen | The canteen", screen);
-			Assert.Equal(readDate, await ReadDate());
+			Assert.Equal(readDate, message.ReadDate);
 
 			Phone.Do("back");
 			OpenTab("History");
