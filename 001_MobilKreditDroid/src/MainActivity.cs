@@ -1,6 +1,7 @@
 using System.Linq;
 using Android.App;
 using Android.OS;
+using IdentityModel.OidcClient.Browser;
 using MobilKredit.Dependencies;
 using MobilKredit.Droid.Dependencies;
 using MobilKredit.Droid.Services;
@@ -37,6 +38,7 @@ namespace MobilKredit.Droid
             DependencyService.Register<IMessage, Message>();
             DependencyService.Register<IHttpClientHandlerFactory, HttpClientFactory>();
             DependencyService.Register<INativeServices, NativeServices>();
+            DependencyService.Register<IBrowser, WebAuthenticatorBrowser>();
             DependencyService.Get<ISpecApplication>().Initialize(ApiKey, this);
 
             LoadApplication(new App());

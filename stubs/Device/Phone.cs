@@ -21,7 +21,7 @@ namespace DeviceStandIn
 	/// </summary>
 	public sealed class Phone : IDisposable
 	{
-		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080";
+		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080;id.identity-provider.example=127.0.0.1:5080";
 
 		private static int _requests;
 		private readonly ConcurrentQueue<string> _toasts = new ConcurrentQueue<string>();
@@ -35,7 +35,11 @@ namespace DeviceStandIn
 					listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
 					{
 						if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+						{
+							// A plain HttpClient (the phone's default handler) goes out through the device's network too.
+							Xamarin.Android.Net.AndroidClientHandler.Route((System.Net.Http.HttpRequestMessage)e.Value.GetType().GetProperty("Request").GetValue(e.Value));
 							Interlocked.Increment(ref _requests);
+						}
 						else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
 							Interlocked.Decrement(ref _requests);
 					}));

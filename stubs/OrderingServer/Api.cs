@@ -34,7 +34,7 @@ namespace OrderingServer
 		public DateTime LastSeen;
 	}
 
-	public class Api
+	public partial class Api
 	{
 		private const int SessionIdleMinutes = 30;
 		private readonly Store _store;
@@ -213,7 +213,7 @@ namespace OrderingServer
 
 			var type = (int?)t.Settings["AuthorizationType"] ?? 0;
 			var found = card == null
-				? t.Users.FirstOrDefault(u => string.Equals(u.Login, user, StringComparison.OrdinalIgnoreCase) && u.Password == password)
+				? t.Users.FirstOrDefault(u => string.Equals(u.Login, user, StringComparison.OrdinalIgnoreCase) && (u.Password == password || TokenUser(t, password) == u))
 				: new[] { 0, 2, 3, 4, 6, 8 }.Contains(type) ? t.Users.FirstOrDefault(u => u.Cards.Contains(card.Trim())) : null;
 			if (found == null)
 				throw Bad(1, card == null ? "Wrong user name or password" : "Unknown card or card login not allowed");

@@ -1,4 +1,4 @@
-// Stands in for the host of the configuration and ordering servers: one loopback listener for both.
+// Stands in for the host of the configuration and ordering servers and the sign-in service: one loopback listener for all.
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -50,6 +50,8 @@ namespace OrderingServer
 			app.Map("/config.svc/{**path}", (HttpContext c) => api.Run(c, () => api.Config(c, c.GetRouteValue("path") as string)));
 			app.Map("/ordering.svc/{installation}/{**path}", (HttpContext c) =>
 				api.Run(c, () => api.Ordering(c, (string)c.GetRouteValue("installation"), c.GetRouteValue("path") as string)));
+			app.Map("/oidc/{installation}/{**path}", (HttpContext c) =>
+				api.Run(c, () => api.SignIn(c, (string)c.GetRouteValue("installation"), c.GetRouteValue("path") as string)));
 			await app.StartAsync();
 			return app;
 		}

@@ -198,6 +198,8 @@ namespace OrderingServer
 		public string Version;
 		public JsonObject Settings;
 		public JsonNode Oidc, Pictograms, GdprTexts;
+		/// <summary>The user the provider's sign-in service (Oidc) has signed in.</summary>
+		public string OidcUser;
 		public int GdprExpirationMonths;
 		public List<Canteen> Canteens = new();
 		public List<Meal> Menu = new();

@@ -29,7 +29,7 @@ namespace MobilKredit.Tests
 		{
 			_server = await Server.StartAsync("--urls", "http://127.0.0.1:0");
 			var address = new Uri(_server.Urls.First()).Authority;
-			Environment.SetEnvironmentVariable("DEVICE_HOSTS", $"configservice.example={address};ordering-server.example={address}");
+			Environment.SetEnvironmentVariable("DEVICE_HOSTS", $"configservice.example={address};ordering-server.example={address};id.identity-provider.example={address}");
 			_data = Directory.CreateTempSubdirectory("device-data-").FullName;
 			Environment.SetEnvironmentVariable("DEVICE_DATA", _data);
 			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);

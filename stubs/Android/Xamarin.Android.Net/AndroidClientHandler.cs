@@ -20,19 +20,33 @@ namespace Xamarin.Android.Net
 		protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
 		{
 			var uri = request.RequestUri;
-			var address = Resolve(uri.Host) ?? throw new HttpRequestException(
-				$"No such host is known ({uri.Host}:{uri.Port})", new SocketException((int)SocketError.HostNotFound));
+			if (Resolve(uri.Host) == null)
+				throw new HttpRequestException($"No such host is known ({uri.Host}:{uri.Port})", new SocketException((int)SocketError.HostNotFound));
 			if (uri.Scheme == Uri.UriSchemeHttps)
 			{
 				// The peer of the loopback hop is the host name asked for; a subclass's verifier checks it.
 				var verifier = GetSSLHostnameVerifier(null);
 				if (verifier != null && !verifier.Verify(uri.Host, new PeerSession(uri.Host)))
 					throw new HttpRequestException("The SSL connection could not be established");
-				request.Headers.Add("X-Forwarded-Proto", "https");
 			}
+			Route(request);
+			return base.SendAsync(request, cancellationToken);
+		}
+
+		/// <summary>
+		/// Points a request for a listed host at its address; the device routes the requests of plain
+		/// HttpClients (the phone's default handler) the same way.
+		/// </summary>
+		public static void Route(HttpRequestMessage request)
+		{
+			var uri = request.RequestUri;
+			var address = Resolve(uri.Host);
+			if (address == null)
+				return;
+			if (uri.Scheme == Uri.UriSchemeHttps)
+				request.Headers.Add("X-Forwarded-Proto", "https");
 			request.Headers.Host = uri.Authority;
 			request.RequestUri = new Uri("http://" + address + uri.PathAndQuery);
-			return base.SendAsync(request, cancellationToken);
 		}
 
 		protected virtual IHostnameVerifier GetSSLHostnameVerifier(HttpsURLConnection connection) => null;

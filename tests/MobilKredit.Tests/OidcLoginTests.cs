@@ -1,0 +1,31 @@
+using Xunit;
+
+namespace MobilKredit.Tests
+{
+	/// <summary>
+	/// Logging in through the provider's sign-in service (J6): the device's browser follows it to the
+	/// app's callback address.
+	/// </summary>
+	public class OidcLoginTests : AppTests
+	{
+		[Fact]
+		public void ACancelledSignInStaysOnLoginPageAndASignedInUserReachesTheMainPage()
+		{
+			Phone.WaitFor("North school canteen");
+			Tap("North school canteen");
+			Answer("Complete");
+			Tap("Next");
+
+			// No one signs in: the sign-in page leads nowhere and the user closes the browser.
+			Store.Tenants["north"].OidcUser = null;
+			var screen = Tap("Campus");
+			Assert.Contains("== Login ==", screen);
+			Assert.DoesNotContain("toast:", screen);
+
+			Store.Tenants["north"].OidcUser = "kral";
+			screen = Tap("Campus");
+			Assert.Contains("tab: Menu *", screen);
+			Assert.Contains("Tomáš Král", screen);
+		}
+	}
+}
