@@ -21,7 +21,7 @@ namespace DeviceStandIn
 	/// </summary>
 	public sealed class Phone : IDisposable
 	{
-		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080";
+		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080;id.identity-provider.example=127.0.0.1:5080";
 
 		private static int _requests;
 		private readonly ConcurrentQueue<string> _toasts = new ConcurrentQueue<string>();
@@ -35,7 +35,11 @@ namespace DeviceStandIn
 					listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
 					{
 						if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+						{
+							// A plain HttpClient (the phone's default handler) goes out through the device's network too.
+							Xamarin.Android.Net.AndroidClientHandler.Route((System.Net.Http.HttpRequestMessage)e.Value.GetType().GetProperty("Request").GetValue(e.Value));
 							Interlocked.Increment(ref _requests);
+						}
 						else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
 							Interlocked.Decrement(ref _requests);
 					}));
@@ -157,13 +161,14 @@ namespace DeviceStandIn
 
 		/// <summary>
 		/// Waits until nothing is queued on the main thread, no request is on the way and the screen
-		/// has stayed the same for a while; returns the screen.
+		/// has stayed the same for a while; returns the screen. Work that the app keeps handing to
+		/// the main thread without changing what it shows, such as the steps of an endless
+		/// animation, does not keep it from settling.
 		/// </summary>
 		public string WaitIdle(TimeSpan? timeout = null)
 		{
 			var end = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(30));
 			string last = null;
-			long runs = -1;
 			int quiet = 0;
 			while (DateTime.UtcNow < end)
 			{
@@ -174,9 +179,8 @@ namespace DeviceStandIn
 					continue;
 				}
 				var text = Screen;
-				quiet = text == last && runs == Looper.Runs ? quiet + 1 : 0;
+				quiet = text == last ? quiet + 1 : 0;
 				last = text;
-				runs = Looper.Runs;
 				if (quiet >= 10)
 					return text;
 			}

@@ -82,7 +82,7 @@ namespace MobilKredit.Tests
 			var themes = Phone.Do("tap " + Number(strip));
 			var rows = ThemeRows(themes);
 			Assert.Equal(3, rows.Length);
-			Assert.EndsWith("#008000", rows[0]);
+			Assert.EndsWith("(green)", rows[0]);
 
 			Assert.Equal(themes, Phone.Do("tap " + Number(rows[0])));
 
@@ -90,7 +90,7 @@ namespace MobilKredit.Tests
 			LogIn();
 			Tap("toolbar: Settings");
 			Assert.NotEqual(strip, ThemeStrip());
-			Assert.EndsWith("#008000", ThemeRows(Phone.Do("tap " + Number(ThemeStrip())))[2]);
+			Assert.EndsWith("(green)", ThemeRows(Phone.Do("tap " + Number(ThemeStrip())))[2]);
 		}
 
 		[Fact]
