@@ -28,9 +28,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AUserInAccommodationSeesTheReceivablesBetweenTheDatesAndOpensOne()
 		{
-			var novak = DemoUser("novak");
-			novak.Sms.ForEach(m => m.ReadDate = DateTime.Now);
-			novak.Receivables.Single(r => r.Id == 12).AmountRemaining = 0;
+			DemoUser("novak").Receivables.Single(r => r.Id == 12).AmountRemaining = 0;
 
 			var screen = OpenReceivables("novak", "heslo");
 			var due = DateTime.Today.AddDays(2).ToString("d.MM.yyyy");
