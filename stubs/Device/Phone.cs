@@ -25,6 +25,7 @@ namespace DeviceStandIn
 
 		private static int _requests;
 		private readonly ConcurrentQueue<string> _toasts = new ConcurrentQueue<string>();
+		private readonly ConcurrentQueue<string> _browser = new ConcurrentQueue<string>();
 
 		static Phone()
 		{
@@ -47,6 +48,7 @@ namespace DeviceStandIn
 			foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
 				PopupNavigation.Instance.RemovePageAsync(popup);
 			ActivityHost.ToastShown += _toasts.Enqueue;
+			Xamarin.Essentials.Launcher.Opened += Browse;
 			ActivityHost.Launch(app, CultureInfo.GetCultureInfo(Environment.GetEnvironmentVariable("DEVICE_LOCALE") ?? "en-US"));
 		}
 
@@ -70,6 +72,7 @@ namespace DeviceStandIn
 			var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			Toasts.AddRange(_toasts);
 			_toasts.Clear();
+			_browser.Clear();
 			if (words.Length == 0 || words[0] == "show")
 				return WaitIdle();
 			if (words[0] == "back")
@@ -136,6 +139,7 @@ namespace DeviceStandIn
 			CheckCrash();
 			var screen = Looper.Invoke(() => DeviceStandIn.Screen.Read(ActivityHost.Activities.OfType<FormsAppCompatActivity>().LastOrDefault()), background: true);
 			screen.AddToasts(_toasts);
+			screen.AddToasts(_browser, "browser");
 			return screen;
 		}
 
@@ -197,9 +201,13 @@ namespace DeviceStandIn
 			return int.Parse(number.Substring(1, number.IndexOf(']') - 1));
 		}
 
+		/// <summary>An address the app opens goes to the phone's browser; the screen shows it until the next command.</summary>
+		private void Browse(Uri uri) => _browser.Enqueue(uri.ToString());
+
 		public void Dispose()
 		{
 			ActivityHost.ToastShown -= _toasts.Enqueue;
+			Xamarin.Essentials.Launcher.Opened -= Browse;
 			if (Looper.Crash == null)
 				Looper.Invoke(() =>
 				{

@@ -105,6 +105,9 @@ namespace DeviceStandIn
 				case Label label:
 					Plain(LabelText(label), indent);
 					return;
+				case Image image:
+					Plain(ImageText(image), indent);
+					return;
 				case Entry entry:
 					Add(indent, "entry: " + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text),
 						new Target("entry", null, text => entry.Text = text));
@@ -168,7 +171,7 @@ namespace DeviceStandIn
 				else
 				{
 					var tap = content == null ? null : Tapper(content);
-					if (collection is ListView list)
+					if (collection is ListView list && tap == null)
 						tap = () => list.NotifyRowTapped(Math.Max(row.Group, 0), row.Index, (Cell)row.Content);
 					else if (tap == null && collection is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
 						tap = () => selectable.SelectedItem = row.Item;
@@ -220,6 +223,7 @@ namespace DeviceStandIn
 					Label label => LabelText(label),
 					Button button => button.Text,
 					Entry entry => entry.Text,
+					Image image => ImageText(image),
 					ImageButton image => image.Source is FileImageSource file ? file.File : null,
 					_ => null,
 				};
@@ -236,6 +240,9 @@ namespace DeviceStandIn
 				return element?.ToString();
 			return texts.Count == 0 ? null : string.Join(" | ", texts);
 		}
+
+		/// <summary>A picture shows as "(image)", a font glyph as "(icon)"; an image with no source shows nothing.</summary>
+		private static string ImageText(Image image) => image.Source == null ? null : image.Source is FontImageSource ? "(icon)" : "(image)";
 
 		private static string LabelText(Label label)
 			=> label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
@@ -259,10 +266,10 @@ namespace DeviceStandIn
 			_lines.Add($"{new string(' ', indent)}[{Targets.Count}] {text}");
 		}
 
-		public void AddToasts(IEnumerable<string> toasts)
+		public void AddToasts(IEnumerable<string> toasts, string kind = "toast")
 		{
 			foreach (var toast in toasts)
-				_lines.Add("toast: " + toast);
+				_lines.Add(kind + ": " + toast);
 		}
 	}
 }

@@ -79,9 +79,7 @@ namespace MobilKredit.Models
             if (Operator?.Key is null)
                 throw new SessionUserNotLoggedInException(Resources.MobilKredit.OperatorError);
 
-            // string.GetHashCode is not guaranteed stable across runtimes or processes, so a key
-            // stored under one run may not match the next.
-            return (User.Name + Operator.Key).GetHashCode().ToString();
+            return User.Name + Operator.Key;
         }
     }
 }

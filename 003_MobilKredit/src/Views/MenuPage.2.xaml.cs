@@ -27,6 +27,10 @@ namespace MobilKredit.Views
                 HorizontalOptions = LayoutOptions.Center
             };
             dateLabel.SetBinding(Label.TextProperty, nameof(MenuPageViewModel.MenuDate), stringFormat: "{0:d}");
+            // The picker itself is hidden; tapping the date opens it.
+            var dateTap = new TapGestureRecognizer();
+            dateTap.Tapped += (sender, e) => datePicker.Focus();
+            dateLabel.GestureRecognizers.Add(dateTap);
 
             var prevButton = new Button { Text = "<" };
             prevButton.SetBinding(Button.CommandProperty, nameof(MenuPageViewModel.PrevMenuCommand));
@@ -92,7 +96,7 @@ namespace MobilKredit.Views
             loadingLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(MenuPageViewModel.IsBusy));
 
             var informationLabel = new Label { HorizontalOptions = LayoutOptions.Center };
-            informationLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(MenuPageViewModel.IsRetryButtonVisible));
+            informationLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(MenuPageViewModel.InformationText), converter: (IValueConverter)Application.Current.Resources["NotVisibleIfStringIsNullOrWhiteSpaceConverter"]);
             informationLabel.SetBinding(Label.TextProperty, nameof(MenuPageViewModel.InformationText));
             var retryTap = new TapGestureRecognizer();
             retryTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(MenuPageViewModel.RefreshCommand));
@@ -144,6 +148,13 @@ namespace MobilKredit.Views
             root.Children.Add(userBar, 0, 2);
 
             Content = root;
+
+            var filterItem = new ToolbarItem { Text = MobilKredit.Resources.MobilKredit.KindMeal };
+            filterItem.SetBinding(ToolbarItem.CommandProperty, nameof(MenuPageViewModel.FilterByMealKindCommand));
+            var settingsItem = new ToolbarItem { Text = MobilKredit.Resources.MobilKredit.Settings, Order = ToolbarItemOrder.Secondary };
+            settingsItem.SetBinding(ToolbarItem.CommandProperty, nameof(MenuPageViewModel.OpenSettingsCommand));
+            ToolbarItems.Add(filterItem);
+            ToolbarItems.Add(settingsItem);
         }
     }
 }

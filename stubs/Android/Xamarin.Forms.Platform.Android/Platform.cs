@@ -273,6 +273,7 @@ namespace Xamarin.Forms.Platform.Android
 	{
 		private static readonly ConditionalWeakTable<VisualElement, object> _renderers = new ConditionalWeakTable<VisualElement, object>();
 		private static readonly ConditionalWeakTable<ItemsView, List<ItemRow>> _rows = new ConditionalWeakTable<ItemsView, List<ItemRow>>();
+		private static readonly ConditionalWeakTable<IEnumerable, List<object>> _copies = new ConditionalWeakTable<IEnumerable, List<object>>();
 
 		/// <summary>The pages on screen, outermost first: the top modal page or the main page, then each container's current page.</summary>
 		public static List<Page> VisiblePages(Application application)
@@ -310,11 +311,24 @@ namespace Xamarin.Forms.Platform.Android
 				_renderers.Add(visual, (object)renderer ?? visual);
 				renderer?.SetElement(visual);
 				visual.IsPlatformEnabled = true;
+				if (visual is DatePicker picker)
+					picker.FocusChangeRequested += (sender, e) => e.Result = e.Focus && ShowDateDialog((Activity)context, picker);
 			}
 			var children = element is ItemsView || element is ListView ? Rows((View)element).Select(r => r.Content).OfType<Element>() : ((IElementController)element).LogicalChildren;
 			foreach (var child in children.ToList())
 				if (!(child is Page))
 					Render(context, child);
+		}
+
+		/// <summary>The date dialog of a date picker that takes the focus: OK sets the date typed in its field (yyyy-mm-dd).</summary>
+		private static bool ShowDateDialog(Activity owner, DatePicker picker)
+		{
+			new AlertDialog(owner, "Date", null, new[] { "Cancel", "OK" }, (dialog, button) =>
+			{
+				if (button == 1 && DateTime.TryParseExact(dialog.Input, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out var date))
+					picker.Date = date;
+			}, picker.Date.ToString("yyyy-MM-dd")).Show();
+			return true;
 		}
 
 		internal static int ToolbarId(Activity activity)
@@ -353,7 +367,9 @@ namespace Xamarin.Forms.Platform.Android
 			}
 			if (view is StructuredItemsView structured && structured.Header != null)
 				Row(RowKind.Header, structured.Header, structured.HeaderTemplate);
-			var source = view.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+			// A source that is not a list is read once, when it is set, as the platform copies it.
+			var source = view.ItemsSource == null ? new List<object>() : view.ItemsSource is IList
+				? view.ItemsSource.Cast<object>().ToList() : _copies.GetValue(view.ItemsSource, items => items.Cast<object>().ToList());
 			if (view is GroupableItemsView groupable && groupable.IsGrouped)
 			{
 				for (int g = 0; g < source.Count; g++)
