@@ -172,8 +172,11 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<ReceiptsDetailPage, ReceiptsDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<AccommodationReceivablesDetailPage, AccommodationReceivablesDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<UserInfoPage, UserInfoPageViewModel>();
+            containerRegistry.RegisterForNavigation<SmsMessageDetailPage, SmsMessageDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
             containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
+            containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();
+            containerRegistry.RegisterForNavigation<LoginManagePage, LoginManagePageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();
             containerRegistry.RegisterForNavigation<CancelGdprPopUpPage, CancelGdprPopUpPageViewModel>();
             containerRegistry.RegisterDialog<CustomDialog, CustomDialogViewModel>();

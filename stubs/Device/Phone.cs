@@ -21,11 +21,11 @@ namespace DeviceStandIn
 	/// </summary>
 	public sealed class Phone : IDisposable
 	{
-		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080";
+		public const string DefaultHosts = "configservice.example=127.0.0.1:5080;ordering-server.example=127.0.0.1:5080;id.identity-provider.example=127.0.0.1:5080";
 
 		private static int _requests;
 		private readonly ConcurrentQueue<string> _toasts = new ConcurrentQueue<string>();
-		private readonly ConcurrentQueue<string> _browser = new ConcurrentQueue<string>();
+		private readonly ConcurrentQueue<string> _opened = new ConcurrentQueue<string>();
 
 		static Phone()
 		{
@@ -35,7 +35,11 @@ namespace DeviceStandIn
 					listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
 					{
 						if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+						{
+							// A plain HttpClient (the phone's default handler) goes out through the device's network too.
+							Xamarin.Android.Net.AndroidClientHandler.Route((System.Net.Http.HttpRequestMessage)e.Value.GetType().GetProperty("Request").GetValue(e.Value));
 							Interlocked.Increment(ref _requests);
+						}
 						else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
 							Interlocked.Decrement(ref _requests);
 					}));
@@ -48,7 +52,8 @@ namespace DeviceStandIn
 			foreach (var popup in PopupNavigation.Instance.PopupStack.ToList())
 				PopupNavigation.Instance.RemovePageAsync(popup);
 			ActivityHost.ToastShown += _toasts.Enqueue;
-			Xamarin.Essentials.Launcher.Opened += Browse;
+			Xamarin.Essentials.Launcher.Opened += Open;
+			ActivityHost.MailSent += Mail;
 			ActivityHost.Launch(app, CultureInfo.GetCultureInfo(Environment.GetEnvironmentVariable("DEVICE_LOCALE") ?? "en-US"));
 		}
 
@@ -72,7 +77,7 @@ namespace DeviceStandIn
 			var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			Toasts.AddRange(_toasts);
 			_toasts.Clear();
-			_browser.Clear();
+			_opened.Clear();
 			if (words.Length == 0 || words[0] == "show")
 				return WaitIdle();
 			if (words[0] == "back")
@@ -125,6 +130,11 @@ namespace DeviceStandIn
 			throw new ArgumentException("Nothing on the screen can be refreshed.");
 		}
 
+		/// <summary>An address the app opened (the browser takes it) or a mail it sent (the mail app takes it), shown as "opened: ...".</summary>
+		private void Open(Uri uri) => _opened.Enqueue(uri.ToString());
+
+		private void Mail(Android.Content.Intent intent) => _opened.Enqueue(intent.Data);
+
 		/// <summary>Runs the action on the main thread as the app's own work: what it throws ends the app.</summary>
 		private void Run(Action action)
 		{
@@ -139,7 +149,7 @@ namespace DeviceStandIn
 			CheckCrash();
 			var screen = Looper.Invoke(() => DeviceStandIn.Screen.Read(ActivityHost.Activities.OfType<FormsAppCompatActivity>().LastOrDefault()), background: true);
 			screen.AddToasts(_toasts);
-			screen.AddToasts(_browser, "browser");
+			screen.AddToasts(_opened, "opened");
 			return screen;
 		}
 
@@ -151,13 +161,14 @@ namespace DeviceStandIn
 
 		/// <summary>
 		/// Waits until nothing is queued on the main thread, no request is on the way and the screen
-		/// has stayed the same for a while; returns the screen.
+		/// has stayed the same for a while; returns the screen. Work that the app keeps handing to
+		/// the main thread without changing what it shows, such as the steps of an endless
+		/// animation, does not keep it from settling.
 		/// </summary>
 		public string WaitIdle(TimeSpan? timeout = null)
 		{
 			var end = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(30));
 			string last = null;
-			long runs = -1;
 			int quiet = 0;
 			while (DateTime.UtcNow < end)
 			{
@@ -168,9 +179,8 @@ namespace DeviceStandIn
 					continue;
 				}
 				var text = Screen;
-				quiet = text == last && runs == Looper.Runs ? quiet + 1 : 0;
+				quiet = text == last ? quiet + 1 : 0;
 				last = text;
-				runs = Looper.Runs;
 				if (quiet >= 10)
 					return text;
 			}
@@ -201,13 +211,11 @@ namespace DeviceStandIn
 			return int.Parse(number.Substring(1, number.IndexOf(']') - 1));
 		}
 
-		/// <summary>An address the app opens goes to the phone's browser; the screen shows it until the next command.</summary>
-		private void Browse(Uri uri) => _browser.Enqueue(uri.ToString());
-
 		public void Dispose()
 		{
 			ActivityHost.ToastShown -= _toasts.Enqueue;
-			Xamarin.Essentials.Launcher.Opened -= Browse;
+			Xamarin.Essentials.Launcher.Opened -= Open;
+			ActivityHost.MailSent -= Mail;
 			if (Looper.Crash == null)
 				Looper.Invoke(() =>
 				{

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Android.App;
 using Rg.Plugins.Popup.Services;
@@ -32,7 +33,7 @@ namespace DeviceStandIn
 	/// current page) is shown; a numbered line "[N] ..." is something to use. Lines:
 	///   "== Title ==" (a page, "== popup ==", "== alert: Title =="), "[N] toolbar: Text", "[N] tab: Title" ("*" marks the current tab),
 	///   plain text (labels, web pages, rows that cannot be tapped), "[N] Text" (buttons, tappable views, rows),
-	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text".
+	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text", "opened: address".
 	/// </summary>
 	public sealed class Screen
 	{
@@ -91,12 +92,12 @@ namespace DeviceStandIn
 
 		private void Walk(Element element, int indent)
 		{
-			if (element is VisualElement visual && !visual.IsVisible)
+			if (Hidden(element))
 				return;
 			var tap = Tapper(element);
 			if (tap != null)
 			{
-				Add(indent, Collapse(element) ?? "", new Target("tap", tap));
+				Add(indent, Collapse(element, paint: true) ?? "", new Target("tap", tap));
 				Inputs(element, indent + 2, skip: element);
 				return;
 			}
@@ -154,7 +155,7 @@ namespace DeviceStandIn
 			foreach (var row in Platform.Rows(collection))
 			{
 				var content = row.Content is ViewCell cell ? cell.View : row.Content as Element;
-				if (content is VisualElement visual && !visual.IsVisible)
+				if (Hidden(content))
 					continue;
 				string text = content == null ? row.Content?.ToString() : Collapse(content) ?? "";
 				if (row.Kind == RowKind.Header || row.Kind == RowKind.Footer)
@@ -188,7 +189,7 @@ namespace DeviceStandIn
 		/// <summary>The numbered things inside a line that shows a whole view (a tappable view or a row).</summary>
 		private void Inputs(Element element, int indent, Element skip)
 		{
-			if (element is VisualElement visual && !visual.IsVisible)
+			if (Hidden(element))
 				return;
 			if (element != skip && (Tapper(element) != null || element is InputView || element is Switch || element is CheckBox || element is Picker || element is DatePicker || element is ItemsView || element is ListView))
 			{
@@ -210,13 +211,19 @@ namespace DeviceStandIn
 			return gesture == null ? null : () => gesture.SendTapped((View)element);
 		}
 
-		/// <summary>The visible texts of a view and the views under it, joined with " | ".</summary>
-		private static string Collapse(object element)
+		/// <summary>Not seen: not visible, or wholly transparent.</summary>
+		private static bool Hidden(Element element) => element is VisualElement visual && (!visual.IsVisible || visual.Opacity <= 0);
+
+		/// <summary>
+		/// The visible texts of a view and the views under it, joined with " | "; with paint, also
+		/// the colour of an empty painted view (a box, or a layout with nothing in it) as "(red)".
+		/// </summary>
+		private static string Collapse(object element, bool paint = false)
 		{
 			var texts = new List<string>();
 			void Collect(Element e)
 			{
-				if (e is VisualElement v && !v.IsVisible)
+				if (Hidden(e))
 					return;
 				string text = e switch
 				{
@@ -225,6 +232,8 @@ namespace DeviceStandIn
 					Entry entry => entry.Text,
 					Image image => ImageText(image),
 					ImageButton image => image.Source is FileImageSource file ? file.File : null,
+					BoxView box when paint => ColorName(box.Color == Color.Default ? box.BackgroundColor : box.Color),
+					Layout layout when paint && ((IElementController)layout).LogicalChildren.Count == 0 => ColorName(layout.BackgroundColor),
 					_ => null,
 				};
 				if (!string.IsNullOrWhiteSpace(text))
@@ -243,6 +252,16 @@ namespace DeviceStandIn
 
 		/// <summary>A picture shows as "(image)", a font glyph as "(icon)"; an image with no source shows nothing.</summary>
 		private static string ImageText(Image image) => image.Source == null ? null : image.Source is FontImageSource ? "(icon)" : "(image)";
+
+		/// <summary>"(red)" for a named colour, else its hex value; null for none.</summary>
+		private static string ColorName(Color color)
+		{
+			if (color == Color.Default || color.A <= 0)
+				return null;
+			var named = typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
+				.FirstOrDefault(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == color);
+			return "(" + (named?.Name.ToLowerInvariant() ?? color.ToHex()) + ")";
+		}
 
 		private static string LabelText(Label label)
 			=> label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;

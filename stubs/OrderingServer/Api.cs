@@ -34,7 +34,7 @@ namespace OrderingServer
 		public DateTime LastSeen;
 	}
 
-	public class Api
+	public partial class Api
 	{
 		private const int SessionIdleMinutes = 30;
 		private readonly Store _store;
@@ -213,7 +213,7 @@ namespace OrderingServer
 
 			var type = (int?)t.Settings["AuthorizationType"] ?? 0;
 			var found = card == null
-				? t.Users.FirstOrDefault(u => string.Equals(u.Login, user, StringComparison.OrdinalIgnoreCase) && u.Password == password)
+				? t.Users.FirstOrDefault(u => string.Equals(u.Login, user, StringComparison.OrdinalIgnoreCase) && (u.Password == password || TokenUser(t, password) == u))
 				: new[] { 0, 2, 3, 4, 6, 8 }.Contains(type) ? t.Users.FirstOrDefault(u => u.Cards.Contains(card.Trim())) : null;
 			if (found == null)
 				throw Bad(1, card == null ? "Wrong user name or password" : "Unknown card or card login not allowed");
@@ -244,8 +244,13 @@ namespace OrderingServer
 			return t.Orders.Count(o => o.User == u && o.Item.Date >= month && o.Item.Date < month.AddMonths(1));
 		}
 
+		/// <summary>
+		/// The range's entries between a start and an end balance row; a range without entries has no rows.
+		/// </summary>
 		private static IEnumerable<object> History(Tenant t, User u, DateTime start, DateTime end)
 		{
+			if (!u.Ledger.Any(e => e.Date >= start && e.Date <= end))
+				return [];
 			var total = u.Ledger.Where(e => e.Date < start).Sum(e => e.Amount);
 			object Row(int type, DateTime date, DateTime? time, string text, string location, string canteen, decimal amount) => new
 			{

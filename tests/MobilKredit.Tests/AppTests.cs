@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using DeviceStandIn;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using OrderingServer;
 using Xunit;
 
@@ -21,11 +22,14 @@ namespace MobilKredit.Tests
 
 		protected Phone Phone { get; private set; }
 
+		/// <summary>The server's state: what the app sent it.</summary>
+		protected Store Store => _server.Services.GetRequiredService<Store>();
+
 		public async Task InitializeAsync()
 		{
 			_server = await Server.StartAsync("--urls", "http://127.0.0.1:0");
 			var address = new Uri(_server.Urls.First()).Authority;
-			Environment.SetEnvironmentVariable("DEVICE_HOSTS", $"configservice.example={address};ordering-server.example={address}");
+			Environment.SetEnvironmentVariable("DEVICE_HOSTS", $"configservice.example={address};ordering-server.example={address};id.identity-provider.example={address}");
 			_data = Directory.CreateTempSubdirectory("device-data-").FullName;
 			Environment.SetEnvironmentVariable("DEVICE_DATA", _data);
 			Phone = Phone.Start(typeof(Droid.MainActivity).Assembly);

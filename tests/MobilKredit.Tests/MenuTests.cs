@@ -109,7 +109,7 @@ namespace MobilKredit.Tests
 			screen = Tap("] Menu loading");
 			Assert.Contains("== Detail ==", screen);
 			Assert.Contains("Flour | Mill Brno", screen);
-			Assert.Contains("browser: https://farm.example/", Tap("Farm Dolní Lhota"));
+			Assert.Contains("opened: https://farm.example/", Tap("Farm Dolní Lhota"));
 
 			Phone.Do("back");
 			screen = Tap("] Loading photo");
