@@ -106,6 +106,9 @@ namespace DeviceStandIn
 				case Label label:
 					Plain(LabelText(label), indent);
 					return;
+				case Image image:
+					Plain(ImageText(image), indent);
+					return;
 				case Entry entry:
 					Add(indent, "entry: " + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text),
 						new Target("entry", null, text => entry.Text = text));
@@ -169,7 +172,7 @@ namespace DeviceStandIn
 				else
 				{
 					var tap = content == null ? null : Tapper(content);
-					if (collection is ListView list)
+					if (collection is ListView list && tap == null)
 						tap = () => list.NotifyRowTapped(Math.Max(row.Group, 0), row.Index, (Cell)row.Content);
 					else if (tap == null && collection is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
 						tap = () => selectable.SelectedItem = row.Item;
@@ -228,6 +231,7 @@ namespace DeviceStandIn
 					Label label => LabelText(label),
 					Button button => button.Text,
 					Entry entry => entry.Text,
+					Image image => ImageText(image),
 					ImageButton image => image.Source is FileImageSource file ? file.File : null,
 					BoxView box when paint => ColorName(box.Color == Color.Default ? box.BackgroundColor : box.Color),
 					Layout layout when paint && ((IElementController)layout).LogicalChildren.Count == 0 => ColorName(layout.BackgroundColor),
@@ -247,6 +251,9 @@ namespace DeviceStandIn
 				return element?.ToString();
 			return texts.Count == 0 ? null : string.Join(" | ", texts);
 		}
+
+		/// <summary>A picture shows as "(image)", a font glyph as "(icon)"; an image with no source shows nothing.</summary>
+		private static string ImageText(Image image) => image.Source == null ? null : image.Source is FontImageSource ? "(icon)" : "(image)";
 
 		/// <summary>"(red)" for a named colour, else its hex value; null for none.</summary>
 		private static string ColorName(Color color)
