@@ -304,7 +304,8 @@ namespace OrderingServer
 			AddEntry(order.User, 14, order.Item.Date, amount, what + ": " + meal.KindName + " " + meal.AltName, canteen, canteen);
 		}
 
-		public decimal Credit(User user) => user.Ledger.Where(e => e.Date <= Today).Sum(e => e.Amount);
+		// A meal order (type 14) is paid when it is placed; other entries count from their day.
+		public decimal Credit(User user) => user.Ledger.Where(e => e.Date <= Today || e.Type == 14).Sum(e => e.Amount);
 
 		public decimal Disponsible(User user) => user.Ledger.Sum(e => e.Amount);
 

@@ -49,7 +49,7 @@ namespace MobilKredit.Tests
 			Assert.Contains("Vegetable risotto / 350 g", screen);
 			// Both prices, as they differ (VisiblePrices Both), and the pictogram.
 			Assert.Contains("| (image) | 42.00 Kč / 88.00 Kč", screen);
-			Assert.Contains("Jan Novák | 1,337.00 Kč", screen);
+			Assert.Contains("Jan Novák | 1,240.00 Kč", screen);
 			Assert.Contains("toolbar: Kind of meal", screen);
 			Assert.Contains("toolbar: Settings", screen);
 
@@ -134,7 +134,8 @@ namespace MobilKredit.Tests
 			Phone.Do("back");
 			Tap("Pancakes with jam");
 			Assert.Contains("toast: Already ordered", Tap("] Order menu"));
-			Phone.Do("back");
+			// The user bar shows the balance the order lowered.
+			Assert.Contains("Jan Novák | 1,202.00 Kč", Phone.Do("back"));
 			Assert.Equal(before - 38, BalanceAfterOperation());
 		}
 

@@ -21,10 +21,6 @@ namespace MobilKredit.Views
             @this = this;
             ViewModelLocator.SetAutowireViewModel(this, true);
 
-            var settingsItem = new ToolbarItem { Text = MobilKredit.Resources.MobilKredit.Settings, Order = ToolbarItemOrder.Secondary };
-            settingsItem.SetBinding(ToolbarItem.CommandProperty, nameof(MenuPageViewModel.OpenSettingsCommand));
-            ToolbarItems.Add(settingsItem);
-
             var dateLabel = new Label
             {
                 VerticalOptions = LayoutOptions.Center,
