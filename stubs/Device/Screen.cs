@@ -3,10 +3,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Android.App;
 using Rg.Plugins.Popup.Services;
+using Xamarin.Android.Net;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -37,6 +41,7 @@ namespace DeviceStandIn
 	/// </summary>
 	public sealed class Screen
 	{
+		private static readonly ConditionalWeakTable<WebView, Tuple<string, Task<string>>> _pages = new ConditionalWeakTable<WebView, Tuple<string, Task<string>>>();
 		private readonly List<string> _lines = new List<string>();
 
 		public List<Target> Targets { get; } = new List<Target>();
@@ -136,7 +141,7 @@ namespace DeviceStandIn
 					if (web.Source is HtmlWebViewSource html)
 						Plain(HtmlText(html.Html), indent);
 					else if (web.Source is UrlWebViewSource url)
-						Plain("web: " + url.Url, indent);
+						Plain(Load(web, url.Url), indent);
 					return;
 				case ItemsView _:
 				case ListView _:
@@ -264,6 +269,20 @@ namespace DeviceStandIn
 			var text = Regex.Replace(html ?? "", @"<(script|style)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, @"<br\s*/?>|</(p|div|li|h\d|tr)>", "\n", RegexOptions.IgnoreCase);
 			return WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
+		}
+
+		/// <summary>
+		/// The text of the page at a web view's address, loaded once per address through the device's
+		/// network; until it has come, "web: address".
+		/// </summary>
+		private static string Load(WebView web, string address)
+		{
+			if (!_pages.TryGetValue(web, out var page) || page.Item1 != address)
+				_pages.AddOrUpdate(web, page = Tuple.Create(address, Task.Run(() => new HttpClient(new AndroidClientHandler()).GetStringAsync(address))));
+			var html = page.Item2;
+			if (!html.IsCompleted)
+				return "web: " + address;
+			return html.IsCompletedSuccessfully ? HtmlText(html.Result) : $"web: {address} ({html.Exception.InnerException.Message})";
 		}
 
 		private void Plain(string text, int indent)

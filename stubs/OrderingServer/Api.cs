@@ -142,7 +142,7 @@ namespace OrderingServer
 				},
 				"GET account/balance" => new { CreditBalance = t.Credit(u), DisponsibleCreditBalance = t.Disponsible(u) },
 				"GET account/history" => History(t, u, Day(Q("startDate")), Day(Q("endDate"))),
-				"PUT account/charge" => Charge(c, t, u, Q("amount"), Q("language")),
+				"PUT account/charge" => Charge(c, t, u, Q("amount"), Q("language"), key),
 				"GET dates" => Enumerable.Range(0, Tenant.OrderDaysAhead + 1)
 					.Select(d => new { Date = Tenant.Today.AddDays(d), Stav = t.Stav(u, Tenant.Today.AddDays(d)) }),
 				"GET canteens" => t.Canteens.Where(k => t.Items.Any(i => i.Date == Day(Q("date")) && i.Meal.Canteen == k.IdCanteen)),
@@ -271,7 +271,7 @@ namespace OrderingServer
 		/// <summary>
 		/// A top-up waits for the payment page; the balance moves only when the payment is confirmed.
 		/// </summary>
-		private static object Charge(HttpContext c, Tenant t, User u, string amountText, string language)
+		private static object Charge(HttpContext c, Tenant t, User u, string amountText, string language, string key)
 		{
 			var amount = Amount(amountText);
 			if (!t.MenuOn("IsPaymentSupported"))
@@ -280,7 +280,19 @@ namespace OrderingServer
 				throw Bad(6, $"Invalid amount '{amountText}'");
 			var payment = new Payment { Id = t.NextId(), User = u, Amount = amount.Value, Language = language };
 			t.Payments.Add(payment);
-			return new { payment.Id, payment.Amount, RedirectUrl = $"{Base(c)}/payments/{payment.Id}?lang={language}" };
+			return new { payment.Id, payment.Amount, RedirectUrl = $"{Base(c)}/payments/{key}/{payment.Id}?lang={language}" };
+		}
+
+		/// <summary>
+		/// The billing service's page of a payment: its amount and whether it is paid. It takes no
+		/// payment; only a test confirms one (Tenant.Confirm).
+		/// </summary>
+		public object PaymentPage(string key, string id)
+		{
+			var t = (_store.Find(key) ?? throw NotFound(key)).Data;
+			var p = t.Payments.FirstOrDefault(p => p.Id.ToString() == id) ?? throw NotFound("Unknown payment");
+			return Results.Content($"<html><body><h1>Payment {p.Id}</h1><p>{p.Amount.ToString("F2", CultureInfo.InvariantCulture)} {t.Currency}</p>"
+				+ $"<p>{(p.Paid ? "Paid" : "Unpaid")}</p></body></html>", "text/html", Encoding.UTF8);
 		}
 
 		private static MenuItem Item(Tenant t, string id, int code = 0) =>

@@ -50,6 +50,8 @@ namespace OrderingServer
 			app.Map("/config.svc/{**path}", (HttpContext c) => api.Run(c, () => api.Config(c, c.GetRouteValue("path") as string)));
 			app.Map("/ordering.svc/{installation}/{**path}", (HttpContext c) =>
 				api.Run(c, () => api.Ordering(c, (string)c.GetRouteValue("installation"), c.GetRouteValue("path") as string)));
+			app.MapGet("/payments/{installation}/{id}", (HttpContext c) =>
+				api.Run(c, () => api.PaymentPage((string)c.GetRouteValue("installation"), (string)c.GetRouteValue("id"))));
 			await app.StartAsync();
 			return app;
 		}

@@ -167,6 +167,7 @@ namespace OrderingServer
 		public User User;
 		public decimal Amount;
 		public string Language;
+		public bool Paid;
 	}
 
 	public class User
@@ -300,6 +301,18 @@ namespace OrderingServer
 			var meal = order.Item.Meal;
 			var canteen = CanteenName(meal.Canteen);
 			AddEntry(order.User, 14, order.Item.Date, amount, what + ": " + meal.KindName + " " + meal.AltName, canteen, canteen);
+		}
+
+		/// <summary>
+		/// The billing service's word that the payment went through (only a test gives it): its
+		/// amount is credited today, once.
+		/// </summary>
+		public void Confirm(long id)
+		{
+			var payment = Payments.Single(p => p.Id == id);
+			if (!payment.Paid)
+				AddEntry(payment.User, 8, Today, payment.Amount, "Online payment", null, null);
+			payment.Paid = true;
 		}
 
 		public decimal Credit(User user) => user.Ledger.Where(e => e.Date <= Today).Sum(e => e.Amount);

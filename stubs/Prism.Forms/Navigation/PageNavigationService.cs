@@ -178,7 +178,8 @@ namespace Prism.Navigation
 
         /// <summary>
         /// Builds the page of one URI segment ("Name" or "Name?query"); its parameters are the
-        /// caller's with the segment's query added. "selectedTab" selects a TabbedPage's tab.
+        /// caller's with the segment's query added. "selectedTab" selects a TabbedPage's tab. A page
+        /// that leaves ViewModelLocator.AutowireViewModel unset gets its view model all the same.
         /// </summary>
         private (Page Page, NavigationParameters Parameters) CreatePage(string segment, INavigationParameters parameters)
         {
@@ -189,6 +190,8 @@ namespace Prism.Navigation
 
             Type type = ViewRegistry.GetPageType(query < 0 ? segment : segment.Substring(0, query));
             var page = (Page)ViewRegistry.CreateView(type, _container);
+            if (page.BindingContext == null && !page.IsSet(Mvvm.ViewModelLocator.AutowireViewModelProperty))
+                Mvvm.ViewModelLocator.Autowire(page, page);
             if (page is NavigationPage navigationPage)
                 PageUtilities.HandlePops(navigationPage);
             if (page is TabbedPage tabbedPage && pageParameters["selectedTab"] is string tab)

@@ -46,7 +46,7 @@ namespace Prism.Services.Dialogs
     }
 
     /// <summary>
-    /// Shows a dialog as a PopupPage on the popup stack: the view centred over a background
+    /// Shows a dialog as a PopupPage on the popup stack: the view centred over a dark mask
     /// that closes the dialog when tapped if DialogLayout.CloseOnBackgroundTapped is set.
     /// </summary>
     internal class DialogService : IDialogService
@@ -61,7 +61,8 @@ namespace Prism.Services.Dialogs
         public async Task<IDialogResult> ShowDialogAsync(string name, IDialogParameters parameters = null)
         {
             var view = (View)ViewRegistry.CreateView(ViewRegistry.GetDialogType(name), _container);
-            var background = new Grid();
+            var mask = new BoxView { Color = Color.Black, Opacity = 0.5 };
+            var background = new Grid { Children = { mask } };
             var popup = new PopupPage { Content = background };
             if (view.BindingContext == null)
                 ViewModelLocator.Autowire(view, popup);
@@ -83,7 +84,7 @@ namespace Prism.Services.Dialogs
             };
             dialog.RequestClose += close;
             if (DialogLayout.GetCloseOnBackgroundTapped(view))
-                background.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => close(new DialogParameters())) });
+                mask.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => close(new DialogParameters())) });
             popup.SizeChanged += (sender, e) => DialogLayout.Apply(view, popup.Width, popup.Height);
             background.Children.Add(view);
 
