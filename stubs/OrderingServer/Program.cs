@@ -52,6 +52,8 @@ namespace OrderingServer
 				api.Run(c, () => api.Ordering(c, (string)c.GetRouteValue("installation"), c.GetRouteValue("path") as string)));
 			app.Map("/oidc/{installation}/{**path}", (HttpContext c) =>
 				api.Run(c, () => api.SignIn(c, (string)c.GetRouteValue("installation"), c.GetRouteValue("path") as string)));
+			app.MapGet("/payments/{installation}/{id}", (HttpContext c) =>
+				api.Run(c, () => api.PaymentPage((string)c.GetRouteValue("installation"), (string)c.GetRouteValue("id"))));
 			await app.StartAsync();
 			return app;
 		}
