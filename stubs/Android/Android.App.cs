@@ -223,11 +223,19 @@ namespace Android.App
 		/// <summary>Raised with each mail the app sends (a SENDTO intent); with a subscriber, the phone has a mail app that takes it.</summary>
 		public static event Action<Content.Intent> MailSent;
 
+		/// <summary>Raised with each calendar event the app inserts (an INSERT intent); with a subscriber, the phone has a calendar app that takes it.</summary>
+		public static event Action<Content.Intent> CalendarInserted;
+
 		internal static void Start(Content.Intent intent)
 		{
 			if (intent.Component == null && intent.Action == Content.Intent.ActionSendto && MailSent != null)
 			{
 				MailSent(intent);
+				return;
+			}
+			if (intent.Component == null && intent.Action == Content.Intent.ActionInsert && CalendarInserted != null)
+			{
+				CalendarInserted(intent);
 				return;
 			}
 			if (intent.Component == null)

@@ -54,6 +54,7 @@ namespace DeviceStandIn
 			ActivityHost.ToastShown += _toasts.Enqueue;
 			Xamarin.Essentials.Launcher.Opened += Open;
 			ActivityHost.MailSent += Mail;
+			ActivityHost.CalendarInserted += Mail;
 			ActivityHost.Launch(app, CultureInfo.GetCultureInfo(Environment.GetEnvironmentVariable("DEVICE_LOCALE") ?? "en-US"));
 		}
 
@@ -130,10 +131,10 @@ namespace DeviceStandIn
 			throw new ArgumentException("Nothing on the screen can be refreshed.");
 		}
 
-		/// <summary>An address the app opened (the browser takes it) or a mail it sent (the mail app takes it), shown as "opened: ...".</summary>
+		/// <summary>An address the app opened (the browser takes it), a mail it sent (the mail app takes it) or a calendar event it inserted, with its extras (the calendar app takes it), shown as "opened: ...".</summary>
 		private void Open(Uri uri) => _opened.Enqueue(uri.ToString());
 
-		private void Mail(Android.Content.Intent intent) => _opened.Enqueue(intent.Data);
+		private void Mail(Android.Content.Intent intent) => _opened.Enqueue(string.Join(" ", intent.Extras.Select(e => $"{e.Key}={e.Value}").Prepend(intent.Data)));
 
 		/// <summary>Runs the action on the main thread as the app's own work: what it throws ends the app.</summary>
 		private void Run(Action action)
@@ -216,6 +217,7 @@ namespace DeviceStandIn
 			ActivityHost.ToastShown -= _toasts.Enqueue;
 			Xamarin.Essentials.Launcher.Opened -= Open;
 			ActivityHost.MailSent -= Mail;
+			ActivityHost.CalendarInserted -= Mail;
 			if (Looper.Crash == null)
 				Looper.Invoke(() =>
 				{

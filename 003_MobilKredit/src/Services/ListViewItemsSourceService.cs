@@ -434,7 +434,7 @@ namespace MobilKredit.Services
         /// <summary>
         /// commands may be null by default, but a visible date row reads commands[0]. commands[1]
         /// (change meal) and commands[2] (change canteen) are read only when changing canteen and
-        /// meal is supported.
+        /// meal is supported and the order allows it.
         /// </summary>
         public List<ListViewDataTemplateSource> CreateOrderInfo(OrderItem orderItem, Color hexaColorPrice, DelegateCommand[] commands = null)
         {
@@ -462,7 +462,7 @@ namespace MobilKredit.Services
                     Data = orderItem.MealAltDescription
                 };
 
-                if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported)
+                if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeAlternative)
                 {
                     listView.SubTitle = MobilKredit.ChangeMeal.ToUpper();
                     listView.CommandSubTitle = commands[1];
@@ -492,7 +492,7 @@ namespace MobilKredit.Services
                     Data = orderItem.CanteenDescription
                 };
 
-                if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported)
+                if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeCanteen)
                 {
                     listView.SubTitle = MobilKredit.ChangeCanteen.ToUpper();
                     listView.CommandSubTitle = commands[2];

@@ -280,7 +280,7 @@ namespace MobilKredit.ViewModels
                         return;
                     }
 
-                    var parameters = await _dialogService.CustomDialog(Resources.MobilKredit.ChangeCanteen, data);
+                    var parameters = await _dialogService.CustomDialog(Resources.MobilKredit.ChangeMeal, data);
 
                     // A null result means the dialog was closed without a choice, and the order
                     // stays unchanged.

@@ -16,10 +16,10 @@ using Xamarin.Forms;
 namespace MobilKredit.ViewModels
 {
     /// <summary>
-    /// Orders tab; it reloads when it becomes the active tab and stops pending loads when it stops
-    /// being active.
+    /// Orders tab; it reloads when it becomes the active tab or is come back to, and stops pending
+    /// loads when it stops being active.
     /// </summary>
-    public class OrdersPageViewModel : ViewModelBase, IActiveAware
+    public class OrdersPageViewModel : ViewModelBase, IActiveAware, INavigatedAware
     {
         private OperatorService _operatorService;
         private readonly ViewModelTasksExecutioner _viewModelTasksExecutioner;
@@ -202,6 +202,21 @@ namespace MobilKredit.ViewModels
             finally
             {
                 EndUpdate();
+            }
+        }
+
+        public void OnNavigatedFrom(INavigationParameters parameters)
+        {
+        }
+
+        /// <summary>
+        /// Back from an order (changed, cancelled ...), the list and the balance load again.
+        /// </summary>
+        public async void OnNavigatedTo(INavigationParameters parameters)
+        {
+            if (parameters.GetNavigationMode() == NavigationMode.Back)
+            {
+                await RefreshAsync();
             }
         }
 

@@ -63,7 +63,7 @@ namespace Prism.Services.Dialogs
             var view = (View)ViewRegistry.CreateView(ViewRegistry.GetDialogType(name), _container);
             var mask = new BoxView { Color = Color.Black, Opacity = 0.5 };
             var background = new Grid { Children = { mask } };
-            var popup = new PopupPage { Content = background };
+            var popup = new DialogPage { Content = background };
             if (view.BindingContext == null)
                 ViewModelLocator.Autowire(view, popup);
             var dialog = view.BindingContext as IDialogAware
@@ -83,6 +83,7 @@ namespace Prism.Services.Dialogs
                 result.SetResult(new DialogResult(closeParameters ?? new DialogParameters()));
             };
             dialog.RequestClose += close;
+            popup.Back = () => close(new DialogParameters());
             if (DialogLayout.GetCloseOnBackgroundTapped(view))
                 mask.GestureRecognizers.Add(new TapGestureRecognizer { Command = new Command(() => close(new DialogParameters())) });
             popup.SizeChanged += (sender, e) => DialogLayout.Apply(view, popup.Width, popup.Height);
@@ -91,6 +92,20 @@ namespace Prism.Services.Dialogs
             dialog.OnDialogOpened(parameters ?? new DialogParameters());
             await PopupNavigation.Instance.PushAsync(popup);
             return await result.Task;
+        }
+
+        /// <summary>
+        /// The dialog's popup: the phone's Back closes the dialog, as its mask does.
+        /// </summary>
+        private class DialogPage : PopupPage
+        {
+            public Action Back;
+
+            protected override bool OnBackButtonPressed()
+            {
+                Back();
+                return true;
+            }
         }
 
         private class DialogResult : IDialogResult
