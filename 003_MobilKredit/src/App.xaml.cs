@@ -175,6 +175,7 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<SmsMessageDetailPage, SmsMessageDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<PaymentPage, PaymentPageViewModel>();
             containerRegistry.RegisterForNavigation<ThemesPage, ThemesPageViewModel>();
+            containerRegistry.RegisterForNavigation<SettingPage, SettingPageViewModel>();
             containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginManagePage, LoginManagePageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Threading;
 
 namespace Android.OS
@@ -40,9 +39,13 @@ namespace Android.OS
 		private readonly Thread _thread;
 		private int _pending;
 
-		public Looper(CultureInfo culture)
+		/// <summary>
+		/// The thread keeps the process' default culture (the phone's language), as a phone's
+		/// main thread does, so an app that changes the default changes it.
+		/// </summary>
+		public Looper()
 		{
-			_thread = new Thread(Loop) { IsBackground = true, Name = "main", CurrentCulture = culture, CurrentUICulture = culture };
+			_thread = new Thread(Loop) { IsBackground = true, Name = "main" };
 			MainLooper = this;
 			_thread.Start();
 		}

@@ -106,6 +106,9 @@ namespace DeviceStandIn
 				case Label label:
 					Plain(LabelText(label), indent);
 					return;
+				case Image image:
+					Plain(ImageText(image), indent);
+					return;
 				case Entry entry:
 					Add(indent, "entry: " + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text),
 						new Target("entry", null, text => entry.Text = text));
@@ -154,7 +157,7 @@ namespace DeviceStandIn
 				var content = row.Content is ViewCell cell ? cell.View : row.Content as Element;
 				if (Hidden(content))
 					continue;
-				string text = content == null ? row.Content?.ToString() : Collapse(content) ?? "";
+				string text = content == null ? row.Content?.ToString() : Collapse(content) ?? Collapse(content, paint: true) ?? "";
 				if (row.Kind == RowKind.Header || row.Kind == RowKind.Footer)
 				{
 					if (content != null)
@@ -169,7 +172,7 @@ namespace DeviceStandIn
 				else
 				{
 					var tap = content == null ? null : Tapper(content);
-					if (collection is ListView list)
+					if (collection is ListView list && tap == null)
 						tap = () => list.NotifyRowTapped(Math.Max(row.Group, 0), row.Index, (Cell)row.Content);
 					else if (tap == null && collection is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
 						tap = () => selectable.SelectedItem = row.Item;
@@ -213,7 +216,8 @@ namespace DeviceStandIn
 
 		/// <summary>
 		/// The visible texts of a view and the views under it, joined with " | "; with paint, also
-		/// the colour of an empty painted view (a box, or a layout with nothing in it) as "(red)".
+		/// the colour of an empty painted view (a box, or a layout with nothing in it) as "(red)",
+		/// and a picture's two ends as "(red) → (blue)".
 		/// </summary>
 		private static string Collapse(object element, bool paint = false)
 		{
@@ -227,9 +231,11 @@ namespace DeviceStandIn
 					Label label => LabelText(label),
 					Button button => button.Text,
 					Entry entry => entry.Text,
+					Image image => ImageText(image),
 					ImageButton image => image.Source is FileImageSource file ? file.File : null,
 					BoxView box when paint => ColorName(box.Color == Color.Default ? box.BackgroundColor : box.Color),
 					Layout layout when paint && ((IElementController)layout).LogicalChildren.Count == 0 => ColorName(layout.BackgroundColor),
+					SkiaSharp.Views.Forms.SKCanvasView canvas when paint && canvas.Picture != null => PictureEnds(canvas.Picture),
 					_ => null,
 				};
 				if (!string.IsNullOrWhiteSpace(text))
@@ -246,6 +252,9 @@ namespace DeviceStandIn
 			return texts.Count == 0 ? null : string.Join(" | ", texts);
 		}
 
+		/// <summary>A picture shows as "(image)", a font glyph as "(icon)"; an image with no source shows nothing.</summary>
+		private static string ImageText(Image image) => image.Source == null ? null : image.Source is FontImageSource ? "(icon)" : "(image)";
+
 		/// <summary>"(red)" for a named colour, else its hex value; null for none.</summary>
 		private static string ColorName(Color color)
 		{
@@ -254,6 +263,17 @@ namespace DeviceStandIn
 			var named = typeof(Color).GetFields(BindingFlags.Public | BindingFlags.Static)
 				.FirstOrDefault(f => f.FieldType == typeof(Color) && (Color)f.GetValue(null) == color);
 			return "(" + (named?.Name.ToLowerInvariant() ?? color.ToHex()) + ")";
+		}
+
+		/// <summary>A picture's colours at the left and right end of its middle row.</summary>
+		private static string PictureEnds(SkiaSharp.SKBitmap picture)
+		{
+			Color At(int x)
+			{
+				var pixel = picture.GetPixel(x, picture.Height / 2);
+				return Color.FromRgb(pixel.Red, pixel.Green, pixel.Blue);
+			}
+			return ColorName(At(0)) + " → " + ColorName(At(picture.Width - 1));
 		}
 
 		private static string LabelText(Label label)
