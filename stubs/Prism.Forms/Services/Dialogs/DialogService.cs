@@ -1,4 +1,4 @@
-// Stand-in for Prism.Forms' dialog service (Prism.Services.Dialogs): a registered view shown over the current page until its view model asks to close.
+// Stand-in for Prism.Forms' dialog service (Prism.Services.Dialogs): a registered view shown over the current page until its view model asks to close (or the phone's Back closes it).
 using System;
 using System.Threading.Tasks;
 using Prism.Common;
