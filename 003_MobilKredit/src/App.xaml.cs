@@ -178,6 +178,8 @@ namespace MobilKredit
             containerRegistry.RegisterForNavigation<SettingPage, SettingPageViewModel>();
             containerRegistry.RegisterForNavigation<AboutPage, AboutPageViewModel>();
             containerRegistry.RegisterForNavigation<LoginManagePage, LoginManagePageViewModel>();
+            containerRegistry.RegisterForNavigation<GdprPage, GdprPageViewModel>();
+            containerRegistry.RegisterForNavigation<GdprApprovPage, GdprApprovPageViewModel>();
             containerRegistry.RegisterForNavigation<CustomPupUpPage, CustomPupUpPageViewModel>();
             containerRegistry.RegisterForNavigation<CancelGdprPopUpPage, CancelGdprPopUpPageViewModel>();
             containerRegistry.RegisterDialog<CustomDialog, CustomDialogViewModel>();

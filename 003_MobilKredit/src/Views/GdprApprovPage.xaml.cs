@@ -1,4 +1,3 @@
-using MobilKredit.Helpers;
 using MobilKredit.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,7 +9,8 @@ namespace Rg.Plugins.Popup.Services
 {
     /// <summary>
     /// Keeps the popups shown over the application's pages, the last one on top. A shown popup is
-    /// parented to the application, so the application's resources reach it.
+    /// parented to the application, so the application's resources reach it, and is on the
+    /// platform, so the alerts it shows go out.
     /// </summary>
     public sealed class PopupNavigation
     {
@@ -22,6 +23,7 @@ namespace Rg.Plugins.Popup.Services
         public Task PushAsync(PopupPage page)
         {
             page.Parent = Application.Current;
+            page.IsPlatformEnabled = true;
             _popupStack.Add(page);
             page.SendAppearing();
             return Task.CompletedTask;
