@@ -167,6 +167,7 @@ namespace OrderingServer
 		public User User;
 		public decimal Amount;
 		public string Language;
+		public bool Paid;
 	}
 
 	public class User
@@ -304,7 +305,20 @@ namespace OrderingServer
 			AddEntry(order.User, 14, order.Item.Date, amount, what + ": " + meal.KindName + " " + meal.AltName, canteen, canteen);
 		}
 
-		public decimal Credit(User user) => user.Ledger.Where(e => e.Date <= Today).Sum(e => e.Amount);
+		/// <summary>
+		/// The billing service's word that the payment went through (only a test gives it): its
+		/// amount is credited today, once.
+		/// </summary>
+		public void Confirm(long id)
+		{
+			var payment = Payments.Single(p => p.Id == id);
+			if (!payment.Paid)
+				AddEntry(payment.User, 8, Today, payment.Amount, "Online payment", null, null);
+			payment.Paid = true;
+		}
+
+		// A meal order (type 14) is paid when it is placed; other entries count from their day.
+		public decimal Credit(User user) => user.Ledger.Where(e => e.Date <= Today || e.Type == 14).Sum(e => e.Amount);
 
 		public decimal Disponsible(User user) => user.Ledger.Sum(e => e.Amount);
 
