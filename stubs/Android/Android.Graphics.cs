@@ -1,5 +1,4 @@
 // Stands in for Android.Graphics (colours, paint, typefaces, bitmaps, canvas, colour filters, drawables) and Android.Util's dimensions, drawn with SkiaSharp.
-using System;
 using SkiaSharp;
 
 namespace Android.Util

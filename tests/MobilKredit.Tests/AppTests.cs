@@ -5,6 +5,9 @@ using System.Threading.Tasks;
 using DeviceStandIn;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using MobilKredit.Models;
+using MobilKredit.Services;
 using OrderingServer;
 using Xunit;
 
@@ -50,6 +53,39 @@ namespace MobilKredit.Tests
 
 		/// <summary>Answers the alert with its button that shows the text; returns the screen after it.</summary>
 		protected string Answer(string text) => Phone.Do("answer " + Phone.Find(text));
+
+		/// <summary>Opens the main page's tab with the title; returns the screen.</summary>
+		protected string OpenTab(string title) => Phone.Do("tab " + Phone.Find("tab: " + title));
+
+		/// <summary>Picks the provider on the first start and reads how to log in; LoginPage follows.</summary>
+		protected void ChooseProvider(string provider = "Demo canteens")
+		{
+			Phone.WaitFor(provider);
+			Tap(provider);
+			Answer("Complete");
+			Tap("Next");
+		}
+
+		/// <summary>
+		/// Stores the provider in the device as the app does, with what else the test stores there,
+		/// then starts the app again: it opens on LoginPage; returns the screen.
+		/// </summary>
+		protected string StartWith(string provider, Action<SecureStorage> store = null)
+		{
+			var storage = new SecureStorage(NullLogger<SecureStorage>.Instance);
+			storage.SetOperator(new InstallationInfo { Key = provider, Name = provider, ServerUrl = "https://ordering-server.example/ordering.svc/" + provider }).Wait();
+			store?.Invoke(storage);
+			return Restart();
+		}
+
+		/// <summary>Logs in on LoginPage; with no canteen stored, the menu tab first asks for one. Returns the screen.</summary>
+		protected string LogIn(string user = "novak", string password = "heslo", string canteen = "Main canteen")
+		{
+			Type("(User)", user);
+			Type("(Password)", password);
+			var screen = Tap("] Login");
+			return screen.Contains("== popup ==") ? Tap(canteen) : screen;
+		}
 
 		/// <summary>Closes the app and starts it again on the same data folder; returns the screen.</summary>
 		protected string Restart()

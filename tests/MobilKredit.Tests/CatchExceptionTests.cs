@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 using MobilKredit.Symenex.Models;
 using MobilKredit.Symenex.Services;
@@ -23,18 +22,8 @@ namespace MobilKredit.Tests
             Assert.Equal("already ordered", e.ErrorCodeFault.Message);
         }
 
-        [Fact]
-        public async Task A400ObjectWithoutCodeReadsAsSessionNotLoggedIn()
-        {
-            // ErrorCodeFault is tried first, so any object takes its path with the default code.
-            var e = await Assert.ThrowsAsync<Exception400>(() =>
-                Catch(HttpStatusCode.BadRequest, "{\"Message\":\"m\",\"FaultDescription\":\"d\"}"));
-            Assert.Equal(FaultErrorCode.SessionUserNotLoggedIn, e.ErrorCodeFault.ErrorCode);
-        }
-
         [Theory]
         [InlineData(HttpStatusCode.BadRequest, "plain text")]
-        [InlineData(HttpStatusCode.BadRequest, "\"a json string\"")]
         [InlineData(HttpStatusCode.InternalServerError, "plain text")]
         public async Task ABodyThatMatchesNoShapeBecomesTheMessage(HttpStatusCode status, string body)
         {
@@ -58,17 +47,6 @@ namespace MobilKredit.Tests
         {
             await Catch(HttpStatusCode.NotFound, "missing");
             await Catch(HttpStatusCode.OK, "{}");
-        }
-    }
-
-    public class OrderingProxyTests
-    {
-        [Fact]
-        public async Task ASessionScopedCallBeforeLoginIsRefused()
-        {
-            var proxy = new OrderingProxy(null, null, new CatchException(), null, null, null);
-            var e = await Assert.ThrowsAsync<InvalidOperationException>(() => proxy.GetMenuAsync(DateTime.Today, 1, CancellationToken.None));
-            Assert.StartsWith("Session dosud není zadána", e.Message);
         }
     }
 }

@@ -8,25 +8,13 @@ namespace MobilKredit.Tests
 	/// <summary>The GDPR consent, opened from the settings (J22): granting, the detail and revoking.</summary>
 	public class GdprTests : AppTests
 	{
-		/// <summary>Logs in on the provider's first start; returns the screen past the choice of canteen.</summary>
-		private string LogIn(string provider, string login, string password)
-		{
-			Phone.WaitFor(provider);
-			Tap(provider);
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", login);
-			Type("(Password)", password);
-			var screen = Tap("] Login");
-			return screen.Contains("Change canteen") ? Tap("Main canteen") : screen;
-		}
-
 		private User User(string provider, string login) => Store.Tenants[provider].Users.Single(u => u.Login == login);
 
 		[Fact]
 		public void ConsentGrantedAndRevokedWithTheEndOfMealServiceReachesTheServer()
 		{
-			LogIn("Demo canteens", "novak", "heslo");
+			ChooseProvider();
+			LogIn();
 			var novak = User("demo", "novak");
 			Tap("toolbar: Settings");
 			var screen = Tap("GDPR");
@@ -63,7 +51,8 @@ namespace MobilKredit.Tests
 		{
 			var kral = User("north", "kral");
 			(kral.Consent, kral.ConsentTime, kral.ConsentOwner) = (true, DateTime.Today, "office");
-			LogIn("North school canteen", "kral", "heslo");
+			ChooseProvider("North school canteen");
+			LogIn("kral", "heslo");
 			Tap("toolbar: Settings");
 			Tap("GDPR");
 

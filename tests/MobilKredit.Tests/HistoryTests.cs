@@ -16,20 +16,6 @@ namespace MobilKredit.Tests
 	{
 		private static readonly CultureInfo EnUs = CultureInfo.GetCultureInfo("en-US");
 
-		private void LogIn()
-		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "svobodova");
-			Type("(Password)", "heslo2");
-			if (Tap("] Login").Contains("Main canteen"))
-				Tap("Main canteen");
-		}
-
-		private string OpenHistory() => Phone.Do("tab " + Phone.Find("tab: History"));
-
 		/// <summary>Sets the date picker that shows the date.</summary>
 		private string SetDate(DateTime shown, DateTime date) =>
 			Phone.Do($"date {Phone.Find(shown.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture))} {date:yyyy-MM-dd}");
@@ -37,7 +23,8 @@ namespace MobilKredit.Tests
 		[Fact]
 		public async Task AnOrderShowsUpInTheHistoryWhenTheRangeReachesItsDayAndOpensItsDetail()
 		{
-			LogIn();
+			ChooseProvider();
+			LogIn("svobodova", "heslo2");
 			// The order is placed as the menu tab places it, through the app's own proxy and session.
 			var proxy = ((PrismApplicationBase)Xamarin.Forms.Application.Current).Container.Resolve<IOrderingProxy>();
 			var day = DateTime.Today.AddDays(2);
@@ -46,7 +33,7 @@ namespace MobilKredit.Tests
 			var meal = (await proxy.GetMenuAsync(day, 1, default)).First(m => m.UnorderableMessage == null);
 			await proxy.InsertOrderAsync(meal.IdMenuItem, default);
 
-			var screen = OpenHistory();
+			var screen = OpenTab("History");
 			Assert.Contains("Start balance", screen);
 			Assert.DoesNotContain(meal.MealAltDescription, screen);
 
@@ -68,8 +55,9 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ARangeWithoutEntriesShowsNoItems()
 		{
-			LogIn();
-			OpenHistory();
+			ChooseProvider();
+			LogIn("svobodova", "heslo2");
+			OpenTab("History");
 
 			SetDate(DateTime.Today, DateTime.Today.AddDays(30));
 			var screen = SetDate(DateTime.Today.AddMonths(-1), DateTime.Today.AddDays(29));

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Extensions.Logging.Abstractions;
 using MobilKredit.Exceptions;
 using MobilKredit.Models;
 using MobilKredit.Services;
@@ -16,33 +15,13 @@ namespace MobilKredit.Tests
 	/// </summary>
 	public class LoginTests : AppTests
 	{
-		/// <summary>
-		/// Stores the provider, and the saved logins, in the device as the app does, then starts the
-		/// app again: it opens on LoginPage.
-		/// </summary>
-		private string StartWith(string provider, params SaveUsers[] savedLogins)
-		{
-			var storage = new SecureStorage(NullLogger<SecureStorage>.Instance);
-			storage.SetOperator(new InstallationInfo { Key = provider, Name = provider, ServerUrl = "https://ordering-server.example/ordering.svc/" + provider }).Wait();
-			storage.SaveUsers(savedLogins);
-			return Restart();
-		}
-
-		/// <summary>With several canteens the menu tab first asks for one.</summary>
-		private string PastCanteenChoice(string screen) => screen.Contains("Main canteen") ? Tap("Main canteen") : screen;
-
 		[Fact]
 		public void ANewUserLogsInToTheMainPageWithItsTabsAndIsRememberedAtTheNextStart()
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "svobodova");
-			Type("(Password)", "heslo2");
+			ChooseProvider();
 			Phone.Do("flip " + Phone.Find("switch: off"));
 
-			var screen = PastCanteenChoice(Tap("] Login"));
+			var screen = LogIn("svobodova", "heslo2");
 
 			Assert.Contains("tab: Menu *", screen);
 			foreach (var tab in new[] { "Meal order", "History", "Rating", "Receipts", "Outstanding" })
@@ -75,15 +54,17 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ASavedLoginChosenOnLoginPageLogsIn()
 		{
-			var screen = StartWith("demo",
+			var screen = StartWith("demo", storage => storage.SaveUsers(new[] {
 				new SaveUsers { Login = "dvorak", Password = "heslo3", ProviderKey = "demo" },
-				new SaveUsers { Login = "kral", Password = "heslo", ProviderKey = "north" });
+				new SaveUsers { Login = "kral", Password = "heslo", ProviderKey = "north" } }));
 
 			screen = Tap("Select user");
 			Assert.Contains("dvorak", screen);
 			Assert.DoesNotContain("kral", screen);
 
-			screen = PastCanteenChoice(Tap("dvorak"));
+			screen = Tap("dvorak");
+			if (screen.Contains("== popup =="))
+				screen = Tap("Main canteen");
 			Assert.Contains("tab: Menu *", screen);
 			Assert.Contains("Petr Dvořák", screen);
 		}

@@ -16,19 +16,6 @@ namespace MobilKredit.Tests
 		/// <summary>The next Monday after today: it and the day after have a menu, in the ordering window.</summary>
 		private static readonly DateTime Monday = Enumerable.Range(1, 7).Select(d => DateTime.Today.AddDays(d)).First(d => d.DayOfWeek == DayOfWeek.Monday);
 
-		/// <summary>Logs novak in on the demo provider; with no canteen stored, the tab asks for one.</summary>
-		private string LogIn(string canteen = "Main canteen")
-		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "novak");
-			Type("(Password)", "heslo");
-			var screen = Tap("] Login");
-			return screen.Contains("== popup ==") ? Tap(canteen) : screen;
-		}
-
 		/// <summary>Tapping the date opens the date picker's dialog.</summary>
 		private string GoTo(DateTime from, DateTime day)
 		{
@@ -40,6 +27,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void TheDaysMenuIsGroupedByMealKindAndTheNextDayShowsTheChosenKind()
 		{
+			ChooseProvider();
 			Assert.Contains("Main canteen", LogIn());
 
 			var screen = GoTo(DateTime.Today, Monday);
@@ -64,6 +52,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ADayWithoutAMenuShowsItsMessageAndTheDaysBeforeTodayAreNotShown()
 		{
+			ChooseProvider();
 			LogIn();
 			var saturday = Enumerable.Range(0, 7).Select(d => DateTime.Today.AddDays(d)).First(d => d.DayOfWeek == DayOfWeek.Saturday);
 
@@ -84,7 +73,8 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void TheCanteenChosenOnceIsTheCanteenOfTheNextLogin()
 		{
-			Assert.Contains("Campus canteen", LogIn("Campus canteen"));
+			ChooseProvider();
+			Assert.Contains("Campus canteen", LogIn(canteen: "Campus canteen"));
 
 			Restart();
 			Type("(User)", "novak");
@@ -97,6 +87,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AMealShowsItsDetailWithTheSuppliersLinksAndItsPhoto()
 		{
+			ChooseProvider();
 			LogIn();
 			GoTo(DateTime.Today, Monday);
 
@@ -120,6 +111,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AnOrderedMealShowsItsOrderLowersTheBalanceAndCannotBeOrderedAgain()
 		{
+			ChooseProvider();
 			LogIn();
 			GoTo(DateTime.Today, Monday);
 			var before = BalanceAfterOperation();

@@ -11,10 +11,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ACancelledSignInStaysOnLoginPageAndASignedInUserReachesTheMainPage()
 		{
-			Phone.WaitFor("North school canteen");
-			Tap("North school canteen");
-			Answer("Complete");
-			Tap("Next");
+			ChooseProvider("North school canteen");
 
 			// No one signs in: the sign-in page leads nowhere and the user closes the browser.
 			Store.Tenants["north"].OidcUser = null;

@@ -26,15 +26,9 @@ namespace MobilKredit.Tests
 		/// <summary>Logs novak in on the demo provider and opens the Orders tab.</summary>
 		private string OpenOrders()
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "novak");
-			Type("(Password)", "heslo");
-			if (Tap("] Login").Contains("== popup =="))
-				Tap("Main canteen");
-			return Phone.Do("tab " + Phone.Find("tab: Meal order"));
+			ChooseProvider();
+			LogIn();
+			return OpenTab("Meal order");
 		}
 
 		[Fact]

@@ -9,14 +9,8 @@ namespace MobilKredit.Tests
 		/// <summary>Logs novak in on the demo provider and opens the payment page from the user's information.</summary>
 		private string OpenPaymentPage()
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "novak");
-			Type("(Password)", "heslo");
-			Tap("] Login");
-			Tap("Main canteen");
+			ChooseProvider();
+			LogIn();
 			Assert.Contains("Balance | 1,240.00 Kč | CHARGE AN ACCOUNT", Tap("Jan Novák"));
 			return Tap("] CHARGE AN ACCOUNT");
 		}

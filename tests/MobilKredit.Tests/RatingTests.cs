@@ -10,16 +10,11 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AnAnswerChosenAndSentIsStoredOnTheServerAndTheQuestionLeavesTheList()
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", "dvorak");
-			Type("(Password)", "heslo3");
-			Tap("] Login");
+			ChooseProvider();
+			LogIn("dvorak", "heslo3");
 			var answers = Store.Tenants["demo"].Users.Single(u => u.Login == "dvorak").Answers;
 
-			Phone.Do("tab " + Phone.Find("tab: Rating"));
+			OpenTab("Rating");
 			var question = Phone.Find("How did you like your lunch?");
 			Tap("How did you like your lunch?");
 			var screen = Tap("] Rate now");

@@ -1,7 +1,4 @@
 using System;
-using Microsoft.Extensions.Logging.Abstractions;
-using MobilKredit.Models;
-using MobilKredit.Services;
 using Xunit;
 
 namespace MobilKredit.Tests
@@ -12,23 +9,13 @@ namespace MobilKredit.Tests
 	/// </summary>
 	public class ReceiptsTests : AppTests
 	{
-		/// <summary>Starts the app on the provider's LoginPage and logs in; returns the main page.</summary>
-		private string LogIn(string provider, string user, string password)
-		{
-			new SecureStorage(NullLogger<SecureStorage>.Instance).SetOperator(new InstallationInfo { Key = provider, Name = provider, ServerUrl = "https://ordering-server.example/ordering.svc/" + provider }).Wait();
-			Restart();
-			Type("(User)", user);
-			Type("(Password)", password);
-			var screen = Tap("] Login");
-			return screen.Contains("Main canteen") ? Tap("Main canteen") : screen;
-		}
-
 		[Fact]
 		public void TheReceiptsBetweenTheTwoDatesOpenTheirPreviewAndARangeWithoutAnyShowsNoItems()
 		{
-			LogIn("demo", "novak", "heslo");
+			StartWith("demo");
+			LogIn();
 
-			var screen = Phone.Do("tab " + Phone.Find("tab: Receipts"));
+			var screen = OpenTab("Receipts");
 			Assert.Contains("Buffet | ", screen);
 			Assert.Contains("| 900002", screen);
 
@@ -47,7 +34,8 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AProviderWithoutSalesHasNoReceiptsTab()
 		{
-			var screen = LogIn("north", "kral", "heslo");
+			StartWith("north");
+			var screen = LogIn("kral", "heslo");
 
 			Assert.Contains("tab: Menu *", screen);
 			Assert.DoesNotContain("tab: Receipts", screen);

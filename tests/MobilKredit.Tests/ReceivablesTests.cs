@@ -14,15 +14,9 @@ namespace MobilKredit.Tests
 		/// <summary>Logs in to the demo provider and opens the Receivables tab; returns the screen.</summary>
 		private string OpenReceivables(string user, string password)
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-			Type("(User)", user);
-			Type("(Password)", password);
-			if (Tap("] Login").Contains("Main canteen"))
-				Tap("Main canteen");
-			return Phone.Do("tab " + Phone.Find("tab: Outstanding"));
+			ChooseProvider();
+			LogIn(user, password);
+			return OpenTab("Outstanding");
 		}
 
 		[Fact]

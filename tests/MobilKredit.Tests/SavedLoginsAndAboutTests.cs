@@ -18,10 +18,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ALoginSavedForAProviderLogsInOnLoginPageAndCanBeDeleted()
 		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
+			ChooseProvider();
 			// The saved-logins entry of the menu shows the neutral text of its resource.
 			OpenFromMenu("Variable symbol:");
 			Tap("Catering");

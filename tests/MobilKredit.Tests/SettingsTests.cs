@@ -16,24 +16,6 @@ namespace MobilKredit.Tests
 	/// </summary>
 	public class SettingsTests : AppTests
 	{
-		/// <summary>Chooses the demo provider on the first start; the login page follows.</summary>
-		private void ChooseDemo()
-		{
-			Phone.WaitFor("Demo canteens");
-			Tap("Demo canteens");
-			Answer("Complete");
-			Tap("Next");
-		}
-
-		/// <summary>Logs in as novak, past the choice of canteen; returns the screen.</summary>
-		private string LogIn()
-		{
-			Type("(User)", "novak");
-			Type("(Password)", "heslo");
-			var screen = Tap("] Login");
-			return screen.Contains("Change canteen") ? Tap("Main canteen") : screen;
-		}
-
 		/// <summary>The numbered line shown under the label.</summary>
 		private string Under(string label)
 		{
@@ -53,7 +35,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void TheDisplaySwitchesAreKeptAndTheMessagesOneOpensTheMessagesAtLogin()
 		{
-			ChooseDemo();
+			ChooseProvider();
 			LogIn();
 			Tap("toolbar: Settings");
 			Assert.EndsWith("switch: off", Under("Show messages after startup"));
@@ -75,7 +57,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AChosenThemeRestartsTheAppInItAndTheThemeInUseChangesNothing()
 		{
-			ChooseDemo();
+			ChooseProvider();
 			LogIn();
 			Tap("toolbar: Settings");
 			var strip = ThemeStrip();
@@ -96,7 +78,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AChosenLanguageRestartsTheAppInThatCulture()
 		{
-			ChooseDemo();
+			ChooseProvider();
 			Assert.Contains(DateTime.Today.ToString("d", CultureInfo.GetCultureInfo("en-US")), LogIn());
 			Tap("toolbar: Settings");
 			Assert.Contains("Select the desired language", Tap("English"));
@@ -109,7 +91,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public async Task LoggingOutEndsTheSessionAndLeavesOnlyTheLoginPage()
 		{
-			ChooseDemo();
+			ChooseProvider();
 			LogIn();
 			Tap("toolbar: Settings");
 
@@ -125,7 +107,7 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void ChangingTheProviderLogsOutAndOpensTheProviderList()
 		{
-			ChooseDemo();
+			ChooseProvider();
 			LogIn();
 			Tap("toolbar: Settings");
 

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.Extensions.Logging.Abstractions;
-using MobilKredit.Models;
-using MobilKredit.Services;
 using Symenex.Common.Utils;
 using Xunit;
 
@@ -14,24 +11,6 @@ namespace MobilKredit.Tests
 	/// </summary>
 	public class UserInfoTests : AppTests
 	{
-		/// <summary>
-		/// Logs novak (one unread message) in on the demo provider, with the "show messages after
-		/// start" setting stored as the app stores it; returns the screen after the login.
-		/// </summary>
-		private string LogIn(bool showMessagesAfterStartup)
-		{
-			var storage = new SecureStorage(NullLogger<SecureStorage>.Instance);
-			storage.SetOperator(new InstallationInfo { Key = "demo", Name = "demo", ServerUrl = "https://ordering-server.example/ordering.svc/demo" }).Wait();
-			storage.SetShowMessagesAfterStartup(showMessagesAfterStartup);
-			Restart();
-			Type("(User)", "novak");
-			Type("(Password)", "heslo");
-			var screen = Tap("] Login");
-			return screen.Contains("Main canteen") ? Tap("Main canteen") : screen;
-		}
-
-		private string OpenTab(string title) => Phone.Do("tab " + Phone.Find("tab: " + title));
-
 		/// <summary>The sign ends with the pulse it is in; waits for it to go.</summary>
 		private string WaitUntilGone(string text)
 		{
@@ -46,7 +25,8 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void TheUserBarShowsTheBalanceAndOpensTheUsersInformation()
 		{
-			LogIn(false);
+			StartWith("demo");
+			LogIn();
 			var screen = OpenTab("History");
 			var bar = screen.Split('\n').Single(l => l.Contains("Jan Novák"));
 			var balance = bar.Split(" | ")[^2];
@@ -62,8 +42,9 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void UnreadMessagesShowTheSignUntilTheMessageIsRead()
 		{
-			// Shown after the login, as the setting asks.
-			var screen = LogIn(true);
+			// novak has one unread message; shown after the login, as the setting asks.
+			StartWith("demo", storage => storage.SetShowMessagesAfterStartup(true));
+			var screen = LogIn();
 			Assert.Contains("== User information ==", screen);
 			Phone.Do("back");
 
