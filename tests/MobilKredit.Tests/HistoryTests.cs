@@ -64,6 +64,11 @@ namespace MobilKredit.Tests
 
 			Assert.Contains("Sorry, we could found any item to the list.", screen);
 			Assert.DoesNotContain("End balance", screen);
+
+			// The toolbar's Refresh loads once: no second load inside it that the first one cancels.
+			screen = Tap("toolbar: Refresh");
+			Assert.Contains("Sorry, we could found any item to the list.", screen);
+			Assert.DoesNotContain("The operation was cancelled.", screen);
 		}
 	}
 }

@@ -47,6 +47,11 @@ namespace MobilKredit.Tests
 			var message = lines.IndexOf("I request a delivery by by post to address:");
 			Assert.Matches(@"^\[\d+\] $", lines[message + 1]);
 
+			// A retry while still not in accommodation shows the message again, not a cancelled load.
+			lines = Phone.Do("tap " + lines[message + 1].Trim().Trim('[', ']')).Split('\n').ToList();
+			message = lines.IndexOf("I request a delivery by by post to address:");
+			Assert.Matches(@"^\[\d+\] $", lines[message + 1]);
+
 			DemoUser("svobodova").Accommodation = true;
 			var screen = Phone.Do("tap " + lines[message + 1].Trim().Trim('[', ']'));
 			Assert.Contains("Sorry, we could found any item to the list.", screen);

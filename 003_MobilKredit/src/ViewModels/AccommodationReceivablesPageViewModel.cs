@@ -288,9 +288,9 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private async Task RefreshAsync()
         {
+            BeginUpdate();
             IsRefreshing = true;
 
-            BeginUpdate();
             try
             {
                 ClearItems();

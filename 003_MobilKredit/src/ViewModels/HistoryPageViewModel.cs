@@ -326,8 +326,8 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private async Task RefreshAsync()
         {
-            this.IsRefreshing = true;
             this.BeginUpdate();
+            this.IsRefreshing = true;
             try
             {
                 // Clearing before the queue starts empties the list at once, even if the queued

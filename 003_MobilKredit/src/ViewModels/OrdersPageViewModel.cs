@@ -380,8 +380,8 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private async Task RefreshAsync()
         {
-            IsRefreshing = true;
             BeginUpdate();
+            IsRefreshing = true;
             try
             {
                 ClearItems();

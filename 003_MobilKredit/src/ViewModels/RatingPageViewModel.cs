@@ -374,8 +374,8 @@ namespace MobilKredit.ViewModels
 		/// </summary>
 		private async Task RefreshAsync()
 		{
-			IsRefreshing = true;
 			BeginUpdate();
+			IsRefreshing = true;
 			await _campaignLock.WaitAsync();
 			try
 			{

@@ -313,8 +313,8 @@ namespace MobilKredit.ViewModels
 
         async Task RefreshAsync()
         {
-            IsRefreshing = true;
             BeginUpdate();
+            IsRefreshing = true;
 
             try
             {
