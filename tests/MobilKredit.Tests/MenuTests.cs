@@ -122,12 +122,18 @@ namespace MobilKredit.Tests
 			Assert.Contains("Meal | Pancakes with jam", screen);
 			Assert.Contains("Price | 38.00 Kč", screen);
 
-			// Back on the menu, which still offers the meal.
-			Phone.Do("back");
+			// Cancelled on the order's page, the menu shows the balance back and the meal orderable at once.
+			Tap("] Cancel order");
+			screen = Answer("Cancel");
+			Assert.Contains("Jan Novák | 1,240.00 Kč", screen);
+			Assert.Contains("Pancakes with jam / 3 pcs | (image)", screen);
+
 			Tap("Pancakes with jam");
-			Assert.Contains("toast: Already ordered", Tap("] Order menu"));
-			// The user bar shows the balance the order lowered.
-			Assert.Contains("Jan Novák | 1,202.00 Kč", Phone.Do("back"));
+			Tap("] Order menu");
+			// Back on the menu, which shows the order and the balance it lowered at once.
+			screen = Phone.Do("back");
+			Assert.Contains("Pancakes with jam / 3 pcs / Already ordered", screen);
+			Assert.Contains("Jan Novák | 1,202.00 Kč", screen);
 			Assert.Equal(before - 38, BalanceAfterOperation());
 		}
 

@@ -100,7 +100,7 @@ namespace MobilKredit.Tests
 		}
 
 		[Fact]
-		public void ChangingTheMealOffersTheDaysOtherMealsAndChangesTheOrder()
+		public void ChangingTheMealOffersTheDaysOtherMealsOfItsKindAndChangesTheOrder()
 		{
 			var order = Orders[0];
 			OpenOrders();
@@ -117,6 +117,11 @@ namespace MobilKredit.Tests
 			Assert.Contains("Meal | Vegetable risotto | CHANGE MEAL", screen);
 			Assert.Contains("Price | 42.00 Kč", screen);
 			Assert.Equal("Vegetable risotto", order.Item.Meal.AltName);
+			// Again: the order's meal kind only, not the day's Dinner that has the same number.
+			screen = Tap("] CHANGE MEAL");
+			Assert.Contains("Change meal\n[1] Beef goulash with dumplings", screen);
+			Assert.DoesNotContain("Pancakes with jam", screen);
+			Phone.Do("back");
 			screen = Phone.Do("back");
 			Assert.Contains("2 | Vegetable risotto | Main canteen", screen);
 			Assert.Contains("Jan Novák | 1,243.00 | Kč", screen);

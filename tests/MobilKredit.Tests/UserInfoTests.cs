@@ -46,7 +46,9 @@ namespace MobilKredit.Tests
 			StartWith("demo", storage => storage.SetShowMessagesAfterStartup(true));
 			var screen = LogIn();
 			Assert.Contains("== User information ==", screen);
+			// Come back to, the menu loads again; the canteen picked over the messages went to that page, so it asks again.
 			Phone.Do("back");
+			Tap("Main canteen");
 
 			// The tab's refresh ends while the sign pulses: its orders open again.
 			OpenTab("Meal order");

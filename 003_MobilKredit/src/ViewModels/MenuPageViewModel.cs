@@ -523,13 +523,15 @@ namespace MobilKredit.ViewModels
 
         public async void OnNavigatedTo(INavigationParameters parameters)
         {
-                // Popup results arrive as back navigations carrying "ReturnValue". Any other
-                // arrival at this page is ignored.
+                // Popup results arrive as back navigations carrying "ReturnValue". A back arrival
+                // without one (from an order's page) loads the balance and the menu again; any
+                // other arrival at this page is ignored.
                 if (parameters.GetNavigationMode() != NavigationMode.Back)
                     return;
 
                 if (!parameters.ContainsKey("ReturnValue"))
                 {
+                    await RefreshAsync();
                     return;
                 }
                 BeginUpdate();

@@ -270,9 +270,10 @@ namespace MobilKredit.ViewModels
 
                 if (menus != null)
                 {
-                    // The current option is left out; if nothing else remains, the user gets a
-                    // toast instead of an empty dialog.
-                    var data = menus.Where(s => s.MealAlt != OrderItem.MealAlt).Select(s => s.MealAltDescription)
+                    // Only the order's meal kind is offered, as the change sends just the option's
+                    // number; the current option is left out; if nothing else remains, the user
+                    // gets a toast instead of an empty dialog.
+                    var data = menus.Where(s => s.MealKind == OrderItem.MealKind && s.MealAlt != OrderItem.MealAlt).Select(s => s.MealAltDescription)
                         .ToArray();
                     if (data.Length == 0)
                     {
