@@ -78,14 +78,7 @@ namespace Android.Content.Res
 
 	public sealed class ColorStateList
 	{
-		private ColorStateList(Graphics.Color color)
-		{
-			DefaultColor = color.ToArgb();
-		}
-
-		public int DefaultColor { get; }
-
-		public static ColorStateList ValueOf(Graphics.Color color) => new ColorStateList(color);
+		public static ColorStateList ValueOf(Graphics.Color color) => new ColorStateList();
 	}
 }
 

@@ -43,7 +43,6 @@ namespace Android.Views
 
 	public interface IMenuItem
 	{
-		string TitleFormatted { get; }
 		Drawable Icon { get; set; }
 	}
 
@@ -111,7 +110,7 @@ namespace AndroidX.AppCompat.Widget
 
 			public IMenuItem Add(string title)
 			{
-				var item = new MenuItem(title);
+				var item = new MenuItem();
 				_items.Add(item);
 				return item;
 			}
@@ -121,13 +120,6 @@ namespace AndroidX.AppCompat.Widget
 
 		private sealed class MenuItem : IMenuItem
 		{
-			public MenuItem(string title)
-			{
-				TitleFormatted = title;
-			}
-
-			public string TitleFormatted { get; }
-
 			public Drawable Icon { get; set; }
 		}
 	}

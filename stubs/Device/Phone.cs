@@ -93,7 +93,7 @@ namespace DeviceStandIn
 		}
 
 		public const string Commands =
-			"tap N | pick N (a row) | tab N | answer N (an alert's button) | flip N (a switch) | type N text | choose N item (a picker) | date N yyyy-mm-dd | back | refresh (pull down the list) | show | quit";
+			"tap N | pick N (a row) | tab N | answer N (an alert's button) | flip N (a switch) | type N text | date N yyyy-mm-dd | back | refresh (pull down the list) | show | quit";
 
 		private void Act(string verb, int number, string text)
 		{
@@ -109,7 +109,6 @@ namespace DeviceStandIn
 				"answer" => target.Kind == "answer",
 				"flip" => target.Kind == "switch",
 				"type" => target.Kind == "entry",
-				"choose" => target.Kind == "picker",
 				"date" => target.Kind == "date",
 				_ => throw new ArgumentException("Unknown command: " + verb + "\n" + Commands),
 			};

@@ -26,7 +26,7 @@ namespace DeviceStandIn
 			Set = set;
 		}
 
-		/// <summary>tap, row, tab, toolbar, answer, switch, entry, picker or date.</summary>
+		/// <summary>tap, row, tab, toolbar, answer, switch, entry or date.</summary>
 		public string Kind { get; }
 		public Action Tap { get; }
 		public Action<string> Set { get; }
@@ -37,7 +37,7 @@ namespace DeviceStandIn
 	/// current page) is shown; a numbered line "[N] ..." is something to use. Lines:
 	///   "== Title ==" (a page, "== popup ==", "== alert: Title =="), "[N] toolbar: Text", "[N] tab: Title" ("*" marks the current tab),
 	///   plain text (labels, web pages, rows that cannot be tapped), "[N] Text" (buttons, tappable views, rows),
-	///   "[N] entry: text", "[N] switch: on", "[N] picker: Item (a / b)", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text", "opened: address".
+	///   "[N] entry: text", "[N] switch: on", "[N] date: 01.02.2024", "# Group", "(busy)", "toast: text", "opened: address".
 	/// </summary>
 	public sealed class Screen
 	{
@@ -118,19 +118,8 @@ namespace DeviceStandIn
 					Add(indent, "entry: " + (string.IsNullOrEmpty(entry.Text) ? $"({entry.Placeholder})" : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text),
 						new Target("entry", null, text => entry.Text = text));
 					return;
-				case Editor editor:
-					Add(indent, "editor: " + editor.Text, new Target("entry", null, text => editor.Text = text));
-					return;
 				case Switch toggle:
 					Add(indent, "switch: " + (toggle.IsToggled ? "on" : "off"), new Target("switch", () => toggle.IsToggled = !toggle.IsToggled));
-					return;
-				case CheckBox box:
-					Add(indent, "checkbox: " + (box.IsChecked ? "on" : "off"), new Target("switch", () => box.IsChecked = !box.IsChecked));
-					return;
-				case Picker picker:
-					var items = picker.Items.ToList();
-					Add(indent, $"picker: {(picker.SelectedIndex >= 0 && picker.SelectedIndex < items.Count ? items[picker.SelectedIndex] : $"({picker.Title})")} ({string.Join(" / ", items)})",
-						new Target("picker", null, text => picker.SelectedIndex = int.TryParse(text, out int n) ? n - 1 : items.IndexOf(text)));
 					return;
 				case DatePicker date:
 					Add(indent, "date: " + date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format),
@@ -196,7 +185,7 @@ namespace DeviceStandIn
 		{
 			if (Hidden(element))
 				return;
-			if (element != skip && (Tapper(element) != null || element is InputView || element is Switch || element is CheckBox || element is Picker || element is DatePicker || element is ItemsView || element is ListView))
+			if (element != skip && (Tapper(element) != null || element is InputView || element is Switch || element is DatePicker || element is ItemsView || element is ListView))
 			{
 				Walk(element, indent);
 				return;

@@ -55,7 +55,7 @@ namespace MobilKredit.Tests
 		}
 
 		[Fact]
-		public void AChosenThemeRestartsTheAppInItAndTheThemeInUseChangesNothing()
+		public void AChosenThemeRestartsTheAppInIt()
 		{
 			ChooseProvider();
 			LogIn();
@@ -65,8 +65,6 @@ namespace MobilKredit.Tests
 			var rows = ThemeRows(themes);
 			Assert.Equal(3, rows.Length);
 			Assert.EndsWith("(green)", rows[0]);
-
-			Assert.Equal(themes, Phone.Do("tap " + Number(rows[0])));
 
 			Assert.Contains("== Login ==", Phone.Do("tap " + Number(rows[2])));
 			LogIn();

@@ -41,7 +41,7 @@ namespace MobilKredit.Tests
 		{
 			_server = await Server.StartAsync("--urls", "http://127.0.0.1:0");
 			var address = new Uri(_server.Urls.First()).Authority;
-			Environment.SetEnvironmentVariable(AndroidClientHandler.HostsVariable, $"configservice.example={address};ordering-server.example={address}");
+			Environment.SetEnvironmentVariable(AndroidClientHandler.HostsVariable, $"configservice.example={address}");
 		}
 
 		public async Task DisposeAsync() => await _server.DisposeAsync();

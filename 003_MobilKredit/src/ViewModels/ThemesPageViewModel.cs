@@ -64,9 +64,6 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private void OnThemeSelected(AppTheme selectedTheme)
         {
-            // The theme already in use is neither stored again nor restarted.
-            if (selectedTheme.ThemeId == ThemeManager.CurrentTheme())
-                return;
 
             foreach (var theme in Themes)
             {

@@ -37,8 +37,6 @@ namespace Xamarin.Forms
 
 	public static class Forms
 	{
-		public static bool IsInitialized { get; private set; }
-
 		/// <summary>
 		/// Installs the platform: Device runs on the main looper as "Android" on a phone, timers and
 		/// animation frames post to it, and the renderers and image source handlers that
@@ -52,7 +50,6 @@ namespace Xamarin.Forms
 			Device.SetFlowDirection(FlowDirection.LeftToRight);
 			DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
 			Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute), typeof(ExportImageSourceHandlerAttribute) });
-			IsInitialized = true;
 		}
 
 		private sealed class PlatformServices : IPlatformServices
