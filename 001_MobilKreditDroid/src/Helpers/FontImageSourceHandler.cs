@@ -36,12 +36,13 @@ namespace MobilKredit.Droid.Helpers
                 };
 
                 // The semaphore serialises cache access, since Dictionary is not safe for
-                // concurrent writers; each family is resolved once.
+                // concurrent writers; each family is resolved once, and an unset family keeps
+                // the default typeface.
                 await _semaphoreSlim.WaitAsync();
-                Typeface typeface;
+                Typeface typeface = Typeface.Default;
                 try
                 {
-                    if (!_typefaceCache.TryGetValue(fontsource.FontFamily, out typeface))
+                    if (fontsource.FontFamily != null && !_typefaceCache.TryGetValue(fontsource.FontFamily, out typeface))
                     {
                         typeface = FontExtensions.ToTypeFace(fontsource.FontFamily);
                         _typefaceCache.Add(fontsource.FontFamily, typeface);
