@@ -75,7 +75,7 @@ namespace MobilKredit
             SecureStorage settingsService = Container.Resolve<SecureStorage>();
 
             // Runs before SetHttpInfo, which reads globalInfo.Language to set the request
-            // language.
+            // language, and blocks until the stored language is read.
             SetLanguage(globalInfo, settingsService);
             SetHttpInfo(globalInfo);
             // Blocks until the saved operator is read, because OpenPage chooses the start page
@@ -228,9 +228,9 @@ namespace MobilKredit
             }
         }
 
-        async void SetLanguage(IGlobalInformation globalInfo, SecureStorage secureStorage)
+        void SetLanguage(IGlobalInformation globalInfo, SecureStorage secureStorage)
         {
-            String language = await secureStorage.GetLanguageAsync();
+            String language = secureStorage.GetLanguageAsync().Result;
             // With no stored language, the device culture is used.
             if (language != null)
             {

@@ -95,6 +95,9 @@ namespace MobilKredit.Tests
 			return Phone.Screen;
 		}
 
+		/// <summary>Stops the server: the app's requests reach no one.</summary>
+		protected Task StopServerAsync() => _server.StopAsync();
+
 		/// <summary>Starts the server again at its address: the sessions it held are gone.</summary>
 		protected async Task RestartServerAsync()
 		{

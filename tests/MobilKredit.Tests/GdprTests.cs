@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using OrderingServer;
 using Xunit;
 
@@ -44,6 +45,19 @@ namespace MobilKredit.Tests
 			Assert.True(novak.Ended);
 			Assert.Contains("] GDPR", Answer("Cancel"));
 			Assert.Contains("Consent to the processing of personal data", Tap("GDPR"));
+		}
+
+		[Fact]
+		public async Task AfterAFailedLoadTheConsentStillOpens()
+		{
+			ChooseProvider();
+			LogIn();
+			Tap("toolbar: Settings");
+			await StopServerAsync();
+
+			Tap("GDPR");
+			Phone.WaitFor("] Consent to the processing of personal data", TimeSpan.FromMinutes(1));
+			Assert.Contains("] Accept", Tap("Consent to the processing of personal data"));
 		}
 
 		[Fact]

@@ -74,6 +74,19 @@ namespace MobilKredit.Tests
 		}
 
 		[Fact]
+		public void AStoredThemeNotOfferedMarksNoTheme()
+		{
+			// The light theme, which the list does not offer.
+			StartWith("demo", _ => Xamarin.Essentials.SecureStorage.SetAsync("SelectedTheme", "0").Wait());
+			LogIn();
+			Tap("toolbar: Settings");
+
+			var rows = ThemeRows(Phone.Do("tap " + Number(ThemeStrip())));
+			Assert.Equal(3, rows.Length);
+			Assert.DoesNotContain(rows, r => r.EndsWith("(green)"));
+		}
+
+		[Fact]
 		public void AChosenLanguageRestartsTheAppInThatCulture()
 		{
 			ChooseProvider();

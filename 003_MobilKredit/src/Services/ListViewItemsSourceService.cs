@@ -432,9 +432,9 @@ namespace MobilKredit.Services
         }
 
         /// <summary>
-        /// commands may be null by default, but a visible date row reads commands[0]. commands[1]
-        /// (change meal) and commands[2] (change canteen) are read only when changing canteen and
-        /// meal is supported and the order allows it.
+        /// commands may be null by default, and then the rows get no commands. commands[0] is the
+        /// date row's; commands[1] (change meal) and commands[2] (change canteen) are read only
+        /// when changing canteen and meal is supported and the order allows it.
         /// </summary>
         public List<ListViewDataTemplateSource> CreateOrderInfo(OrderItem orderItem, Color hexaColorPrice, DelegateCommand[] commands = null)
         {
@@ -447,7 +447,7 @@ namespace MobilKredit.Services
                     Title = MobilKredit.Date,
                     Data = DateTimeHelper.GetDateWithNameOfWeek(orderItem.Date.Date, GlobalInfo.Language),
                     SubTitle = MobilKredit.AddToCalendar.ToUpper(),
-                    CommandSubTitle = commands[0],
+                    CommandSubTitle = commands?[0],
                     TextColorSubTitle = ThemeManager.GetColor("IsUriColor"),
                     ShowSubTitle = true
                 });
@@ -465,7 +465,7 @@ namespace MobilKredit.Services
                 if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeAlternative)
                 {
                     listView.SubTitle = MobilKredit.ChangeMeal.ToUpper();
-                    listView.CommandSubTitle = commands[1];
+                    listView.CommandSubTitle = commands?[1];
                     listView.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
                     listView.ShowSubTitle = true;
                 }
@@ -495,7 +495,7 @@ namespace MobilKredit.Services
                 if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeCanteen)
                 {
                     listView.SubTitle = MobilKredit.ChangeCanteen.ToUpper();
-                    listView.CommandSubTitle = commands[2];
+                    listView.CommandSubTitle = commands?[2];
                     listView.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
                     listView.ShowSubTitle = true;
                 }

@@ -47,10 +47,9 @@ namespace MobilKredit.Services
 
         public Task<string> GetSalesSlipPreview(long salesSlipNumber, CancellationToken token)
         {
-            // This returns a null Task, not a Task holding null, so awaiting it with sales support
-            // off throws.
+            // With sales support off, the server is never called and awaiting this gives null.
             if (!_globalInformation.SystemSettings.SalesSupport)
-                return null;
+                return Task.FromResult<string>(null);
 
             return _httpClientCallerService.CallHttp(async () => await _orderingProxy.GetSalesSlipPreview(salesSlipNumber, token), nameof(GetSalesSlipPreview));
         }

@@ -109,7 +109,7 @@ namespace MobilKredit.Services
             catch (HttpRequestException ex)
             {
                 _logger.LogError(exception: ex, message: $"HttpRequestException");
-                throw new NetworkErrorException(Resources.MobilKredit.OperationCanceledMessage);
+                throw new NetworkErrorException(Resources.MobilKredit.NoInternetConnection);
             }
             catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure)
             {
@@ -193,7 +193,7 @@ namespace MobilKredit.Services
             catch (HttpRequestException ex)
             {
                 _logger.LogDebug(exception: ex, message: $"HttpRequestException");
-                throw new NetworkErrorException(Resources.MobilKredit.OperationCanceledMessage);
+                throw new NetworkErrorException(Resources.MobilKredit.NoInternetConnection);
             }
             catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure)
             {

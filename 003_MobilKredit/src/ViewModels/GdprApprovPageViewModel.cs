@@ -135,7 +135,8 @@ namespace MobilKredit.ViewModels
                 CanCancleGdpr = false;
             }
 
-            if (parameters.ContainsKey(GdprPermissionParameter))
+            // A failed load on the overview passes no permission, and then nothing of it is shown.
+            if (parameters.ContainsKey(GdprPermissionParameter) && parameters[GdprPermissionParameter] != null)
             {
                 GdprPermission = (GdprPermissionModel)parameters[GdprPermissionParameter];
 

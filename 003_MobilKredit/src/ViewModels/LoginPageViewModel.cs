@@ -114,15 +114,14 @@ namespace MobilKredit.ViewModels
 
         /// <summary>
         /// Strips the configured OIDC login prefix from the start of the name before it is stored.
-        /// PrefixLogin is used as a regex pattern, so any regex metacharacters in it are
-        /// interpreted, not matched literally. With prefix "ab" and name "abjan", the result is
-        /// "jan".
+        /// PrefixLogin is matched literally, dots and brackets included. With prefix "ab" and name
+        /// "abjan", the result is "jan".
         /// </summary>
         private string RemovePrefix(string username)
         {
             if (_loginMethodService != null && _loginMethodService.Oidc != null && !string.IsNullOrWhiteSpace(_loginMethodService.Oidc.PrefixLogin))
             {
-                return Regex.Replace(username, "^" + _loginMethodService.Oidc.PrefixLogin, "");
+                return Regex.Replace(username, "^" + Regex.Escape(_loginMethodService.Oidc.PrefixLogin), "");
             }
 
             return username;

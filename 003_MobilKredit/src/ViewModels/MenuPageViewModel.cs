@@ -281,9 +281,9 @@ namespace MobilKredit.ViewModels
         /// </summary>
         private async Task<bool> FilterByMealKind()
         {
-            BeginUpdate();
             if (_isChooseTabIcon)
                 return false;
+            BeginUpdate();
             try
             {
                 _isChooseTabIcon = true;

@@ -323,11 +323,11 @@ namespace MobilKredit.ViewModels
 
 		/// <summary>
 		/// Sends the answer for the selected question, then reloads so answered questions refresh.
-		/// A SelectAnswer of 0 means nothing has been chosen yet.
+		/// No selected question, or a SelectAnswer of 0, means nothing has been chosen yet.
 		/// </summary>
 		async Task SendRating(IPageDialogService dialogService)
 		{
-			if (_oldSelected.SelectAnswer == 0)
+			if (_oldSelected == null || _oldSelected.SelectAnswer == 0)
 			{
 				await dialogService.DisplayAlertAsync(
 					Resources.MobilKredit.Error,

@@ -53,10 +53,10 @@ namespace MobilKredit.ViewModels.PopUp
             {
                 // The checkbox value is passed to the cancel call, and the returned bool picks the
                 // success or failure text.
-                var result = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(EndNutrition, gdprService.CancelPermissionAsync);
-                // Tracking reads EndNutrition again after the await, so a change during the
-                // request is reported, not the value that was sent.
-                if (EndNutrition)
+                var endNutrition = EndNutrition;
+                var result = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(endNutrition, gdprService.CancelPermissionAsync);
+                // Tracking reports the value that was sent, even if the checkbox changed since.
+                if (endNutrition)
                     Analytics.TrackEvent("Gdpr-Cancel_WithEndNutririon");
                 else
                     Analytics.TrackEvent("Gdpr-Cancel");
