@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -42,12 +43,25 @@ namespace MobilKredit.Tests
 		[Fact]
 		public void AnAmountTheServerRefusesShowsItsMessage()
 		{
-			OpenPaymentPage();
-			Type("entry:", "10.555");
+			// In a culture with a decimal comma, the amount still goes with a dot.
+			Environment.SetEnvironmentVariable("DEVICE_LOCALE", "cs-CZ");
+			try
+			{
+				Restart();
+				ChooseProvider();
+				LogIn();
+				Tap("Jan Novák");
+				Tap("] CHARGE AN ACCOUNT");
+				Type("entry:", "10,555");
 
-			var screen = Tap("] Charge an account");
-			Assert.Contains("Invalid amount '10.555'", screen);
-			Assert.Empty(Store.Tenants["demo"].Payments);
+				var screen = Tap("] Charge an account");
+				Assert.Contains("Invalid amount '10.555'", screen);
+				Assert.Empty(Store.Tenants["demo"].Payments);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("DEVICE_LOCALE", null);
+			}
 		}
 	}
 }

@@ -79,7 +79,7 @@ namespace MobilKredit.Symenex.Services
 			if (response.StatusCode == HttpStatusCode.InternalServerError)
 			{
 				string dataError = await response.Content.ReadAsStringAsync();
-				if (dataError == null)
+				if (string.IsNullOrEmpty(dataError))
 				{
 					throw new Exception500("Unknown error");
 				}

@@ -7,6 +7,7 @@ using Polly;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Threading;
@@ -250,9 +251,9 @@ namespace MobilKredit.Symenex.Services
 
         public async Task<PaymentItemDto> ChargeAccountAsync(decimal amount, string language, CancellationToken token)
         {
-            // The amount is formatted with the current culture, so the decimal separator can be a
-            // comma on some devices.
-            var uri = $"{SessionName}/account/charge?amount={amount}&language={language}";
+            // The amount is formatted without the device's culture, so the decimal separator is
+            // always a dot.
+            var uri = $"{SessionName}/account/charge?amount={amount.ToString(CultureInfo.InvariantCulture)}&language={language}";
             return await PutAsync<PaymentItemDto>(uri, token);
         }
 
