@@ -12,8 +12,8 @@ namespace MobilKredit.Droid.Dependencies
         {
             // Reuses the intent that launched the current MainActivity, so the restart opens it
             // the same way.
-            Android.App.Activity activity = MainActivity.Instance;
-            var intent = MainActivity.Instance.Intent;
+            Activity activity = MainActivity.Instance;
+            var intent = activity.Intent;
 
             activity?.Finish();
             activity.StartActivity(intent);

@@ -19,7 +19,7 @@ namespace MobilKredit.Droid.Helpers
         /// <summary>
         /// Any source other than a FontImageSource yields null.
         /// </summary>
-        public async Task<Bitmap> LoadImageAsync(ImageSource imagesource, Context context, System.Threading.CancellationToken cancelationToken = default(System.Threading.CancellationToken))
+        public async Task<Bitmap> LoadImageAsync(ImageSource imagesource, Context context, CancellationToken cancelationToken = default)
         {
             Bitmap image = null;
 

@@ -32,7 +32,7 @@ namespace MobilKredit.Droid.Renderers
                 var colorStateList = Android.Content.Res.ColorStateList.ValueOf(Theme.ThemeManager.GetColor("EntryLineColor").ToAndroid());
 
                 // Below API 23 no tint is set and the underline keeps its platform color.
-                if ((int)Build.VERSION.SdkInt >= 23)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 {
                     Control.BackgroundTintList = colorStateList;
                 }

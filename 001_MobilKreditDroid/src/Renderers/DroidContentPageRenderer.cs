@@ -33,7 +33,7 @@ namespace MobilKredit.Droid.Renderers
                 IMenu menu = toolbar.Menu;
                 if (menu != null && menu.HasVisibleItems)
                 {
-                    int size = 0;
+                    int index = 0;
                     // Items are walked until GetItem throws IndexOutOfBounds, which is the only
                     // exit from this loop.
                     while (true)
@@ -41,7 +41,7 @@ namespace MobilKredit.Droid.Renderers
                         IMenuItem menuItem = null;
                         try
                         {
-                            menuItem = menu.GetItem(size++);
+                            menuItem = menu.GetItem(index++);
                         }
                         catch (Java.Lang.IndexOutOfBoundsException)
                         { 
