@@ -15,7 +15,7 @@ namespace Symenex.HttpClientMobile
             _handler = httpClientHandlerFactory.CreateHttpClientHandler();
         }
 
-        public void SetHttpClinetService(string keyProvider)
+        public void SetHttpClientService(string keyProvider)
         {
         }
 
@@ -32,15 +32,15 @@ namespace Symenex.HttpClientMobile
 
         public HttpClient CreateWithoutAuth()
         {
-            return CreateInt();
+            return CreateClient();
         }
 
         public HttpClient CreateWithAuth(string sessionToken)
         {
-            return CreateInt(sessionToken);
+            return CreateClient(sessionToken);
         }
 
-        private HttpClient CreateInt(string sessionToken = null)
+        private HttpClient CreateClient(string sessionToken = null)
         {
             // The handler is shared by every client, and disposeHandler false keeps it alive when
             // a client is disposed, so clients can be disposed freely.

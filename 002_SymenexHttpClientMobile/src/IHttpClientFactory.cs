@@ -9,7 +9,7 @@ namespace Symenex.HttpClientMobile
         /// </summary>
         HttpClient CreateWithAuth(string sessionToken);
         HttpClient CreateWithoutAuth();
-        void SetHttpClinetService(string keyProvider);
+        void SetHttpClientService(string keyProvider);
         /// <summary>
         /// Returns the handler shared by all created clients.
         /// </summary>

@@ -17,12 +17,12 @@ namespace Symenex.HttpClientMobile
             _logger = logger;
         }
 
-        public Polly.Wrap.AsyncPolicyWrap<HttpResponseMessage> CreatePolicy(TimeSpan timeout, int numberOfAttemps)
+        public Polly.Wrap.AsyncPolicyWrap<HttpResponseMessage> CreatePolicy(TimeSpan timeout, int numberOfAttempts)
         {
             AsyncTimeoutPolicy timeoutPolicy = Policy.TimeoutAsync(timeout);
             // Delays double per retry: attempts 1, 2, 3 wait 2, 4 and 8 seconds.
             var retryPolicy = CreateBasicPolicy()
-                .WaitAndRetryAsync(numberOfAttemps, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)),
+                .WaitAndRetryAsync(numberOfAttempts, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)),
                     (request, delay, retryCount, context) =>
                     {
                         // delay.Seconds is only the seconds component; a delay of a minute or more

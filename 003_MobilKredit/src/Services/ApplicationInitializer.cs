@@ -87,7 +87,7 @@ namespace MobilKredit.Services
             }
 
             // Requires _globalInfo.Operator to be set beforehand, or this throws.
-            _httpClientFactory.SetHttpClinetService(_globalInfo.Operator.Key);
+            _httpClientFactory.SetHttpClientService(_globalInfo.Operator.Key);
         }
     }
 }

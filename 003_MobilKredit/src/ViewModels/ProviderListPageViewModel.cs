@@ -320,7 +320,7 @@ namespace MobilKredit.ViewModels
             BeginUpdate();
             // The HTTP client is switched to the tapped provider's key before any request for that
             // provider is made.
-            _httpClientFactory.SetHttpClinetService(selectedOperator.Key);
+            _httpClientFactory.SetHttpClientService(selectedOperator.Key);
             await ClickedListView(selectedOperator);
             EndUpdate();
         }
