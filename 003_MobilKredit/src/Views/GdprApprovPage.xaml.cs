@@ -1,11 +1,16 @@
-using MobilKredit.ViewModels;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GdprApprovPage : ContentPage
     {
+        /// <summary>
+        /// Page class is partial; InitializeComponent comes from its XAML markup.
+        /// </summary>
+        public GdprApprovPage()
+        {
+            // Must run first, or named markup elements stay null.
+            InitializeComponent();
+        }
     }
 }

@@ -19,8 +19,6 @@ namespace MobilKredit.Views
             if (globalInformation.SystemSettings.CampaignMode == CampaignMode.Disabled)
             {
                 // Tabs are found by the page's ToString text, which by default is its type name.
-                // "ReceiptsPage" would also match "AccommodationReceivablesPage", so receivables
-                // must be removed first.
                 var item = Children.FirstOrDefault(x => x.ToString().Contains("RatingPage"));
                 Children.Remove(item);
             }

@@ -8,7 +8,7 @@ namespace MobilKredit.Views
     {
         public MenuPage()
         {
-            // Builds the controls declared in the compiled XAML; named elements are null before
+            // Builds the page in code (MenuPage.Layout.xaml.cs); named elements are null before
             // this call.
             InitializeComponent();
         }

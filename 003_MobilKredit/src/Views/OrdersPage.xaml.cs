@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Essentials = Xamarin.Essentials;
 
 namespace MobilKredit.Views
 {

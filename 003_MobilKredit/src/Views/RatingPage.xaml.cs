@@ -185,7 +185,7 @@ namespace MobilKredit.Views
         private static string Translate(string key)
         {
             // Null service provider.
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         /// <summary>
@@ -204,8 +204,8 @@ namespace MobilKredit.Views
 
         private sealed class RatingAnswerTemplate { internal RatingPage root; internal object LoadDataTemplate() => root.CreateAnswerTemplate().CreateContent(); }
 
-        private sealed class AnswerListTemplate { internal RatingPage root; internal object LoadDataTemplate() => new y.aa { parentValues = new object[] { root } }.LoadDataTemplate(); }
+        private sealed class AnswerListTemplate { internal RatingPage root; internal object LoadDataTemplate() => new AnswerListRow.RowTemplate { parentValues = new object[] { root } }.LoadDataTemplate(); }
 
-        private sealed partial class y { internal sealed partial class aa { internal object[] parentValues; } }
+        private sealed partial class AnswerListRow { internal sealed partial class RowTemplate { internal object[] parentValues; } }
     }
 }

@@ -8,11 +8,11 @@ namespace MobilKredit.Views
     public partial class SettingPage : ContentPage
     {
         /// <summary>
-        /// Page layout comes from the compiled SettingPage.xaml; this class only wires it.
+        /// The page is built in code (SettingPage.Layout.xaml.cs); this class only wires it.
         /// </summary>
         public SettingPage()
         {
-			// Must run first so named elements from the XAML exist.
+			// Must run first so the named elements exist.
 			InitializeComponent();
         }
     }

@@ -5,9 +5,9 @@ namespace MobilKredit.Views
 {
     public partial class RatingPage : ContentPage
     {
-        private sealed partial class y
+        private sealed partial class AnswerListRow
         {
-            internal sealed partial class aa
+            internal sealed partial class RowTemplate
             {
                 /// <summary>
                 /// Builds one answer row per item; the row's binding context is the

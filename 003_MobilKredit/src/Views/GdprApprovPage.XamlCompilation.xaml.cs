@@ -4,7 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace MobilKredit.Views
 {
-    public partial class HistoryPage : ContentPage
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GdprApprovPage : ContentPage
     {
     }
 }

@@ -20,7 +20,7 @@ namespace MobilKredit.Views
         /// </summary>
         private void InitializeComponent()
         {
-            string Translate(string key) => (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            string Translate(string key) => (string)new TranslateExtension { Text = key }.ProvideValue(null);
             object Resource(string key) => Application.Current.Resources[key];
 
             Resources = new ResourceDictionary();

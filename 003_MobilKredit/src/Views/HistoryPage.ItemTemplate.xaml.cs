@@ -29,56 +29,56 @@ namespace MobilKredit.Views
                 grid.GestureRecognizers.Add(tapGestureRecognizer);
                 grid.RowDefinitions.Add(new RowDefinition()
                 {
-                    Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")
+                    Height = GridLength.Star
                 });
                 grid.RowDefinitions.Add(new RowDefinition()
                 {
-                    Height = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("Auto")
+                    Height = GridLength.Auto
                 });
                 grid.ColumnDefinitions.Add(new ColumnDefinition()
                 {
-                    Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("5")
+                    Width = new GridLength(5)
                 });
                 grid.ColumnDefinitions.Add(new ColumnDefinition()
                 {
-                    Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("*")
+                    Width = GridLength.Star
                 });
                 // The third column sizes to the transaction text, and the description column takes
                 // whatever width remains.
                 grid.ColumnDefinitions.Add(new ColumnDefinition()
                 {
-                    Width = (GridLength)new GridLengthTypeConverter().ConvertFromInvariantString("AUTO")
+                    Width = GridLength.Auto
                 });
-                Label element1 = new Label();
-                Grid.SetRow(element1, 0);
-                Grid.SetColumn(element1, 1);
-                element1.SetBinding(Label.TextProperty, "ActionDescription");
-                element1.FontSize = (double)FindResource("MediumFont");
-                element1.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
-                grid.Children.Add(element1);
-                Label element2 = new Label();
-                Grid.SetRow(element2, 0);
-                Grid.SetColumn(element2, 2);
-                element2.SetBinding(Label.TextProperty, "HistoryTransaction");
-                element2.FontSize = (double)FindResource("MediumFont");
-                element2.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
-                element2.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 20.0, 0.0));
-                grid.Children.Add(element2);
+                Label actionDescriptionLabel = new Label();
+                Grid.SetRow(actionDescriptionLabel, 0);
+                Grid.SetColumn(actionDescriptionLabel, 1);
+                actionDescriptionLabel.SetBinding(Label.TextProperty, "ActionDescription");
+                actionDescriptionLabel.FontSize = (double)FindResource("MediumFont");
+                actionDescriptionLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+                grid.Children.Add(actionDescriptionLabel);
+                Label transactionLabel = new Label();
+                Grid.SetRow(transactionLabel, 0);
+                Grid.SetColumn(transactionLabel, 2);
+                transactionLabel.SetBinding(Label.TextProperty, "HistoryTransaction");
+                transactionLabel.FontSize = (double)FindResource("MediumFont");
+                transactionLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+                transactionLabel.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 20.0, 0.0));
+                grid.Children.Add(transactionLabel);
                 // The divider sits in row 1, which is sized to its content, so it stays one unit
                 // high beneath the labels.
-                BoxView element3 = new BoxView()
+                BoxView divider = new BoxView()
                 {
                     HeightRequest = 1.0,
                     Margin = new Thickness(0.0),
-                    Background = (Brush)new BrushTypeConverter().ConvertFromInvariantString("Black"),
+                    Background = new SolidColorBrush(Color.Black),
                     HorizontalOptions = LayoutOptions.FillAndExpand
                 };
-                Grid.SetRow(element3, 1);
-                Grid.SetColumn(element3, 0);
+                Grid.SetRow(divider, 1);
+                Grid.SetColumn(divider, 0);
                 // Spanning all three columns, including the 5-wide first one, makes the divider
                 // run the full width of the row.
-                Grid.SetColumnSpan(element3, 3);
-                grid.Children.Add(element3);
+                Grid.SetColumnSpan(divider, 3);
+                grid.Children.Add(divider);
                 return grid;
             });
         }

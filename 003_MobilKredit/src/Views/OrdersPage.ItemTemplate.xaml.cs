@@ -80,7 +80,7 @@ namespace MobilKredit.Views
 
 				var inExchangeLabel = new Label
 				{
-					Text = (string)((IMarkupExtension)new TranslateExtension { Text = "InExchange" }).ProvideValue (null),
+					Text = (string)new TranslateExtension { Text = "InExchange" }.ProvideValue (null),
 					FontSize = (double)FindResource ("MediumFont"),
 					BackgroundColor = Color.Transparent,
 				};

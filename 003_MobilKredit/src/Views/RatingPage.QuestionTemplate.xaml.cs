@@ -181,12 +181,12 @@ namespace MobilKredit.Views {
                 var extension = new TranslateExtension { Text = text };
                 // ProvideValue gets a null service provider, so the extension must translate
                 // without one.
-                return (string)((IMarkupExtension)extension).ProvideValue(null);
+                return (string)extension.ProvideValue(null);
             }
 
             private static string Translate(string text, string stringFormat) {
                 var extension = new TranslateExtension { Text = text, StringFormat = stringFormat };
-                return (string)((IMarkupExtension)extension).ProvideValue(null);
+                return (string)extension.ProvideValue(null);
             }
 
             /// <summary>

@@ -1,8 +1,0 @@
-using MobilKredit.Models;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace MobilKredit.Views {
-	public partial class AccommodationReceivablesPage : ContentPage {
-	}
-}

@@ -1,9 +1,0 @@
-using MobilKredit.Models;
-using MobilKredit.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace MobilKredit.Views {
-    public partial class OrdersPage  : ContentPage  {
-    }
-}
