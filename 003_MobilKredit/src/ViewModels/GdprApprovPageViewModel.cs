@@ -27,7 +27,7 @@ namespace MobilKredit.ViewModels
         private readonly GdprService _gdprService;
         private readonly ViewModelTasksExecutioner _viewModelTasksExecutioner;
         private GdprModel _gdprInfo;
-        private bool _canCancleGdpr;
+        private bool _canCancelGdpr;
         private string _gdprTitleTimeProcessingInfo;
         private bool _canSetGdpr;
         #endregion
@@ -77,10 +77,10 @@ namespace MobilKredit.ViewModels
         }
 
 
-        public bool CanCancleGdpr
+        public bool CanCancelGdpr
         {
-            get => _canCancleGdpr;
-            private set => SetProperty(ref _canCancleGdpr, value);
+            get => _canCancelGdpr;
+            private set => SetProperty(ref _canCancelGdpr, value);
         }
 
         public bool CanSetGdpr
@@ -97,8 +97,8 @@ namespace MobilKredit.ViewModels
 
         public string OwnerPrint
         {
-            get => _owenerPrint;
-            private set => SetProperty(ref _owenerPrint, value);
+            get => _ownerPrint;
+            private set => SetProperty(ref _ownerPrint, value);
         }
         public IGlobalInformation GlobalInfo { get; set; }
 
@@ -114,25 +114,25 @@ namespace MobilKredit.ViewModels
 
         private GdprPermissionModel _gdprPermission;
         private string _timePrint;
-        private string _owenerPrint;
+        private string _ownerPrint;
 
         public void Initialize(INavigationParameters parameters)
         {
             if (parameters.ContainsKey(IsDetailPageParameter))
             {
-                CanCancleGdpr = true;
+                CanCancelGdpr = true;
                 CanSetGdpr = false;
             }
             else
             {
-                CanCancleGdpr = false;
+                CanCancelGdpr = false;
                 CanSetGdpr = true;
             }
 
             // The system setting overrides detail mode, so revoking can be switched off globally.
             if (GlobalInfo.SystemSettings.GdprSettings.DisabledRevoke)
             {
-                CanCancleGdpr = false;
+                CanCancelGdpr = false;
             }
 
             // A failed load on the overview passes no permission, and then nothing of it is shown.

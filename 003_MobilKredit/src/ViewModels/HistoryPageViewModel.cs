@@ -21,7 +21,7 @@ namespace MobilKredit.ViewModels
     {
         #region private fields
         private bool _isRefreshing = false;
-        private ObservableCollection<GroupHistoryItemByString> _orderItems;
+        private ObservableCollection<GroupHistoryItemByString> _historyItems;
         private IGlobalInformation _globalInfo;
         private DateTime _dateMin;
         private DateTime _dateMax;
@@ -90,7 +90,7 @@ namespace MobilKredit.ViewModels
         public bool IsRefreshing { get => _isRefreshing; set => SetProperty(ref _isRefreshing, value); }
         public SmsMessagesService SmsMessagesService { get => _smsMessagesService; set => SetProperty(ref _smsMessagesService, value); }
 
-        public ObservableCollection<GroupHistoryItemByString> HistoryItems { get => _orderItems; set => SetProperty(ref _orderItems, value); }
+        public ObservableCollection<GroupHistoryItemByString> HistoryItems { get => _historyItems; set => SetProperty(ref _historyItems, value); }
 
         public IGlobalInformation GlobalInfo
         {
@@ -183,10 +183,10 @@ namespace MobilKredit.ViewModels
             }
         }
 
-        private async Task SelectedItem(AccountHistoryItem selectedItemMenu)
+        private async Task OpenHistoryInfo(AccountHistoryItem historyItem)
         {
             NavigationParameters parameters = new NavigationParameters();
-            parameters.Add(nameof(AccountHistoryItem), selectedItemMenu);
+            parameters.Add(nameof(AccountHistoryItem), historyItem);
             await NavigationService.NavigateAsync("HistoryInfoPage", parameters);
         }
 
@@ -316,7 +316,7 @@ namespace MobilKredit.ViewModels
         private async Task ItemTapped(AccountHistoryItem selectedItem)
         {
             this.BeginUpdate();
-            await SelectedItem(selectedItem);
+            await OpenHistoryInfo(selectedItem);
             this.EndUpdate();
         }
 

@@ -22,7 +22,7 @@ namespace MobilKredit.ViewModels
         private IPageDialogService _dialogService;
 
         private readonly IGlobalInformation _globalInfo;
-        private SecureStorage _secureStorag;
+        private SecureStorage _secureStorage;
         private readonly IToastMessageService _toastMessageService;
         private OperatorService _operatorService;
         private readonly ViewModelTasksExecutioner _viewModelTasksExecutioner;
@@ -35,7 +35,7 @@ namespace MobilKredit.ViewModels
         public LoginManagePageViewModel(
             ILogger<LoginManagePageViewModel> logger,
             IGlobalInformation globalInfo,
-            SecureStorage secureStorag,
+            SecureStorage secureStorage,
             IToastMessageService toastMessageService,
             IPageDialogService dialogService,
             OperatorService operatorService,
@@ -46,7 +46,7 @@ namespace MobilKredit.ViewModels
             _viewModelTasksExecutioner = viewModelTasksExecutioner;
             _dialogService = dialogService;
             _globalInfo = globalInfo;
-            _secureStorag = secureStorag;
+            _secureStorage = secureStorage;
             _toastMessageService = toastMessageService;
 
             SelectOperatorCommand = new DelegateCommand(async () => await SelectOperator(navigationService));
@@ -54,13 +54,13 @@ namespace MobilKredit.ViewModels
             ItemTappedCommand = new DelegateCommand<SaveUsers>(async (selectedItem) => await ItemTapped(selectedItem));
         }
 
-        private ObservableCollection<Operator> _operator = new ObservableCollection<Operator>();
+        private ObservableCollection<Operator> _operators = new ObservableCollection<Operator>();
 
         public DelegateCommand SelectOperatorCommand { get; }
         public DelegateCommand AddUserCommand { get; }
         public DelegateCommand<SaveUsers> ItemTappedCommand { get; }
 
-        public ObservableCollection<Operator> Operators { get => _operator; set => SetProperty(ref _operator, value); }
+        public ObservableCollection<Operator> Operators { get => _operators; set => SetProperty(ref _operators, value); }
         /// <summary>
         /// Setting the operator also sets OtherProviderEnable, so the other-provider input is shown
         /// only for the "JiPro" entry.
@@ -157,7 +157,7 @@ namespace MobilKredit.ViewModels
                         SelectedOperator = Operators.ElementAt(0);
                     }
 
-                    SaveUsers = (await _secureStorag.GetSaveUsers(null)).ToList();
+                    SaveUsers = (await _secureStorage.GetSaveUsers(null)).ToList();
                 }
                 else
                 {
@@ -175,7 +175,7 @@ namespace MobilKredit.ViewModels
                         return;
                     }
 
-                    List<Operator> iEnumerOperators = new List<Operator>(allOperators);
+                    List<Operator> operatorList = new List<Operator>(allOperators);
 
                     Operator newOperator = new Operator()
                     {
@@ -184,16 +184,16 @@ namespace MobilKredit.ViewModels
                     };
 
                     // The other-provider choice is appended last, after the public list.
-                    iEnumerOperators.Add(newOperator);
+                    operatorList.Add(newOperator);
 
-                    iEnumerOperators.ForEach(x => Operators.Add(x));
+                    operatorList.ForEach(x => Operators.Add(x));
 
-                    SaveUsers = (await _secureStorag.GetSaveUsers(null)).ToList();
+                    SaveUsers = (await _secureStorage.GetSaveUsers(null)).ToList();
                 }
             }
-            catch (NetworkErrorException exex)
+            catch (NetworkErrorException ex)
             {
-                _toastMessageService.LongAlert(exex.Message);
+                _toastMessageService.LongAlert(ex.Message);
             }
             finally
             {
@@ -299,11 +299,11 @@ namespace MobilKredit.ViewModels
                 Login = Password = "";
                 // The full list is written back to secure storage each time, replacing what was
                 // saved before.
-                _secureStorag.SaveUsers(SaveUsers);
+                _secureStorage.SaveUsers(SaveUsers);
             }
-            catch (NetworkErrorException exex)
+            catch (NetworkErrorException ex)
             {
-                _toastMessageService.LongAlert(exex.Message);
+                _toastMessageService.LongAlert(ex.Message);
             }
             finally
             {
@@ -326,7 +326,7 @@ namespace MobilKredit.ViewModels
 
                 SaveUsers = new List<SaveUsers>(data);
 
-                _secureStorag.SaveUsers(SaveUsers);
+                _secureStorage.SaveUsers(SaveUsers);
             }
         }
     }

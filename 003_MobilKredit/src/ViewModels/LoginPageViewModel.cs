@@ -24,11 +24,7 @@ namespace MobilKredit.ViewModels
         public const string SavedUsersParameter = "SavedUsers";
         public const string OperatorParam = "Operator";
         public const string OtherUserParam = "OtherUser";
-        /// <summary>
-        /// The constant is named CanLoginParam but its key string is "CancelLoginParam"; callers
-        /// must pass the string value, not a guess from the name.
-        /// </summary>
-        public const string CanLoginParam = "CancelLoginParam";
+        public const string CancelLoginParam = "CancelLoginParam";
         
         private const string PopUpSavedUser = "PopUpSavedUser"; 
         private const string PopUpNavigationPage = "PopUpNavigationPage";
@@ -39,8 +35,8 @@ namespace MobilKredit.ViewModels
         private string _password;
         private string _username;
         private InstallationInfo _selectedOperator;
-        private string _operator;
-        private bool _visibility;
+        private string _operatorOther;
+        private bool _showHowToLogin;
         private bool _visibilityQuestionButtonHowToLogin;
         private bool _saveLogin;
         private ObservableCollection<SaveUsers> _savedUsers;
@@ -98,8 +94,8 @@ namespace MobilKredit.ViewModels
         }
         public bool ShowHowToLogin
         {
-            get => _visibility;
-            set => SetProperty(ref _visibility, value);
+            get => _showHowToLogin;
+            set => SetProperty(ref _showHowToLogin, value);
         }
         public bool QuestionButtonHowToLogin
         {
@@ -133,16 +129,16 @@ namespace MobilKredit.ViewModels
         /// </summary>
         public string OperatorOther
         {
-            get => _operator;
+            get => _operatorOther;
             set
             {
                 if(value == null)
                     return;
                 
-                if (value == _operator)
+                if (value == _operatorOther)
                     return;
                 
-                _operator = value;
+                _operatorOther = value;
                 SetInstallationInfoAboutNewOperator();
                 RaisePropertyChanged();
             }
@@ -157,7 +153,7 @@ namespace MobilKredit.ViewModels
             BeginUpdate();
             try
             {
-                SelectedOperator = await _viewModelTasksExecutioner.ExecuteTaskWithQueue<string, InstallationInfo>(_operator, _operatorService.GetInstallationInfoAsync);
+                SelectedOperator = await _viewModelTasksExecutioner.ExecuteTaskWithQueue<string, InstallationInfo>(_operatorOther, _operatorService.GetInstallationInfoAsync);
             }
             catch (NetworkErrorException ex)
             {
@@ -236,9 +232,9 @@ namespace MobilKredit.ViewModels
             GlobalInfo = globalInfo;
             if (_secureStorage.GetCanAutoLoginAsync().Result)
             {   
-                var temp = _secureStorage.GetLogin().Result;
-                Username = temp.Item1;
-                Password = temp.Item2;
+                var storedLogin = _secureStorage.GetLogin().Result;
+                Username = storedLogin.Item1;
+                Password = storedLogin.Item2;
             }
             ShowHowToLogin = true;
             QuestionButtonHowToLogin = true;
@@ -323,11 +319,11 @@ namespace MobilKredit.ViewModels
                 if (!isOidc)
                     _secureStorage.SaveLogin(RemovePrefix(username), password, SaveLogin);
 
-                var selectedTapPage = "?selectedTab=MenuPage";
+                var selectedTabQuery = "?selectedTab=MenuPage";
                 // ShowAtStartup campaigns open on the rating tab instead of the menu.
                 if (GlobalInfo.SystemSettings.CampaignMode == Ordering.Domain.Models.CampaignMode.ShowAtStartup)
                 {
-                    selectedTapPage = "?selectedTab=RatingPage";
+                    selectedTabQuery = "?selectedTab=RatingPage";
                 }
 
                 // The unread-message request is made only when both the system and the user allow
@@ -338,11 +334,11 @@ namespace MobilKredit.ViewModels
                     checkForSmsMessages = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(_smsMessagesService.IsUnreadSmsMessages);
                 if (checkForSmsMessages) 
                 {
-                    await NavigationService.NavigateAsync("app:///NavigationPage/MainPage" + selectedTapPage + "/UserInfoPage");
+                    await NavigationService.NavigateAsync("app:///NavigationPage/MainPage" + selectedTabQuery + "/UserInfoPage");
                 }
                 else 
                 {
-                    await NavigationService.NavigateAsync("app:///NavigationPage/MainPage" + selectedTapPage);
+                    await NavigationService.NavigateAsync("app:///NavigationPage/MainPage" + selectedTabQuery);
                 }
             }
             catch (UnauthorizedException)
@@ -371,8 +367,7 @@ namespace MobilKredit.ViewModels
             SavedUsers = new ObservableCollection<SaveUsers>();
             if (parameters.ContainsKey(OperatorParam))
             {
-                var installationInfo = parameters[OperatorParam];
-                if (installationInfo is InstallationInfo selectedOperator)
+                if (parameters[OperatorParam] is InstallationInfo selectedOperator)
                 {
                     SelectedOperator = selectedOperator;
                     

@@ -59,10 +59,10 @@ namespace MobilKredit.ViewModels
             }
         }
         
-        public MenuInfoDetailPageViewModel(OperatorService operatorService, INavigationService navigationService, ViewModelTasksExecutioner _viewModelTasksExecutioner) : base(navigationService) 
+        public MenuInfoDetailPageViewModel(OperatorService operatorService, INavigationService navigationService, ViewModelTasksExecutioner viewModelTasksExecutioner) : base(navigationService) 
         {
             _operatorService = operatorService;
-            this._viewModelTasksExecutioner = _viewModelTasksExecutioner;
+            _viewModelTasksExecutioner = viewModelTasksExecutioner;
             OpenLinkCommand = new DelegateCommand<MenuDetailItem>(async (selectedItem) => await OpenLink(selectedItem));
         }
 

@@ -133,7 +133,7 @@ namespace MobilKredit.ViewModels
         /// Holds the last canteen list fetched. OnNavigatedTo looks up the picked description in
         /// this list, so it must be filled before the canteen popup is shown.
         /// </summary>
-        private System.Collections.Generic.IEnumerable<Canteen> canteen;
+        private System.Collections.Generic.IEnumerable<Canteen> _canteens;
 
         /// <summary>
         /// Re-entry guard, so only one meal-kind popup can be open at a time.
@@ -307,7 +307,7 @@ namespace MobilKredit.ViewModels
             }
         }
 
-        private async Task SelectedItem(MenuItem selectedItemMenu)
+        private async Task OpenMenuInfo(MenuItem selectedItemMenu)
         {
             var parameters = new NavigationParameters
             {
@@ -451,14 +451,14 @@ namespace MobilKredit.ViewModels
                         var storageCanteen = await _secureStorage.GetSelectedCanteenAsync(GlobalInfo.GetKeyToStoreCanteen());
                         if (storageCanteen == null)
                         {
-                            canteen = await _operatorService.GetCanteensAsync(dateTime, token);
-                            if (canteen.Count() == 1)
+                            _canteens = await _operatorService.GetCanteensAsync(dateTime, token);
+                            if (_canteens.Count() == 1)
                             {
-                                MenuService.Canteen = canteen.First();
+                                MenuService.Canteen = _canteens.First();
                             }
                             else
                             {
-                                var data = canteen.Select(s => s.CanteenDescription).ToArray();
+                                var data = _canteens.Select(s => s.CanteenDescription).ToArray();
                                 await NavigationService.CustomPopUP(data, PopUpProvider,
                                     -1, MobilKredit.Resources.MobilKredit.ChangeCanteen, 350, 300, 30);
                             }
@@ -557,7 +557,7 @@ namespace MobilKredit.ViewModels
                             // The canteen is matched by description. With duplicate descriptions
                             // the first one wins. If nothing matches, Canteen becomes null and
                             // SetMenu then shows the "canteen not selected" message.
-                            MenuService.Canteen = canteen.FirstOrDefault(x => x.CanteenDescription == newCanteen);
+                            MenuService.Canteen = _canteens.FirstOrDefault(x => x.CanteenDescription == newCanteen);
                             try
                             {
                                 // The choice is saved under the user's key, so InitializeAsync and
@@ -653,7 +653,7 @@ namespace MobilKredit.ViewModels
         private async Task ItemTappedAsync(MenuItem selectedItem)
         {
             BeginUpdate();
-            await SelectedItem(selectedItem);
+            await OpenMenuInfo(selectedItem);
             EndUpdate();
         }
 
@@ -704,15 +704,15 @@ namespace MobilKredit.ViewModels
             try
             {
                 ClearMenuItems();
-                canteen = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(MenuDate, _operatorService.GetCanteensAsync);
+                _canteens = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(MenuDate, _operatorService.GetCanteensAsync);
 
-                if (canteen == null)
+                if (_canteens == null)
                 {
                     return;
                 }
                 else
                 {
-                    var data = canteen.Select(x => x.CanteenDescription).ToArray();
+                    var data = _canteens.Select(x => x.CanteenDescription).ToArray();
                     await NavigationService.CustomPopUP(data, PopUpProvider,
                         -1, MobilKredit.Resources.MobilKredit.ChangeCanteen, 350, 300, 30);
                 }
@@ -778,8 +778,7 @@ namespace MobilKredit.ViewModels
                         // not shown. That way a skipped popup can still appear on the next day
                         // change.
                         _useFilteredByMealKind = false;
-                        var state = await FilterByMealKind();
-                        if (!state)
+                        if (!await FilterByMealKind())
                         {
                             _useFilteredByMealKind = true;
                         }

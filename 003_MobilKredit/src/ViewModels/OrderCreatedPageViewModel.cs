@@ -343,13 +343,13 @@ namespace MobilKredit.ViewModels
             {
                 // Canteens are fetched for this order on its date, which limits the choice to ones
                 // that can take it.
-                var canteen =
+                var canteens =
                     await _viewModelTasksExecutioner.ExecuteTaskWithQueue(OrderItem.Date.Date, OrderItem.IdOrder,
                         _operatorService.GetCanteensByOrderId);
 
-                if (canteen != null)
+                if (canteens != null)
                 {
-                    var data = canteen.Where(s => s.IdCanteen != OrderItem.IdCanteen).Select(s => s.CanteenDescription)
+                    var data = canteens.Where(s => s.IdCanteen != OrderItem.IdCanteen).Select(s => s.CanteenDescription)
                         .ToArray();
                     if (data.Length == 0)
                     {
@@ -364,7 +364,7 @@ namespace MobilKredit.ViewModels
                     {
                         var newItem = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(OrderItem.IdOrder,
                             OrderItem.Date.Date, OrderItem.MealAlt,
-                            canteen.Single(s => s.CanteenDescription == result).IdCanteen,
+                            canteens.Single(s => s.CanteenDescription == result).IdCanteen,
                             _operatorService.ChangeAltOrCanteenOfOrderAsync);
 
                         UpdateList(newItem);

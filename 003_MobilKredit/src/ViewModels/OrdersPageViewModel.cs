@@ -49,7 +49,7 @@ namespace MobilKredit.ViewModels
             RefreshCommand = new DelegateCommand(async () => await RefreshAsync(),
                 () => !IsBusy);
             
-            ItemTappedCommand = new DelegateCommand<OrderItem>(async selectedItem => { await SelectedItem(selectedItem); },
+            ItemTappedCommand = new DelegateCommand<OrderItem>(async selectedItem => { await OpenOrder(selectedItem); },
                 (selectedItem) => !IsBusy);
 
             SelectUserCommand = new DelegateCommand(
@@ -194,9 +194,9 @@ namespace MobilKredit.ViewModels
                     await _viewModelTasksExecutioner.ViewModelsCancellationTokensQueueService.TerminateOldLoading();
                 }
             }
-            catch (NetworkErrorException e1)
+            catch (NetworkErrorException ex)
             {
-                InformationText = e1.Message;
+                InformationText = ex.Message;
                 IsRetryButtonVisible = true;
             }
             finally
@@ -241,10 +241,10 @@ namespace MobilKredit.ViewModels
         /// The date range goes along with the order; no selected menu item is passed, so the price
         /// is never shown in red from this page.
         /// </summary>
-        private async Task SelectedItem(OrderItem selectedItemMenu)
+        private async Task OpenOrder(OrderItem orderItem)
         {
             INavigationParameters parameters = new NavigationParameters();
-            parameters.Add(OrderCreatedPageViewModel.OrderItemParam, selectedItemMenu);
+            parameters.Add(OrderCreatedPageViewModel.OrderItemParam, orderItem);
             parameters.Add(OrderCreatedPageViewModel.DateMinParam, DateMin);
             parameters.Add(OrderCreatedPageViewModel.DateMaxParam, DateMax);
 
@@ -267,16 +267,16 @@ namespace MobilKredit.ViewModels
                     var orderItems = await _operatorService.GetOrdersAsync(0, minDate.Date, maxDate.Date, token);
                     if (orderItems != null)
                     {
-                        List<OrderItem> Orders = new List<OrderItem>(orderItems);
+                        List<OrderItem> orders = new List<OrderItem>(orderItems);
                         // Orders that can be neither cancelled nor traded are not shown as on the
                         // exchange, even if the server flags them that way.
-                        foreach (var orderItem in Orders.Where((x) =>
+                        foreach (var orderItem in orders.Where((x) =>
                             x.CancellationMode == OrderCancellationMode.None && x.IsInExchange))
                         {
                             orderItem.IsInExchange = false;
                         }
 
-                        OrderItems = _orderingService.CreateOrdersGroup(Orders);
+                        OrderItems = _orderingService.CreateOrdersGroup(orders);
                         
                         if (!OrderItems.Any())
                         {
@@ -404,7 +404,7 @@ namespace MobilKredit.ViewModels
             }
         }
 
-        private enum DatePickerMinMax : int
+        private enum DatePickerMinMax
         {
             Min,
             Max

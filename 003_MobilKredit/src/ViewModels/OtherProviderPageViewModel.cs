@@ -124,10 +124,10 @@ namespace MobilKredit.ViewModels
             AutomaticLogin = true;
             try
             {
-                var statusInstallation = await SearchOperatorAsync(SelectedOperator);
-                if (statusInstallation != null)
+                var installationInfo = await SearchOperatorAsync(SelectedOperator);
+                if (installationInfo != null)
                 {
-                    _globalInfo.Operator = statusInstallation;
+                    _globalInfo.Operator = installationInfo;
                     // The operator is persisted before navigating so the next page and later
                     // launches see the same provider.
                     await _secureStorage.SetOperator(_globalInfo.Operator);

@@ -82,9 +82,9 @@ namespace MobilKredit.ViewModels
         /// ignored. The sum may exceed MaximumValue until ValidateAmount runs, e.g. 9 990 plus 500
         /// gives 10 490 before it is cut back to 10 000.
         /// </summary>
-        private void AmountButton(string obj)
+        private void AmountButton(string amountText)
         {
-            if (decimal.TryParse(obj, out decimal value))
+            if (decimal.TryParse(amountText, out decimal value))
             {
                 Amount += value;
             }

@@ -33,9 +33,9 @@ namespace MobilKredit.ViewModels
         private readonly ViewModelTasksExecutioner _viewModelTasksExecutioner;
         private readonly IToastMessageService _toastMessageService;
         private IGlobalInformation _globalInfo;
-        private List<Operator> _operator;
+        private List<Operator> _operators;
         private InstallationInfo _installationInfo = null;
-        private ObservableCollection<SaveUsers> _savedUser;
+        private ObservableCollection<SaveUsers> _savedUsers;
 
         public ProviderListPageViewModel(OperatorService operatorService,
                                          IPageDialogService dialogService,
@@ -70,8 +70,8 @@ namespace MobilKredit.ViewModels
 
         public List<Operator> Operators
         {
-            get => _operator;
-            set => SetProperty(ref _operator, value);
+            get => _operators;
+            set => SetProperty(ref _operators, value);
         }
 
         /// <summary>
@@ -144,11 +144,11 @@ namespace MobilKredit.ViewModels
                 {
                     // Saved logins are kept per provider key; if there are any, a pop-up lets the
                     // user pick one, and the choice comes back in OnNavigatedTo.
-                    _savedUser = new ObservableCollection<SaveUsers>(await _secureStorage.GetSaveUsers(selectedItem.Key));
+                    _savedUsers = new ObservableCollection<SaveUsers>(await _secureStorage.GetSaveUsers(selectedItem.Key));
                     await _secureStorage.SetOperator(GlobalInfo.Operator);
-                    if (_savedUser.Any())
+                    if (_savedUsers.Any())
                     {
-                        await NavigationService.CustomPopUP(_savedUser.Select(x => x.Login).ToArray(), PopUpSavedUser, -1, Resources.MobilKredit.SelectUser, 350, 300, 30);
+                        await NavigationService.CustomPopUP(_savedUsers.Select(x => x.Login).ToArray(), PopUpSavedUser, -1, Resources.MobilKredit.SelectUser, 350, 300, 30);
                     }
                     else
                     {
@@ -174,8 +174,8 @@ namespace MobilKredit.ViewModels
             {
                 var data = await _viewModelTasksExecutioner
                                 .ExecuteTaskWithQueue(_operatorService.GetPublicInstallationInfosAsync);
-                List<Operator> iEnumerOperators = data?.ToList();
-                if (iEnumerOperators == null)
+                List<Operator> operatorList = data?.ToList();
+                if (operatorList == null)
                 {
                     return Resources.MobilKredit.UnloadProviders;
                 }
@@ -189,14 +189,14 @@ namespace MobilKredit.ViewModels
                 // selectable; otherwise the "other provider" entry is appended. The list therefore
                 // always ends with exactly one added entry.
                 Operator newOperator = !otherProvider && _globalInfo.Operator != null && 
-                                       !iEnumerOperators.Any(x=>x.Key == _globalInfo.Operator.Key) 
+                                       !operatorList.Any(x=>x.Key == _globalInfo.Operator.Key) 
                     ? new Operator(_globalInfo.Operator.Key, _globalInfo.Operator.Name) 
                     : new Operator() { Name = Resources.MobilKredit.OtherProvider, Key = "JiPro" };
 
-                iEnumerOperators.Add(newOperator);
+                operatorList.Add(newOperator);
                 // A new list instance is assigned so SetProperty raises the change; adding items
                 // to the old list would not notify the view.
-                Operators = new List<Operator>(iEnumerOperators);
+                Operators = new List<Operator>(operatorList);
                 return "";
             }
             catch (NetworkErrorException ex)
@@ -253,11 +253,11 @@ namespace MobilKredit.ViewModels
                             // back to choosing how to sign in.
                             if (parameters[PopUpSavedUser] is  string login)
                             {
-                                // First throws if the login is not in _savedUser; the pop-up was
+                                // First throws if the login is not in _savedUsers; the pop-up was
                                 // filled from this same collection.
-                                SaveUsers  savedUsers = _savedUser.First(x=>x.Login == login);
+                                SaveUsers  savedUser = _savedUsers.First(x=>x.Login == login);
                                 param.Add(nameof(Operator), _installationInfo);
-                                param.Add("SavedUsers", savedUsers);
+                                param.Add("SavedUsers", savedUser);
                                 await NavigationService.NavigateAsync(nameof(Pages.LoginPage), param);
                             }
                             else

@@ -67,7 +67,7 @@ namespace MobilKredit.ViewModels
 				});
 
 			ItemTappedCommand = new DelegateCommand<CampaignQuestionItem>(
-				SelectedItem,
+				SelectQuestion,
 				item => !IsBusy);
 
 			SelectUserCommand = new DelegateCommand(
@@ -172,16 +172,16 @@ namespace MobilKredit.ViewModels
 		/// Marks one question as selected, rebuilds its answer icons from SelectAnswer and rebinds
 		/// the answer commands. Tapping the already selected item does nothing.
 		/// </summary>
-		void SelectedItem(CampaignQuestionItem selectedItemMenu)
+		void SelectQuestion(CampaignQuestionItem question)
 		{
 			BeginUpdate();
 			if (_oldSelected == null)
 			{
-				selectedItemMenu.IsVisibleSelected = true;
+				question.IsVisibleSelected = true;
 			}
 			else
 			{
-				if (_oldSelected == selectedItemMenu)
+				if (_oldSelected == question)
 				{
 					EndUpdate();
 					return;
@@ -193,48 +193,48 @@ namespace MobilKredit.ViewModels
 				var index = Campaign.IndexOf(_oldSelected);
 				Campaign.Remove(_oldSelected);
 				Campaign.Insert(index, _oldSelected);
-				selectedItemMenu.IsVisibleSelected = true;
+				question.IsVisibleSelected = true;
 			}
 
 			// Star mode fills answers 1..SelectAnswer; choice mode fills only answer SelectAnswer.
 			// With SelectAnswer 3, stars fill indexes 0-2, choice fills index 2 only.
-			var x_arrayAnswers = selectedItemMenu.Answers.ToArray();
-			for (var i = 0; i < x_arrayAnswers.Length; i++)
+			var answers = question.Answers.ToArray();
+			for (var i = 0; i < answers.Length; i++)
 			{
-				x_arrayAnswers[i].SelectCommand = selectedItemMenu.RenderAsRating
-					? new DelegateCommand<object>(SelectStarCommand)
+				answers[i].SelectCommand = question.RenderAsRating
+					? new DelegateCommand<object>(SelectStar)
 					: new DelegateCommand<object>(SelectCircle);
 
-				if (!selectedItemMenu.RenderAsRating && i == selectedItemMenu.SelectAnswer - 1)
+				if (!question.RenderAsRating && i == question.SelectAnswer - 1)
 				{
 					// Android maps the filled star to the regular font and the outline to solid;
 					// other platforms use the reverse.
-					x_arrayAnswers[i].FontFamily = Device.RuntimePlatform == Device.Android
+					answers[i].FontFamily = Device.RuntimePlatform == Device.Android
 						? FontAwesomeIcons.FontFamilyRegular
 						: FontAwesomeIcons.FontFamilySolid;
-					x_arrayAnswers[i].Icon = FontAwesomeIcons.Star;
+					answers[i].Icon = FontAwesomeIcons.Star;
 				}
-				else if (i < selectedItemMenu.SelectAnswer && selectedItemMenu.RenderAsRating)
+				else if (i < question.SelectAnswer && question.RenderAsRating)
 				{
-					x_arrayAnswers[i].FontFamily = Device.RuntimePlatform == Device.Android
+					answers[i].FontFamily = Device.RuntimePlatform == Device.Android
 						? FontAwesomeIcons.FontFamilyRegular
 						: FontAwesomeIcons.FontFamilySolid;
-					x_arrayAnswers[i].Icon = FontAwesomeIcons.Star;
+					answers[i].Icon = FontAwesomeIcons.Star;
 				}
 				else
 				{
-					x_arrayAnswers[i].FontFamily = Device.RuntimePlatform == Device.Android
+					answers[i].FontFamily = Device.RuntimePlatform == Device.Android
 						? FontAwesomeIcons.FontFamilySolid
 						: FontAwesomeIcons.FontFamilyRegular;
-					x_arrayAnswers[i].Icon = FontAwesomeIcons.StarOutline;
+					answers[i].Icon = FontAwesomeIcons.StarOutline;
 				}
 			}
 
-			selectedItemMenu.Answers = x_arrayAnswers;
-			var insertIndex = Campaign.IndexOf(selectedItemMenu);
-			Campaign.Remove(selectedItemMenu);
-			Campaign.Insert(insertIndex, selectedItemMenu);
-			_oldSelected = selectedItemMenu;
+			question.Answers = answers;
+			var insertIndex = Campaign.IndexOf(question);
+			Campaign.Remove(question);
+			Campaign.Insert(insertIndex, question);
+			_oldSelected = question;
 			EndUpdate();
 		}
 
@@ -264,13 +264,13 @@ namespace MobilKredit.ViewModels
 						Campaign = new ObservableCollection<CampaignQuestionItem>(data);
 						break;
 					case Ordering.Domain.Models.CampaignMode.ShowAtStartup:
-						var data_2 = await _operatorService.GetAllCampaignAsync(token);
-						if (data_2 == null)
+						var startupQuestions = await _operatorService.GetAllCampaignAsync(token);
+						if (startupQuestions == null)
 						{
 							break;
 						}
 
-						Campaign = new ObservableCollection<CampaignQuestionItem>(data_2);
+						Campaign = new ObservableCollection<CampaignQuestionItem>(startupQuestions);
 						if (Campaign == null)
 						{
 							InformationText = Resources.MobilKredit.NoRating;
@@ -278,7 +278,7 @@ namespace MobilKredit.ViewModels
 
 						if (Campaign.Any())
 						{
-							SelectedItem(Campaign[0]);
+							SelectQuestion(Campaign[0]);
 						}
 						break;
 				}
@@ -340,7 +340,7 @@ namespace MobilKredit.ViewModels
 			IsSendBusy = true;
 			try
 			{
-				var _ = await _viewModelTasksExecutioner
+				await _viewModelTasksExecutioner
 					.ExecuteTaskWithQueue<int, int, CampaignQuestionItem>(
 						_oldSelected.IdCampaignQuestionItem,
 						_oldSelected.SelectAnswer,
@@ -426,7 +426,7 @@ namespace MobilKredit.ViewModels
 		void SelectCircle(object answer)
 		{
 			BeginUpdate();
-			var obj = (CampaignAnswerItem)answer;
+			var tappedAnswer = (CampaignAnswerItem)answer;
 
 			// clear select 
 			_oldSelected.Answers.ForEach(x =>
@@ -438,11 +438,11 @@ namespace MobilKredit.ViewModels
 			});
 
 			// select command
-			obj.FontFamily = (Device.RuntimePlatform == Device.Android
+			tappedAnswer.FontFamily = (Device.RuntimePlatform == Device.Android
 				? FontAwesomeIcons.FontFamilyRegular
 				: FontAwesomeIcons.FontFamilySolid);
-			obj.Icon = FontAwesomeIcons.Star;
-			_oldSelected.SelectAnswer = obj.IdCampaignAnswerItem;
+			tappedAnswer.Icon = FontAwesomeIcons.Star;
+			_oldSelected.SelectAnswer = tappedAnswer.IdCampaignAnswerItem;
 			EndUpdate();
 		}
 
@@ -450,10 +450,10 @@ namespace MobilKredit.ViewModels
 		/// Star mode: fills every answer up to the tapped one. Treats answer ids as 1-based
 		/// positions, so id 4 fills indexes 0-3.
 		/// </summary>
-		private void SelectStarCommand(object answer)
+		private void SelectStar(object answer)
 		{
 			BeginUpdate();
-			var obj = (CampaignAnswerItem)answer;
+			var tappedAnswer = (CampaignAnswerItem)answer;
 			if (_oldSelected == null)
 			{
 				// Returns without EndUpdate, so the BeginUpdate above is left unbalanced on this
@@ -469,7 +469,7 @@ namespace MobilKredit.ViewModels
 					: FontAwesomeIcons.FontFamilyRegular;
 				x.Icon = FontAwesomeIcons.StarOutline;
 			});
-			for (var i = 0; i < obj.IdCampaignAnswerItem; i++)
+			for (var i = 0; i < tappedAnswer.IdCampaignAnswerItem; i++)
 			{
 				_oldSelected.Answers[i].Icon = FontAwesomeIcons.Star;
 				_oldSelected.Answers[i].FontFamily = (Device.RuntimePlatform == Device.Android
@@ -478,7 +478,7 @@ namespace MobilKredit.ViewModels
 			}
 
 			// select command
-			_oldSelected.SelectAnswer = obj.IdCampaignAnswerItem;
+			_oldSelected.SelectAnswer = tappedAnswer.IdCampaignAnswerItem;
 			EndUpdate();
 		}
 	}

@@ -89,9 +89,9 @@ namespace MobilKredit.ViewModels
 
             // The Symenex entry takes its swatches from SymenexDarkTheme in reverse key order
             // (Color5 to Color1), and the SymenexDark entry takes them from SymenexTheme.
-            var theme1 = new SymenexDarkTheme();
-            var theme2 = new SymenexTheme();
-            var theme3 = new DarkTheme();
+            var symenexDarkTheme = new SymenexDarkTheme();
+            var symenexTheme = new SymenexTheme();
+            var darkTheme = new DarkTheme();
 
             Themes = new List<AppTheme>()
             {
@@ -99,31 +99,31 @@ namespace MobilKredit.ViewModels
                 new AppTheme()
                 {
                     ThemeId = ThemeManager.Themes.Symenex,
-                    Color1 = (Xamarin.Forms.Color)(theme1["Color5"]),
-                    Color2 = (Xamarin.Forms.Color)(theme1["Color4"]),
-                    Color3 = (Xamarin.Forms.Color)(theme1["Color3"]),
-                    Color4 = (Xamarin.Forms.Color)(theme1["Color2"]),
-                    Color5 = (Xamarin.Forms.Color)(theme1["Color1"]),
+                    Color1 = (Xamarin.Forms.Color)(symenexDarkTheme["Color5"]),
+                    Color2 = (Xamarin.Forms.Color)(symenexDarkTheme["Color4"]),
+                    Color3 = (Xamarin.Forms.Color)(symenexDarkTheme["Color3"]),
+                    Color4 = (Xamarin.Forms.Color)(symenexDarkTheme["Color2"]),
+                    Color5 = (Xamarin.Forms.Color)(symenexDarkTheme["Color1"]),
                     SelectedColor = Xamarin.Forms.Color.White
                 },
                 new AppTheme()
                 {
                     ThemeId = ThemeManager.Themes.SymenexDark,
-                    Color1 = (Xamarin.Forms.Color)(theme2["Color1"]),
-                    Color2 = (Xamarin.Forms.Color)(theme2["Color2"]),
-                    Color3 = (Xamarin.Forms.Color)(theme2["Color3"]),
-                    Color4 = (Xamarin.Forms.Color)(theme2["Color4"]),
-                    Color5 = (Xamarin.Forms.Color)(theme2["Color5"]),
+                    Color1 = (Xamarin.Forms.Color)(symenexTheme["Color1"]),
+                    Color2 = (Xamarin.Forms.Color)(symenexTheme["Color2"]),
+                    Color3 = (Xamarin.Forms.Color)(symenexTheme["Color3"]),
+                    Color4 = (Xamarin.Forms.Color)(symenexTheme["Color4"]),
+                    Color5 = (Xamarin.Forms.Color)(symenexTheme["Color5"]),
                     SelectedColor = Xamarin.Forms.Color.White
                 },
                 new AppTheme()
                 {
                     ThemeId = ThemeManager.Themes.Dark,
-                    Color1 = (Xamarin.Forms.Color)(theme3["Color1"]),
-                    Color2 = (Xamarin.Forms.Color)(theme3["Color2"]),
-                    Color3 = (Xamarin.Forms.Color)(theme3["Color3"]),
-                    Color4 = (Xamarin.Forms.Color)(theme3["Color4"]),
-                    Color5 = (Xamarin.Forms.Color)(theme3["Color5"]),
+                    Color1 = (Xamarin.Forms.Color)(darkTheme["Color1"]),
+                    Color2 = (Xamarin.Forms.Color)(darkTheme["Color2"]),
+                    Color3 = (Xamarin.Forms.Color)(darkTheme["Color3"]),
+                    Color4 = (Xamarin.Forms.Color)(darkTheme["Color4"]),
+                    Color5 = (Xamarin.Forms.Color)(darkTheme["Color5"]),
                     SelectedColor = Xamarin.Forms.Color.White
                 }
             };
@@ -132,7 +132,7 @@ namespace MobilKredit.ViewModels
             // case-insensitively; Operator and its Key must be non-null here.
             if (_globalInformation.Operator.Key.ToLower() == "fenritec" || _globalInformation.Operator.Key.ToLower() == "lorbebex")
             {
-                var theme4 = new FenritecTheme();
+                var fenritecTheme = new FenritecTheme();
                
                 
 
@@ -140,11 +140,11 @@ namespace MobilKredit.ViewModels
                 Themes.Add( new AppTheme()
                 {
                     ThemeId = ThemeManager.Themes.FenritecTheme,
-                    Color1 = (Xamarin.Forms.Color)(theme4["Color1"]),
-                    Color2 = (Xamarin.Forms.Color)(theme4["Color2"]),
-                    Color3 = (Xamarin.Forms.Color)(theme4["Color3"]),
-                    Color4 = (Xamarin.Forms.Color)(theme4["Color4"]),
-                    Color5 = (Xamarin.Forms.Color)(theme4["Color5"]),
+                    Color1 = (Xamarin.Forms.Color)(fenritecTheme["Color1"]),
+                    Color2 = (Xamarin.Forms.Color)(fenritecTheme["Color2"]),
+                    Color3 = (Xamarin.Forms.Color)(fenritecTheme["Color3"]),
+                    Color4 = (Xamarin.Forms.Color)(fenritecTheme["Color4"]),
+                    Color5 = (Xamarin.Forms.Color)(fenritecTheme["Color5"]),
                     SelectedColor = Xamarin.Forms.Color.White
 
                 });

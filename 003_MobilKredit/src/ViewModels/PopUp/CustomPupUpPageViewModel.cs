@@ -24,15 +24,15 @@ namespace MobilKredit.ViewModels.PopUp
         public const string WidthParam = "WidthParam";
         public const string PaddingParam = "PaddingParam";
         public const string RowHeightParam = "RowHeightParam";
-        public const string OnlyOneKindMealPram = "OnlyOneKindMealPram";
-        private ObservableCollection<string> _savedUsers;
+        public const string OnlyOneKindMealParam = "OnlyOneKindMealPram";
+        private ObservableCollection<string> _listData;
         private string _title;
         private bool _showSepareTopBox;
         private int _height;
         private int _width;
         private int _padding;
         private int _rowHeight;
-        private string _returnArgumentParameters;
+        private string _returnValueKey;
 
   
 
@@ -46,18 +46,18 @@ namespace MobilKredit.ViewModels.PopUp
                 // The result comes back as two entries: ReturnValueParam holds the caller's key
                 // name, and that key holds the value. With ReturnValue = "Meal" and a tap on
                 // "Lunch" the caller gets ReturnValue = "Meal" and Meal = "Lunch".
-                parameters.Add(ReturnValueParam, _returnArgumentParameters);
+                parameters.Add(ReturnValueParam, _returnValueKey);
                 // If the caller passed no ReturnValueParam the key here is null, and adding it may
                 // throw in the parameter collection.
-                parameters.Add(_returnArgumentParameters, null);
+                parameters.Add(_returnValueKey, null);
                 await NavigationService.GoBackAsync(parameters);
             });
 
             ItemTappedCommand = new DelegateCommand<string>(async (selectedItem) =>
             {
                 var parameters = new NavigationParameters();
-                parameters.Add(ReturnValueParam, _returnArgumentParameters);
-                parameters.Add(_returnArgumentParameters,  selectedItem);
+                parameters.Add(ReturnValueParam, _returnValueKey);
+                parameters.Add(_returnValueKey,  selectedItem);
                 await NavigationService.GoBackAsync(parameters);
             });
 
@@ -68,8 +68,8 @@ namespace MobilKredit.ViewModels.PopUp
 
         public ObservableCollection<string> ListData
         {
-            get => _savedUsers;
-            private set => SetProperty(ref _savedUsers, value);
+            get => _listData;
+            private set => SetProperty(ref _listData, value);
         }
 
         public string Title
@@ -164,7 +164,7 @@ namespace MobilKredit.ViewModels.PopUp
 
             if (parameters.ContainsKey(ReturnValueParam))
             {
-                _returnArgumentParameters = parameters[ReturnValueParam].ToString();
+                _returnValueKey = parameters[ReturnValueParam].ToString();
             }
 
 

@@ -56,9 +56,9 @@ namespace MobilKredit.ViewModels.PopUp
 
         public event Action<IDialogParameters> RequestClose;
 
-        protected virtual void OnRequestClose(IDialogParameters obj)
+        protected virtual void OnRequestClose(IDialogParameters parameters)
         {
-            RequestClose?.Invoke(obj);
+            RequestClose?.Invoke(parameters);
         }
        
     }
