@@ -21,7 +21,7 @@ namespace MobilKredit.Models
             string description,
             int id,
             string user,
-            decimal vAT)
+            decimal vat)
         {
             AmountRemaining = amountRemaining;
             AmountTotal = amountTotal;
@@ -31,7 +31,7 @@ namespace MobilKredit.Models
             Description = description;
             Id = id;
             User = user;
-            VAT = vAT;
+            VAT = vat;
         }
 
         public decimal AmountRemaining { get; }

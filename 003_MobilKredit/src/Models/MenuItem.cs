@@ -47,12 +47,12 @@ namespace MobilKredit.Models
             IsOrdered = isOrdered;
             SelectedDateTimeMenu = selectedDateTimeMenu;
 
-            // Without pictograms PicrogramsImageSource stays null, so bindings must handle a null
+            // Without pictograms PictogramsImageSource stays null, so bindings must handle a null
             // array.
             if (Pictograms == null)
                 return;
 
-            PicrogramsImageSource = Pictograms.Select(x => x.PictogramImage).ToArray();
+            PictogramsImageSource = Pictograms.Select(x => x.PictogramImage).ToArray();
         }
 
         public DateTime SelectedDateTimeMenu { get; }
@@ -109,7 +109,7 @@ namespace MobilKredit.Models
 
         public IEnumerable<int> PictogramIds { get; }
         public ObservableCollection<PictogramItem> Pictograms { get; }
-        public ImageSource[] PicrogramsImageSource { get; }
+        public ImageSource[] PictogramsImageSource { get; }
 
         public string Note { get; }
 

@@ -15,7 +15,6 @@ namespace MobilKredit.Models
             string scope,
             string redirectUri,
             string prefixLogin)
-            : base()
         {
             OidcUri = oidcUri;
             ClientId = clientId;

@@ -30,9 +30,7 @@ namespace MobilKredit.Services
 
             // Select is lazy: the mapping runs each time the result is enumerated, and a null
             // server list throws here rather than returning empty.
-            var historyAccount = accountHistory.Select(x => new AccountHistoryItem(x.ItemType, x.Date, x.ActionDateTime, x.ActionDescription, x.ActionLocation, x.CanteenDescription, x.CurrencySymbol, x.Deposit, x.AccountMovement, x.Total));
-
-            return historyAccount;
+            return accountHistory.Select(x => new AccountHistoryItem(x.ItemType, x.Date, x.ActionDateTime, x.ActionDescription, x.ActionLocation, x.CanteenDescription, x.CurrencySymbol, x.Deposit, x.AccountMovement, x.Total));
         }
     }
 }

@@ -63,12 +63,12 @@ namespace MobilKredit.Services
         /// Order matters: the URL and client must be configured before login, and the user info is
         /// fetched only after the login call succeeds.
         /// </summary>
-        public async Task<bool> InicialApplication(string username, string password, CancellationToken token, string url = null)
+        public async Task<bool> InitialApplication(string username, string password, CancellationToken token, string url = null)
         {
             InitUrl(url);
 
             // Login failures surface as mapped exceptions, so this method never returns false.
-            await _httpClientCallerService.CallHttp(async () => await _orderingProxy.LoginAsync(username, password, token), nameof(InicialApplication));
+            await _httpClientCallerService.CallHttp(async () => await _orderingProxy.LoginAsync(username, password, token), nameof(InitialApplication));
 
             _globalInfo.User = await _userInfoService.GetUserInfoAsync(token);
 

@@ -43,9 +43,9 @@ namespace MobilKredit.Services
             {
                 throw Exceptions400(ex);
             }
-            catch (System.InvalidOperationException i) when (i.Message.StartsWith("Session dosud není zadána"))
+            catch (System.InvalidOperationException ex) when (ex.Message.StartsWith("Session dosud není zadána"))
             {
-                throw new SessionUserNotLoggedInException(i.Message, i);
+                throw new SessionUserNotLoggedInException(ex.Message, ex);
             }
             catch (System.Exception ex)
             {
@@ -63,8 +63,7 @@ namespace MobilKredit.Services
         {
             try
             {
-                var result = await call();
-                return result;
+                return await call();
 
             }
             catch (TimeoutRejectedException e)
@@ -75,9 +74,9 @@ namespace MobilKredit.Services
             {
                 throw Exceptions400(ex);
             }
-            catch (System.InvalidOperationException i) when (i.Message.StartsWith("Session dosud není zadána"))
+            catch (System.InvalidOperationException ex) when (ex.Message.StartsWith("Session dosud není zadána"))
             {
-                throw new SessionUserNotLoggedInException(i.Message, i);
+                throw new SessionUserNotLoggedInException(ex.Message, ex);
             }
             catch (System.Exception ex)
             {

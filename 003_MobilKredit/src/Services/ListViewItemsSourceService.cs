@@ -101,7 +101,7 @@ namespace MobilKredit.Services
         /// </summary>
         internal List<ListViewDataTemplateSource> CreateUserInfo(UserInfo user, params DelegateCommand[] commands)
         {
-            var listFile = new List<ListViewDataTemplateSource>
+            var rows = new List<ListViewDataTemplateSource>
             {
                 new ListViewDataTemplateSource
                 {
@@ -124,13 +124,13 @@ namespace MobilKredit.Services
                 // Last() is the balance row at this point, because the list holds exactly the user
                 // and balance rows. Adding a row before this block would move the recharge link
                 // onto that row.
-                listFile.Last().SubTitle = MobilKredit.RechargeAccount.ToUpper();
-                listFile.Last().CommandSubTitle = commands[0];
-                listFile.Last().TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
-                listFile.Last().ShowSubTitle = true;
+                rows.Last().SubTitle = MobilKredit.RechargeAccount.ToUpper();
+                rows.Last().CommandSubTitle = commands[0];
+                rows.Last().TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
+                rows.Last().ShowSubTitle = true;
             }
 
-            listFile.Add(new ListViewDataTemplateSource
+            rows.Add(new ListViewDataTemplateSource
             {
                 IconizeIcon = FontAwesomeIcons.CreditCard,
                 Title = MobilKredit.DisposBalance,
@@ -139,20 +139,20 @@ namespace MobilKredit.Services
 
             // Month names come from the current culture. The next-month title uses AddMonths(1),
             // which moves December on to January.
-            listFile.Add(new ListViewDataTemplateSource
+            rows.Add(new ListViewDataTemplateSource
             {
                 IconizeIcon = FontAwesomeIcons.InfoCircle,
                 Title = MobilKredit.VoucherCountTitle + " " + DateTime.Now.ToString("MMMM"),
                 Data = user.VoucherCurrentMonthCount,
             });
 
-            listFile.Add(new ListViewDataTemplateSource
+            rows.Add(new ListViewDataTemplateSource
             {
                 IconizeIcon = FontAwesomeIcons.InfoCircle,
                 Title = MobilKredit.VoucherCountTitle + " " + DateTime.Now.AddMonths(1).ToString("MMMM"),
                 Data = user.VoucherNextMonthCount,
             });
-            return listFile;
+            return rows;
         }
 
         #endregion User
@@ -245,10 +245,10 @@ namespace MobilKredit.Services
         /// </summary>
         public List<ListViewDataTemplateSource> CreateMenuInfo(MenuItem menuItem, Canteen canteen, DateTime menuDate, ImageSource imageSource, DelegateCommand[] commands)
         {
-            var listFile = new List<ListViewDataTemplateSource>();
+            var rows = new List<ListViewDataTemplateSource>();
             if (SetVisibilityConverter.GetVisibility(menuDate))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Calendar,
                     Title = MobilKredit.Date,
@@ -258,7 +258,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(canteen.CanteenDescription))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Home,
                     Title = MobilKredit.Canteen,
@@ -268,7 +268,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.MealAltDescription))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Meal,
                     Title = MobilKredit.Meal,
@@ -281,7 +281,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.ExistDetail))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Meal,
                     Title = MobilKredit.MenuDetail,
@@ -292,7 +292,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.AllergensConcatenate))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.TriangleExclamation,
                     Title = MobilKredit.Alergens,
@@ -302,7 +302,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.Note))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Note,
                     Title = MobilKredit.Note,
@@ -315,8 +315,7 @@ namespace MobilKredit.Services
             ListViewDataTemplateSource viewDataTemplateSource = null;
             if (menuItem.MenuSetting != null)
             {
-                var settingRange = MenuService.CheckMenuInTimeRange(menuItem);
-                if (settingRange)
+                if (MenuService.CheckMenuInTimeRange(menuItem))
                 {
                     // Price maps to the subsidised label and Price2 to the non-subsidised one. An
                     // unknown VisiblePrices value throws instead of being silently hidden.
@@ -326,14 +325,14 @@ namespace MobilKredit.Services
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceSubsidFull, menuItem.Price, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
-                                listFile.Add(viewDataTemplateSource);
+                                rows.Add(viewDataTemplateSource);
                             }
                             break;
                         case Symenex.Models.VisiblePrices.Unsubsidized:
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceNotSubsidFull, menuItem.Price2, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
-                                listFile.Add(viewDataTemplateSource);
+                                rows.Add(viewDataTemplateSource);
                             }
 
                             break;
@@ -341,13 +340,13 @@ namespace MobilKredit.Services
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceSubsidFull, menuItem.Price, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
-                                listFile.Add(viewDataTemplateSource);
+                                rows.Add(viewDataTemplateSource);
                             }
 
                             viewDataTemplateSource = SetPrice(MobilKredit.PriceNotSubsidFull, menuItem.Price2, menuItem.CurrencySymbol);
                             if (viewDataTemplateSource != null)
                             {
-                                listFile.Add(viewDataTemplateSource);
+                                rows.Add(viewDataTemplateSource);
                             }
 
                             break;
@@ -362,7 +361,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.CanShowRemainingMessCount))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.ChartLine,
                     Title = MobilKredit.RemainingPortions,
@@ -375,7 +374,7 @@ namespace MobilKredit.Services
             var isNegation = menuItem.UnorderableMessage == null;
             if (SetVisibilityConverter.GetVisibility(isNegation, "negat"))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.InfoCircle,
                     Title = MobilKredit.Information,
@@ -385,7 +384,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(menuItem.CanShowMassSize))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.BalanceScale,
                     Title = MobilKredit.ServingSizeFull,
@@ -395,7 +394,7 @@ namespace MobilKredit.Services
             if (SetVisibilityConverter.GetVisibility(menuItem.CanShowMealPicture))
             {
                 var textColorImage = ThemeManager.GetColor("IconizeIconColor");
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Image,
                     Title = MobilKredit.MealPhoto,
@@ -409,11 +408,11 @@ namespace MobilKredit.Services
 
             // Three empty rows end the list. Any rows added later must go above them so they stay
             // in the order the screen shows.
-            listFile.Add(new ListViewDataTemplateSource());
-            listFile.Add(new ListViewDataTemplateSource());
-            listFile.Add(new ListViewDataTemplateSource());
+            rows.Add(new ListViewDataTemplateSource());
+            rows.Add(new ListViewDataTemplateSource());
+            rows.Add(new ListViewDataTemplateSource());
 
-            return listFile;
+            return rows;
         }
 
         /// <summary>
@@ -436,12 +435,12 @@ namespace MobilKredit.Services
         /// date row's; commands[1] (change meal) and commands[2] (change canteen) are read only
         /// when changing canteen and meal is supported and the order allows it.
         /// </summary>
-        public List<ListViewDataTemplateSource> CreateOrderInfo(OrderItem orderItem, Color hexaColorPrice, DelegateCommand[] commands = null)
+        public List<ListViewDataTemplateSource> CreateOrderInfo(OrderItem orderItem, Color priceColor, DelegateCommand[] commands = null)
         {
-            var listFile = new List<ListViewDataTemplateSource>();
+            var rows = new List<ListViewDataTemplateSource>();
             if (SetVisibilityConverter.GetVisibility(orderItem.Date))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Calendar,
                     Title = MobilKredit.Date,
@@ -455,7 +454,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(orderItem.MealAltDescription))
             {
-                var listView = new ListViewDataTemplateSource
+                var row = new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Meal,
                     Title = MobilKredit.Meal,
@@ -464,18 +463,18 @@ namespace MobilKredit.Services
 
                 if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeAlternative)
                 {
-                    listView.SubTitle = MobilKredit.ChangeMeal.ToUpper();
-                    listView.CommandSubTitle = commands?[1];
-                    listView.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
-                    listView.ShowSubTitle = true;
+                    row.SubTitle = MobilKredit.ChangeMeal.ToUpper();
+                    row.CommandSubTitle = commands?[1];
+                    row.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
+                    row.ShowSubTitle = true;
                 }
 
-                listFile.Add(listView);
+                rows.Add(row);
             }
 
             if (SetVisibilityConverter.GetVisibility(orderItem.MealKindDescription))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Bars,
                     Title = MobilKredit.KindMeal,
@@ -485,7 +484,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(orderItem.CanteenDescription))
             {
-                var listView = new ListViewDataTemplateSource
+                var row = new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Home,
                     Title = MobilKredit.Canteen,
@@ -494,29 +493,29 @@ namespace MobilKredit.Services
 
                 if (GlobalInfo.SystemSettings.MenuSettings.IsChangeCanteenAndAlternativeSupported && orderItem.CanChangeCanteen)
                 {
-                    listView.SubTitle = MobilKredit.ChangeCanteen.ToUpper();
-                    listView.CommandSubTitle = commands?[2];
-                    listView.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
-                    listView.ShowSubTitle = true;
+                    row.SubTitle = MobilKredit.ChangeCanteen.ToUpper();
+                    row.CommandSubTitle = commands?[2];
+                    row.TextColorSubTitle = ThemeManager.GetColor("IsUriColor");
+                    row.ShowSubTitle = true;
                 }
 
-                listFile.Add(listView);
+                rows.Add(row);
             }
 
             if (SetVisibilityConverter.GetVisibility(orderItem.Price))
             {
-                var listView = new ListViewDataTemplateSource
+                var row = new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.CreditCard,
                     Title = MobilKredit.Price,
                     Data = orderItem.BindingPrice,
-                    TextColor = hexaColorPrice
+                    TextColor = priceColor
                 };
 
-                listFile.Add(listView);
+                rows.Add(row);
             }
 
-            return listFile;
+            return rows;
         }
 
         #endregion Menu
@@ -529,10 +528,10 @@ namespace MobilKredit.Services
         /// </summary>
         public List<ListViewDataTemplateSource> CreateAccommodationReceivables(AccommodationReceivables item)
         {
-            var listFile = new List<ListViewDataTemplateSource>();
+            var rows = new List<ListViewDataTemplateSource>();
             if (SetVisibilityConverter.GetVisibility(item.Id))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.InfoCircle,
                     Title = MobilKredit.ReceivableNumber,
@@ -542,7 +541,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.Description))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Note,
                     Title = MobilKredit.ReceivableDescription,
@@ -552,7 +551,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.AmountTotal))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Cash,
                     Title = MobilKredit.ReceivableAmountTotal,
@@ -562,7 +561,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.AmountRemaining))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Cash,
                     Title = MobilKredit.ReceivableAmountRemaining,
@@ -572,7 +571,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.DateDue))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Calendar,
                     Title = MobilKredit.ReceivableDateDue,
@@ -582,7 +581,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.DateTax))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Calendar,
                     Title = MobilKredit.ReceivableDuzp,
@@ -592,7 +591,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.DateCreated))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.Calendar,
                     Title = MobilKredit.ReceivableDateCreated,
@@ -602,7 +601,7 @@ namespace MobilKredit.Services
 
             if (SetVisibilityConverter.GetVisibility(item.User))
             {
-                listFile.Add(new ListViewDataTemplateSource
+                rows.Add(new ListViewDataTemplateSource
                 {
                     IconizeIcon = FontAwesomeIcons.User,
                     Title = MobilKredit.ReceivableCreater,
@@ -610,7 +609,7 @@ namespace MobilKredit.Services
                 });
             }
 
-            return listFile;
+            return rows;
         }
 
         #endregion AccommodationReceivables

@@ -54,7 +54,7 @@ namespace MobilKredit.Services
             // The projection is deferred, so the pictogram lookup for each item runs again every
             // time the result is enumerated. Each item also keeps the requested date, which
             // CheckMenuInTimeRange later compares with today.
-            var menuItem = menu.Select(x => new MenuItem(x.IdMenuItem,
+            return menu.Select(x => new MenuItem(x.IdMenuItem,
                 x.MealKind,
                 x.MealKindDescription,
                 x.MealAlt,
@@ -75,9 +75,6 @@ namespace MobilKredit.Services
                 x.IsOrdered,
                 date
                ));
-
-
-            return menuItem;
         }
         public Task<byte[]> GetMenuImageAsync(int idMenuItem, CancellationToken token, double sizeX = 0, double sizeY = 0, int quality = 3)
         {
@@ -115,8 +112,7 @@ namespace MobilKredit.Services
             ObservableCollection<Grouping<string, MenuItem>> result = new ObservableCollection<Grouping<string, MenuItem>>();
 
             var menuToAdd = menu.Where(x => x.MealKindDescription == kindMeal);
-            Grouping<string, MenuItem> menuSort = new Grouping<string, MenuItem>(kindMeal, menuToAdd);
-            result.Add(menuSort);
+            result.Add(new Grouping<string, MenuItem>(kindMeal, menuToAdd));
 
             return result;
         }
@@ -143,8 +139,7 @@ namespace MobilKredit.Services
                     continue;
 
                 var menuToAdd = menu.Where(x => x.MealKindDescription == kind);
-                MenuListView menuSort = new MenuListView(kind, menuToAdd);
-                result.Add(menuSort);
+                result.Add(new MenuListView(kind, menuToAdd));
             }
             return result;
         }

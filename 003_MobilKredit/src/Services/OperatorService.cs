@@ -27,7 +27,7 @@ namespace MobilKredit.Services
         private readonly OrderingService _orderingService;
         private readonly AccountHistoryItemService _accountHistoryService;
         private readonly UserInfoService _userInfoService;
-        private readonly CentralConfigurationService _installationProxy;
+        private readonly CentralConfigurationService _centralConfigurationService;
         private readonly RatingService _ratingService;
         private readonly AccountBalanceService _accountBalanceService;
         private readonly IHttpClientFactory _httpClientFactory;
@@ -40,10 +40,10 @@ namespace MobilKredit.Services
             MenuService menuService,
             PictogramService pictogramService,
             ApplicationInitializer applicationInitializer,
-            OrderingService orderingProxy,
+            OrderingService orderingService,
             AccountHistoryItemService accountHistoryService,
             UserInfoService userInfoService,
-            CentralConfigurationService installationProxy,
+            CentralConfigurationService centralConfigurationService,
             RatingService ratingService,
             IGlobalInformation globalInfo,
             AccountBalanceService accountBalanceService,
@@ -61,9 +61,9 @@ namespace MobilKredit.Services
             _menuService = menuService;
             _pictogramService = pictogramService;
             _applicationInitializer = applicationInitializer;
-            _orderingService = orderingProxy;
+            _orderingService = orderingService;
             _userInfoService = userInfoService;
-            _installationProxy = installationProxy;
+            _centralConfigurationService = centralConfigurationService;
             _ratingService = ratingService;
             _accountBalanceService = accountBalanceService;
         }
@@ -130,19 +130,19 @@ namespace MobilKredit.Services
         }
         public Task<ServiceInfoItem> GetServiceInfoAsync(CancellationToken token)
         {
-            return _installationProxy.GetServiceInfoAsync(token);
+            return _centralConfigurationService.GetServiceInfoAsync(token);
         }
         public Task<IEnumerable<Operator>> GetPublicInstallationInfosAsync(CancellationToken token)
         {
-            return _installationProxy.GetPublicInstallationInfos(token);
+            return _centralConfigurationService.GetPublicInstallationInfos(token);
         }
         public Task<UserInfo> GetUserInfoAsync(CancellationToken token)
         {
             return _userInfoService.GetUserInfoAsync(token);
         }
-        public Task<List<SalesSlipItem>> GetReceipts(DateTime startData, DateTime endData, CancellationToken token)
+        public Task<List<SalesSlipItem>> GetReceipts(DateTime startDate, DateTime endDate, CancellationToken token)
         {
-            return _receiptsService.GetSalesSlips(startData, endData, token);
+            return _receiptsService.GetSalesSlips(startDate, endDate, token);
         }
         public Task<string> GetReceiptsPreview(long salesSlipId, CancellationToken token)
         {
@@ -220,7 +220,7 @@ namespace MobilKredit.Services
 
         public Task<InstallationInfo> GetInstallationInfoAsync(string operatorKey, CancellationToken token)
         {
-            return _installationProxy.GetInstallationInfo(operatorKey, token);
+            return _centralConfigurationService.GetInstallationInfo(operatorKey, token);
         }
         /// <summary>
         /// showExceptionDialog is accepted but not passed on.
@@ -231,7 +231,7 @@ namespace MobilKredit.Services
         }
         public Task<bool> InitialApplicationAsync(string username, string password, CancellationToken token, string url = null)
         {
-            return _applicationInitializer.InicialApplication(username, password, token, url);
+            return _applicationInitializer.InitialApplication(username, password, token, url);
         }
 
 

@@ -69,9 +69,9 @@ namespace MobilKredit.Services
             // preserves first occurrence and nothing sorts; an empty list yields an empty
             // collection. Two orders on the same date at different times land in one group because
             // only the Date part is compared.
-            foreach (var e in days.Select(date => new { date, items = orders.Where(x => x.Date.Date == date) }).Select(e => new GroupOrderItemByString(DateTimeHelper.GetDateWithNameOfWeek(e.date, _globalInfo.Language), e.items)))
+            foreach (var ordersGroup in days.Select(date => new { date, items = orders.Where(x => x.Date.Date == date) }).Select(e => new GroupOrderItemByString(DateTimeHelper.GetDateWithNameOfWeek(e.date, _globalInfo.Language), e.items)))
             {
-                colGroup.Add(e);
+                colGroup.Add(ordersGroup);
             }
 
             return colGroup;
@@ -87,7 +87,7 @@ namespace MobilKredit.Services
             // the constructor arguments throw a NullReferenceException.
             Order = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.InsertOrderAsync(idMenuItem, token), nameof(InsertOrderAsync));
 
-            OrderItem item = new OrderItem(
+            return new OrderItem(
                     Order.IdOrder,
                     Order.Date,
                     Order.IdCanteen,
@@ -103,8 +103,6 @@ namespace MobilKredit.Services
                     Order.CancellationMode,
                     Order.CanChangeAlternative,
                     Order.CanChangeCanteen);
-
-            return item;
         }
 
         /// <summary>
@@ -115,7 +113,7 @@ namespace MobilKredit.Services
         {
             Order = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.ChangeAltOrCanteenOfOrderAsync(idOrder, date, alternative, idCanteen, token), nameof(ChangeAltOrCanteenOfOrderAsync));
 
-            OrderItem item = new OrderItem(
+            return new OrderItem(
                     Order.IdOrder,
                     Order.Date,
                     Order.IdCanteen,
@@ -131,8 +129,6 @@ namespace MobilKredit.Services
                     Order.CancellationMode,
                     Order.CanChangeAlternative,
                     Order.CanChangeCanteen);
-
-            return item;
         }
 
         public Task LogoutAsync(CancellationToken token)
@@ -142,11 +138,10 @@ namespace MobilKredit.Services
 
         public async Task<ServiceInfoItem> GetOrderingServiceInfoAsync(CancellationToken token)
         {
-            var serInfo = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.GetServiceInfoAsync(token), nameof(GetOrderingServiceInfoAsync));
+            var serviceInfo = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.GetServiceInfoAsync(token), nameof(GetOrderingServiceInfoAsync));
 
             // Only the version is taken from the service info.
-            ServiceInfoItem serviceInfo = new ServiceInfoItem(serInfo.Version);
-            return serviceInfo;
+            return new ServiceInfoItem(serviceInfo.Version);
         }
 
         /// <summary>

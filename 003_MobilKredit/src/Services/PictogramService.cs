@@ -54,9 +54,7 @@ namespace MobilKredit.Services
             IEnumerable<PictogramItemDto> pictograms = _pictograms.Where(x => pictogramsID.Contains(x.IdPictogramItem));
 
             // Map _pictogram to pictogramItem
-            ObservableCollection<PictogramItem> pictogramItems = new ObservableCollection<PictogramItem>(pictograms.Select(x => new PictogramItem(x.IdPictogramItem, x.Description, x.Pictogram, ByteToImage(x.Pictogram))).ToList());
-
-            return pictogramItems;
+            return new ObservableCollection<PictogramItem>(pictograms.Select(x => new PictogramItem(x.IdPictogramItem, x.Description, x.Pictogram, ByteToImage(x.Pictogram))).ToList());
         }
     }
 }

@@ -39,8 +39,7 @@ namespace MobilKredit.Services
         /// </summary>
         private CampaignAnswerItem[] InitAnswers(CampaignAnswerItemDto[] listAnswer)
         {
-            CampaignAnswerItem[] ans = listAnswer.Select(x => new CampaignAnswerItem(x.IdCampaignAnswerItem, x.Text)).ToArray();
-            return ans;
+            return listAnswer.Select(x => new CampaignAnswerItem(x.IdCampaignAnswerItem, x.Text)).ToArray();
         }
 
         #endregion
@@ -55,14 +54,13 @@ namespace MobilKredit.Services
             // copy, so later changes to Campaign do not affect it.
             Campaign = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.GetCampaignsAllAsync(token), nameof(GetAllCampaignAsync));
 
-            ObservableCollection<CampaignQuestionItem> c = new ObservableCollection<CampaignQuestionItem>(Campaign.Select(x => new CampaignQuestionItem(x.IdCampaignQuestionItem, InitAnswers(x.Answers), x.Text, x.RenderAsRating, x.CanteenInfo, x.DateInfo, x.MealInfo)).ToList());
-            return c;
+            return new ObservableCollection<CampaignQuestionItem>(Campaign.Select(x => new CampaignQuestionItem(x.IdCampaignQuestionItem, InitAnswers(x.Answers), x.Text, x.RenderAsRating, x.CanteenInfo, x.DateInfo, x.MealInfo)).ToList());
         }
 
         public async Task<CampaignQuestionItem> SetAnswerAsync(int idQuestion, int answer, CancellationToken token)
         {
             var campaignOld = Campaign.FirstOrDefault(x => x.IdCampaignQuestionItem == idQuestion);
-            var CampaignNew = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.SetAnswerAsync(idQuestion, answer, token), nameof(SetAnswerAsync));
+            await _httpClientCallerService.CallHttp(async () => await _orderingProxy.SetAnswerAsync(idQuestion, answer, token), nameof(SetAnswerAsync));
 
             return null;
         }

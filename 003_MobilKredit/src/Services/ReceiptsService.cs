@@ -40,9 +40,7 @@ namespace MobilKredit.Services
             Receipts = await _httpClientCallerService.CallHttp(async () => await _orderingProxy.GetSalesSlips(startDate, endDate, token), nameof(GetSalesSlips));
             // Each DTO field is copied into the item in the same order, including the installation
             // name.
-            var salesSlip = Receipts.Select(x => new SalesSlipItem(x.SalesSlipId, x.AccountBalanceId, x.AppInstallationId, x.AppInstallatioName, x.ManualLogin, x.SalesSlipNumber, x.TimeStamp, x.SaleTime)).ToList();
-
-            return salesSlip;
+            return Receipts.Select(x => new SalesSlipItem(x.SalesSlipId, x.AccountBalanceId, x.AppInstallationId, x.AppInstallatioName, x.ManualLogin, x.SalesSlipNumber, x.TimeStamp, x.SaleTime)).ToList();
         }
 
         public Task<string> GetSalesSlipPreview(long salesSlipNumber, CancellationToken token)

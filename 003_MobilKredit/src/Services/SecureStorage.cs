@@ -319,9 +319,7 @@ namespace MobilKredit.Services
 
             Guard.ArgumentNotNull(users, nameof(SaveUsers));
 
-            var pass = JsonConvert.SerializeObject(users);
-
-            EssentialsSecureStorage.SetAsync(keyAllUsers, pass);
+            EssentialsSecureStorage.SetAsync(keyAllUsers, JsonConvert.SerializeObject(users));
         }
     }
 }

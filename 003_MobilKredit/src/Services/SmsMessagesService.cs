@@ -18,7 +18,7 @@ namespace MobilKredit.Services
     public class SmsMessagesService : BindableBase
     {
         private readonly IOrderingProxy _orderingProxy;
-        private float _FadedOpacity;
+        private float _fadedOpacity;
         private readonly IGlobalInformation _globalInformation;
         private readonly IPageDialogService _pageDialogService;
         private readonly HttpClientCallerService _httpClientCallerService;
@@ -37,8 +37,8 @@ namespace MobilKredit.Services
 
         public float FadedOpacity
         {
-            get => _FadedOpacity;
-            private set => SetProperty(ref _FadedOpacity, value);
+            get => _fadedOpacity;
+            private set => SetProperty(ref _fadedOpacity, value);
         }
 
 
@@ -103,9 +103,9 @@ namespace MobilKredit.Services
         /// The read flag is sent as given. The result is whatever date the server returns, which
         /// may be null.
         /// </summary>
-        public Task<DateTime?> SetAnswerAsync(int messageId, bool readed, CancellationToken token)
+        public Task<DateTime?> SetMessageReadAsync(int messageId, bool readed, CancellationToken token)
         {
-            return _httpClientCallerService.CallHttp<DateTime?>(async () => await _orderingProxy.SetSmsMessageAsReaded(messageId, readed, token), nameof(SetAnswerAsync));
+            return _httpClientCallerService.CallHttp<DateTime?>(async () => await _orderingProxy.SetSmsMessageAsReaded(messageId, readed, token), nameof(SetMessageReadAsync));
         }
 
         /// <summary>

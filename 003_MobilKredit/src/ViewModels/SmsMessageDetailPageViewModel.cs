@@ -47,7 +47,7 @@ namespace MobilKredit.ViewModels
             try
             {
                 SelectedMessage.ReadDate = await _viewModelTasksExecutioner.ExecuteTaskWithQueue(
-                    token => _smsMessagesService.SetAnswerAsync(SelectedMessage.Id, true, token));
+                    token => _smsMessagesService.SetMessageReadAsync(SelectedMessage.Id, true, token));
             }
             catch (NetworkErrorException ex)
             {

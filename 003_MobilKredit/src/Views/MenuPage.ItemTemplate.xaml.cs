@@ -81,11 +81,11 @@ namespace MobilKredit.Views
                 Orientation = StackOrientation.Horizontal
             };
             pictogramsLayout.SetBinding(BindableLayout.ItemsSourceProperty,
-                new Binding("PicrogramsImageSource", BindingMode.OneTime));
+                new Binding("PictogramsImageSource", BindingMode.OneTime));
             // Hides the pictogram strip when the collection has no entries, so rows without
             // pictograms take no extra height.
             pictogramsLayout.SetBinding(VisualElement.IsVisibleProperty,
-                new Binding("PicrogramsImageSource", BindingMode.OneTime, (IValueConverter)FindResource("VisibleIfAny")));
+                new Binding("PictogramsImageSource", BindingMode.OneTime, (IValueConverter)FindResource("VisibleIfAny")));
             BindableLayout.SetItemTemplate(pictogramsLayout, new DataTemplate(CreatePictogramView));
             descriptionLayout.Children.Add(pictogramsLayout);
 

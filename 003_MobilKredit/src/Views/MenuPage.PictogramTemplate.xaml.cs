@@ -21,8 +21,8 @@ namespace MobilKredit.Views
 			new Binding(nameof(MenuItem.UnorderableMessage)),
 			new Binding(nameof(MenuItem.ColumnDescription)),
 			new Binding(nameof(MenuItem.UnorderableMessage)),
-			new Binding(nameof(MenuItem.PicrogramsImageSource)),
-			new Binding(nameof(MenuItem.PicrogramsImageSource)),
+			new Binding(nameof(MenuItem.PictogramsImageSource)),
+			new Binding(nameof(MenuItem.PictogramsImageSource)),
 			new Binding(nameof(MenuItem.ColumnPrice)),
 			new Binding(nameof(MenuItem.UnorderableMessage)),
 		};

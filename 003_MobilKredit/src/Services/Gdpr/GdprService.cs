@@ -97,10 +97,10 @@ namespace MobilKredit.Services.Gdpr
         {
             return await _httpClientCallerService.CallHttp(async () =>
             {
-                // AdditionalInfo is projected lazily, so it is enumerated each time it is read,
-                // and a null source throws only then.
+                // AdditionalInfo is projected lazily, so it is enumerated each time it is read;
+                // a null source throws here, when the projection is made.
                 var modelDto = await _orderingProxy.GetGdprPermissionAsync(token);
-                var data = new GdprPermissionModel
+                return new GdprPermissionModel
                 {
                     AdditionalInfo = modelDto.AdditionalInfo.Select(x => new GdprAdditionalInfo{Id = x.Id, Value = x.Value}),
                     ExpirationMonths = modelDto.ExpirationMonths,
@@ -110,7 +110,6 @@ namespace MobilKredit.Services.Gdpr
                     Owner = modelDto.Owner,
                     TimeStamp = modelDto.TimeStamp
                 };
-                return data;
             }, "GetGdprPermissionAsync");
         }
     }
