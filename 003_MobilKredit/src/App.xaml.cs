@@ -43,7 +43,7 @@ namespace MobilKredit
         // Maximální velikost ColumnDefinition - Icon, musí být vždy dostatečně velké
         public static double MAX_SIZE_ICON = 1024;
 
-        private const string ServerConfigurationAdress = "ordering-server.example/ordering.svc";
+        private const string ServerConfigurationAddress = "ordering-server.example/ordering.svc";
 
         private bool alreadyStartup = false;
 
@@ -255,7 +255,7 @@ namespace MobilKredit
         void SetHttpInfo(IGlobalInformation globalInfo)
         {
             IServerConfigConfig serverConfig = Container.Resolve<IServerConfigConfig>();
-            serverConfig.Configure(ServerConfigurationAdress);
+            serverConfig.Configure(ServerConfigurationAddress);
             IHttpClientFactory httpClientFactory = Container.Resolve<IHttpClientFactory>();
             // Only the two-letter code is sent; for example, "cs-CZ" becomes "cs".
             httpClientFactory.Language = globalInfo.Language.TwoLetterISOLanguageName;

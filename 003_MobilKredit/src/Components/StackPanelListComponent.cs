@@ -12,17 +12,17 @@ namespace MobilKredit.Components
     {
         #region properties
 
-        private StackLayout _imageStack;
+        private StackLayout _itemsStack;
 
         public StackPanelListComponent()
         {
             Orientation = ScrollOrientation.Horizontal;
 
-            _imageStack = new StackLayout
+            _itemsStack = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal
             };
-            Content = _imageStack;
+            Content = _itemsStack;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace MobilKredit.Components
         /// </summary>
         public IList<View> Children
         {
-            get => _imageStack.Children;
+            get => _itemsStack.Children;
         }
 
         public static readonly BindableProperty ItemsSourceProperty =
@@ -68,11 +68,11 @@ namespace MobilKredit.Components
                 switch (stackView.Orientation)
                 {
                     case ScrollOrientation.Horizontal:
-                        _imageStack.Orientation = StackOrientation.Horizontal;
+                        _itemsStack.Orientation = StackOrientation.Horizontal;
                         break;
 
                     case ScrollOrientation.Vertical:
-                        _imageStack.Orientation = StackOrientation.Vertical;
+                        _itemsStack.Orientation = StackOrientation.Vertical;
                         break;
 
                     default:
@@ -82,10 +82,10 @@ namespace MobilKredit.Components
 
             // Old children are removed before building, so each source change starts from an empty
             // list.
-            _imageStack.Children.Clear();
-            foreach (var i in newValue)
+            _itemsStack.Children.Clear();
+            foreach (var item in newValue)
             {
-                switch (i)
+                switch (item)
                 {
                     case ImageSource image:
                         SetImage(image);
@@ -112,7 +112,7 @@ namespace MobilKredit.Components
             {
                 view.BindingContext = image;
             }
-            _imageStack.Children.Add(view);
+            _itemsStack.Children.Add(view);
         }
 
         private void SetCampaignAnswerItem(CampaignAnswerItem campaignAnswerItem)
@@ -122,7 +122,7 @@ namespace MobilKredit.Components
             {
                 view.BindingContext = campaignAnswerItem;
             }
-            _imageStack.Children.Add(view);
+            _itemsStack.Children.Add(view);
         }
     }
 }

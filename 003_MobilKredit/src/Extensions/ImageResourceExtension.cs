@@ -21,9 +21,7 @@ namespace MobilKredit.Extensions
             }
 
             // A null assembly leaves Xamarin.Forms to resolve the resource assembly itself.
-            ImageSource imageSource = ImageSource.FromResource(Source, (Assembly)null);
-
-            return imageSource;
+            return ImageSource.FromResource(Source, (Assembly)null);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace MobilKredit.Extensions
         /// <summary>
         /// Prida parametre pre popup
         /// </summary>
-        public static async Task CustomPopUP(this INavigationService navigation, string[] data, string returnParameter, int rowHeight = -1, string title = null, int height = 350, int width = 300, int padding = 30)
+        public static async Task CustomPopUp(this INavigationService navigation, string[] data, string returnParameter, int rowHeight = -1, string title = null, int height = 350, int width = 300, int padding = 30)
         {
             INavigationParameters parameters = new NavigationParameters
             {
@@ -36,7 +36,7 @@ namespace MobilKredit.Extensions
         /// <summary>
         /// The dialog's result parameters are returned as they come back from the dialog.
         /// </summary>
-        public static async Task<IDialogParameters> CustomDialog(this IDialogService navigation, string title, params string[] data)
+        public static async Task<IDialogParameters> CustomDialog(this IDialogService dialogService, string title, params string[] data)
         {
             IDialogParameters parameters = new DialogParameters
             {
@@ -46,7 +46,7 @@ namespace MobilKredit.Extensions
 
             // The view type name is used as the dialog key, so it must be registered under that
             // name.
-            var result = await navigation.ShowDialogAsync(nameof(MobilKredit.Views.PopUp.CustomDialog), parameters);
+            var result = await dialogService.ShowDialogAsync(nameof(MobilKredit.Views.PopUp.CustomDialog), parameters);
 
             return result.Parameters;
         }

@@ -7,7 +7,7 @@ using Xamarin.Forms.Xaml;
 namespace MobilKredit.Extensions
 {
     /// <summary>
-    /// Class for translating text based on language in SystemSettings
+    /// Class for translating text into the culture that ILocalize reports
     /// </summary>
     [ContentProperty(nameof(Text))]
     public class TranslateExtensionBase : IMarkupExtension

@@ -49,8 +49,7 @@ namespace MobilKredit.Theme
             var greenPart = (int)(color.G * 255);
             var bluePart = (int)(color.B * 255);
 
-            var hex = $"#{redPart:X2}{greenPart:X2}{bluePart:X2}";
-            return hex;
+            return $"#{redPart:X2}{greenPart:X2}{bluePart:X2}";
         }
 
         public static void ChangeTheme(Themes theme)
@@ -92,8 +91,7 @@ namespace MobilKredit.Theme
 
         public static void LoadTheme()
         {
-            var theme = CurrentTheme();
-            ChangeTheme(theme);
+            ChangeTheme(CurrentTheme());
         }
 
         public static Themes CurrentTheme()

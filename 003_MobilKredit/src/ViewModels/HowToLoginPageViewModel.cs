@@ -191,7 +191,7 @@ namespace MobilKredit.ViewModels
                 { MobilKredit.Resources.MobilKredit.ChangeProvider, "ProviderListPage" },
             };
 
-            await NavigationService.CustomPopUP(this.pages.Keys.ToArray(), PopUpNavigationPage);
+            await NavigationService.CustomPopUp(this.pages.Keys.ToArray(), PopUpNavigationPage);
         }
     }
 }

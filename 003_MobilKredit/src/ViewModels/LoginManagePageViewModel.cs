@@ -216,7 +216,7 @@ namespace MobilKredit.ViewModels
         {
             var namesOfOperators = Operators.Select(x => x.Name).ToArray();
 
-            await navigationService.CustomPopUP(namesOfOperators, PopUpSelectOperator);
+            await navigationService.CustomPopUp(namesOfOperators, PopUpSelectOperator);
         }
 
         private async Task AddUser()

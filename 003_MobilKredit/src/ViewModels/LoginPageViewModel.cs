@@ -461,7 +461,7 @@ namespace MobilKredit.ViewModels
             if (SelectedOperator == null)
                 return;
 
-            await NavigationService.CustomPopUP(SavedUsers.Select(x => x.Login).ToArray(), PopUpSavedUser);
+            await NavigationService.CustomPopUp(SavedUsers.Select(x => x.Login).ToArray(), PopUpSavedUser);
         }
 
         private async Task Login()
@@ -563,7 +563,7 @@ namespace MobilKredit.ViewModels
                 { MobilKredit.Resources.MobilKredit.ChangeProvider, "ProviderListPage" }
             };
 
-            await NavigationService.CustomPopUP(pages.Keys.ToArray(), PopUpNavigationPage);  
+            await NavigationService.CustomPopUp(pages.Keys.ToArray(), PopUpNavigationPage);  
         }
 
         private void LogStackTrace(Exception ex)

@@ -47,7 +47,7 @@ namespace MobilKredit.ViewModels
 
         /// <summary>
         /// These two keys serve both as popup identifiers and as the "ReturnValue" values that
-        /// OnNavigatedTo switches on, so they must match what CustomPOPUP sends back.
+        /// OnNavigatedTo switches on, so they must match what CustomPopUp sends back.
         /// </summary>
         private const string PopUpKind = "PopUpKind";
         private const string PopUpProvider = "PopUpProvider";
@@ -296,7 +296,7 @@ namespace MobilKredit.ViewModels
                 // empty list is shown with no entries.
                 if (kindMeal.Count > 0)
                     kindMeal.Insert(0, MobilKredit.Resources.MobilKredit.AllKindMeal);
-                await NavigationService.CustomPopUP(kindMeal.ToArray(), PopUpKind, -1,
+                await NavigationService.CustomPopUp(kindMeal.ToArray(), PopUpKind, -1,
                     MobilKredit.Resources.MobilKredit.SelectOption, 350, 300, 30);
                 return true;
             }
@@ -459,7 +459,7 @@ namespace MobilKredit.ViewModels
                             else
                             {
                                 var data = _canteens.Select(s => s.CanteenDescription).ToArray();
-                                await NavigationService.CustomPopUP(data, PopUpProvider,
+                                await NavigationService.CustomPopUp(data, PopUpProvider,
                                     -1, MobilKredit.Resources.MobilKredit.ChangeCanteen, 350, 300, 30);
                             }
                         }
@@ -713,7 +713,7 @@ namespace MobilKredit.ViewModels
                 else
                 {
                     var data = _canteens.Select(x => x.CanteenDescription).ToArray();
-                    await NavigationService.CustomPopUP(data, PopUpProvider,
+                    await NavigationService.CustomPopUp(data, PopUpProvider,
                         -1, MobilKredit.Resources.MobilKredit.ChangeCanteen, 350, 300, 30);
                 }
             }

@@ -148,7 +148,7 @@ namespace MobilKredit.ViewModels
                     await _secureStorage.SetOperator(GlobalInfo.Operator);
                     if (_savedUsers.Any())
                     {
-                        await NavigationService.CustomPopUP(_savedUsers.Select(x => x.Login).ToArray(), PopUpSavedUser, -1, Resources.MobilKredit.SelectUser, 350, 300, 30);
+                        await NavigationService.CustomPopUp(_savedUsers.Select(x => x.Login).ToArray(), PopUpSavedUser, -1, Resources.MobilKredit.SelectUser, 350, 300, 30);
                     }
                     else
                     {
@@ -312,7 +312,7 @@ namespace MobilKredit.ViewModels
                 {Resources.MobilKredit.About, nameof(Pages.AboutPage)},
                 {Resources.MobilKredit.LoginManage, nameof(Pages.LoginManagePage)}
             };
-            await NavigationService.CustomPopUP(pages.Keys.ToArray(), PopUpNavigationPage, -1);
+            await NavigationService.CustomPopUp(pages.Keys.ToArray(), PopUpNavigationPage, -1);
         }
 
         private async Task ItemTapped(Operator selectedOperator)

@@ -16,20 +16,20 @@ namespace MobilKredit.Converters.MenuPageConverters
 				if (value == null)
 					return null;
 				//get info about item
-				Models.MenuItem tmpItem = value as Models.MenuItem;
-				if (tmpItem != null)
+				Models.MenuItem menuItem = value as Models.MenuItem;
+				if (menuItem != null)
 				{
 					// Without an alternative description nothing is shown, even when a size or
 					// message is present.
-					if (string.IsNullOrWhiteSpace(tmpItem.MealAltDescription))
+					if (string.IsNullOrWhiteSpace(menuItem.MealAltDescription))
 						return null;
-					strDesc.AppendLine(tmpItem.MealAltDescription);
+					strDesc.AppendLine(menuItem.MealAltDescription);
 
-					if (tmpItem.CanShowMassSize)
-						strDesc.AppendLine(tmpItem.MassSize);
+					if (menuItem.CanShowMassSize)
+						strDesc.AppendLine(menuItem.MassSize);
 
-					if (!string.IsNullOrWhiteSpace(tmpItem.UnorderableMessage))
-						strDesc.AppendLine(tmpItem.UnorderableMessage);
+					if (!string.IsNullOrWhiteSpace(menuItem.UnorderableMessage))
+						strDesc.AppendLine(menuItem.UnorderableMessage);
 
 					// Strips the trailing newline left by the last AppendLine.
 					strToReturn = strDesc.ToString().TrimEnd(Environment.NewLine.ToCharArray());

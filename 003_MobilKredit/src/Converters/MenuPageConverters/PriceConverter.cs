@@ -32,39 +32,39 @@ namespace MobilKredit.Converters.MenuPageConverters
             try
             {
                 StringBuilder str = new StringBuilder(50);
-                if (value is Models.MenuItem variableItem)
+                if (value is Models.MenuItem menuItem)
                 {
                     // Items without a menu setting, or outside the menu's time range, show no
                     // price at all.
-                    if (variableItem.MenuSetting == null)
+                    if (menuItem.MenuSetting == null)
                     {
                         return null;
                     }
 
-                    if (!MenuService.CheckMenuInTimeRange(variableItem))
+                    if (!MenuService.CheckMenuInTimeRange(menuItem))
                     {
                         return null;
                     }
 
-                    switch (variableItem.MenuSetting.VisiblePrices)
+                    switch (menuItem.MenuSetting.VisiblePrices)
                     {
                         case VisiblePrices.Subsidized:
-                            str.AppendLine($"{variableItem.Price:n2} {variableItem.CurrencySymbol}");
+                            str.AppendLine($"{menuItem.Price:n2} {menuItem.CurrencySymbol}");
                             break;
                         case VisiblePrices.Unsubsidized:
-                            str.AppendLine($"{variableItem.Price2:n2} {variableItem.CurrencySymbol}");
+                            str.AppendLine($"{menuItem.Price2:n2} {menuItem.CurrencySymbol}");
                             break;
                         case VisiblePrices.Both:
                             // When both prices are equal only one line is shown, so 50.00 and
                             // 50.00 become a single "50.00" line.
-                            if (variableItem.Price == variableItem.Price2) // pokud je prvni i druha cena stejna, tak vyrabim jen jednu cenu
+                            if (menuItem.Price == menuItem.Price2) // pokud je prvni i druha cena stejna, tak vyrabim jen jednu cenu
                             {
-                                str.AppendLine($"{variableItem.Price:n2} {variableItem.CurrencySymbol}");
+                                str.AppendLine($"{menuItem.Price:n2} {menuItem.CurrencySymbol}");
                             }
                             else
                             {
-                                str.AppendLine($"{variableItem.Price:n2} {variableItem.CurrencySymbol}");
-                                str.AppendLine($"{variableItem.Price2:n2} {variableItem.CurrencySymbol}");
+                                str.AppendLine($"{menuItem.Price:n2} {menuItem.CurrencySymbol}");
+                                str.AppendLine($"{menuItem.Price2:n2} {menuItem.CurrencySymbol}");
                             }
                             break;
                         case VisiblePrices.None:
@@ -75,21 +75,21 @@ namespace MobilKredit.Converters.MenuPageConverters
                         default:
                             // An unknown visibility value lands in the catch below, so the item
                             // shows nothing and the error is reported.
-                            throw new ArgumentOutOfRangeException(nameof(PriceConverter), variableItem.MenuSetting.VisiblePrices, "Nepodporovana hodnota");
+                            throw new ArgumentOutOfRangeException(nameof(PriceConverter), menuItem.MenuSetting.VisiblePrices, "Nepodporovana hodnota");
                     }
 
                     // zjistuji jestli je jidlo vydavano z cekaciho seznamu
-                    if (variableItem.IsFromExchange.HasValue && variableItem.IsFromExchange.Value)
+                    if (menuItem.IsFromExchange.HasValue && menuItem.IsFromExchange.Value)
                     {
                         str.AppendLine(Resources.MobilKredit.Exchange);
                     }
 
-                    if (variableItem.CanShowRemainingMessCount)
+                    if (menuItem.CanShowRemainingMessCount)
                     {
-                        str.AppendLine(variableItem.RemainingMessCountString);
+                        str.AppendLine(menuItem.RemainingMessCountString);
                     }
 
-                    if (variableItem.CanShowMealPicture)
+                    if (menuItem.CanShowMealPicture)
                     {
                         str.AppendLine(Resources.MobilKredit.Photo);
                     }
@@ -98,8 +98,8 @@ namespace MobilKredit.Converters.MenuPageConverters
                 {
                     // Any value that is not a menu item must be a boxed decimal; another type
                     // throws and ends in the catch.
-                    decimal item = (decimal)value;
-                    str.Append($"{item:n2} {_globalInformation.SystemSettings.CurrencySymbol}");
+                    decimal price = (decimal)value;
+                    str.Append($"{price:n2} {_globalInformation.SystemSettings.CurrencySymbol}");
                 }
 
                 // AppendLine leaves a trailing newline; trimming its characters keeps the last
