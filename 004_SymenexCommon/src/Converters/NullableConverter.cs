@@ -38,13 +38,13 @@ namespace Symenex.Common.Converters
             if (parameter.ToString() == "decimal")
             {
                 string valueString = value as string;
-                Nullable<decimal> result = null;
+                decimal? result = null;
                 // Text that does not parse, including empty text, becomes null instead of an
                 // error, so clearing the field clears the value. Parsing uses the current thread
                 // culture.
                 if (decimal.TryParse(valueString, out decimal valueDecimal))
                 {
-                    result = new Nullable<decimal>(valueDecimal);
+                    result = valueDecimal;
                 }
                 return result;
             }

@@ -72,17 +72,17 @@ namespace Symenex.Common.Extensions
 
             // Changes made before Parent is set are lost, apart from the delayed initial pass.
             if (item.Parent == null) return;
-            IList<ToolbarItem> tis = item.Parent.ToolbarItems;
+            IList<ToolbarItem> toolbarItems = item.Parent.ToolbarItems;
 
             // Contains checks keep the item from being added twice or removed when absent; a
             // re-added item goes to the end of the list.
-            if (newvalue == true && !tis.Contains(item))
+            if (newvalue == true && !toolbarItems.Contains(item))
             {
-                tis.Add(item);
+                toolbarItems.Add(item);
             }
-            else if (newvalue == false && tis.Contains(item))
+            else if (newvalue == false && toolbarItems.Contains(item))
             {
-                tis.Remove(item);
+                toolbarItems.Remove(item);
             }
         }
     }

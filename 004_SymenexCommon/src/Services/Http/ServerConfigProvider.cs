@@ -7,7 +7,7 @@ namespace Symenex.Common.Services.Http
     /// </summary>
     public class ServerConfigProvider : IServerConfigProvider, IServerConfigConfig
     {
-        private string _serverAddres;
+        private string _serverAddress;
 
         public ServerConfigProvider()
         {
@@ -25,7 +25,7 @@ namespace Symenex.Common.Services.Http
 
         public string ServerAddress
         {
-            get { return _serverAddres; }
+            get { return _serverAddress; }
         }
 
         public bool RequireTrustedSSLCert
@@ -44,7 +44,7 @@ namespace Symenex.Common.Services.Http
         /// </summary>
         public void Configure(string serverAddress)
         {
-            _serverAddres = serverAddress ?? "";
+            _serverAddress = serverAddress ?? "";
         }
     }
 }
