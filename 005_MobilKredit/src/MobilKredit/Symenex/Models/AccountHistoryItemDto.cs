@@ -4,9 +4,6 @@ namespace MobilKredit.Symenex.Models
 {
     public class AccountHistoryItemDto : IAccountHistoryItemDto
     {
-        /// <summary>
-        /// Total is text from the server, not a number, so it must not be used in arithmetic.
-        /// </summary>
         public AccountHistoryItemType ItemType { get; set; }
 
         public DateTime Date { get; set; }
@@ -25,6 +22,9 @@ namespace MobilKredit.Symenex.Models
 
         public decimal AccountMovement { get; set; }
 
+        /// <summary>
+        /// Total is text from the server, not a number, so it must not be used in arithmetic.
+        /// </summary>
         public string Total { get; set; }
     }
 }

@@ -10,10 +10,10 @@ namespace MobilKredit.Symenex.Models
     {
         bool HasPermission { get; set; }
         bool ShowDetail { get; set; }
-        int ExpirationMonths { get; set; }
         /// <summary>
         /// ExpirationMonths gives the consent lifetime in whole months.
         /// </summary>
+        int ExpirationMonths { get; set; }
         IEnumerable<IGdprAdditionalInfoDto> AdditionalInfo { get; set; }
         string PersonalId { get; set; }
         string BirthId { get; set; }

@@ -22,8 +22,7 @@ namespace MobilKredit.Symenex.Services
 		{
 			try
 			{
-				T data = JsonConvert.DeserializeObject<T>(dataJson);
-				return data;
+				return JsonConvert.DeserializeObject<T>(dataJson);
 			}
 			catch
 			{

@@ -24,7 +24,7 @@ namespace MobilKredit.Symenex.Services
 		/// <summary>
 		/// The base ends with '/', so relative paths like "system/info" are appended as they are.
 		/// </summary>
-		private string _serverAddres = "https://configservice.example/config.svc/";
+		private string _serverAddress = "https://configservice.example/config.svc/";
 
 		public CentralConfigService(IHttpClientFactory httpClientFactory, ICatchException catchException, PolicyClientFactory policyClientFactory, IServerConfigProvider serverConfigProvider)
 		{
@@ -48,17 +48,13 @@ namespace MobilKredit.Symenex.Services
 		public async Task<Collection<OperatorDto>> GetPublicInstallationInfos(CancellationToken token)
 		{
 			var uri = "installations";
-			var result = await GetJsonAsync<Collection<OperatorDto>>(uri, token);
-
-			return result;
+			return await GetJsonAsync<Collection<OperatorDto>>(uri, token);
 		}
 
 		public async Task<ServiceInfoItemDto> GetServiceInfo(CancellationToken token)
 		{
 			var uri = "system/info";
-			var result = await GetJsonAsync<ServiceInfoItemDto>(uri, token);
-
-			return result;
+			return await GetJsonAsync<ServiceInfoItemDto>(uri, token);
 		}
 
 		/// <summary>
@@ -67,9 +63,7 @@ namespace MobilKredit.Symenex.Services
 		public async Task<InstallationInfoDto> GetInstallationInfo(string operatorKey, CancellationToken token)
 		{
 			var uri = "installations?idInstallation=" + operatorKey;
-			var result = await GetJsonAsync<InstallationInfoDto>(uri, token);
-
-			return result;
+			return await GetJsonAsync<InstallationInfoDto>(uri, token);
 		}
 
 		private async Task<TResult> GetJsonAsync<TResult>(string relativeAddress, CancellationToken token)
@@ -94,7 +88,7 @@ namespace MobilKredit.Symenex.Services
 
 		private async Task<TResult> CallClientWithResultAsync<TResult>(HttpClient httpClient, string relativeAddress, CancellationToken token, Func<HttpClient, Uri, CancellationToken, Task<HttpResponseMessage>> serverAction)
 		{
-			var serverUri = new Uri(_serverAddres + relativeAddress);
+			var serverUri = new Uri(_serverAddress + relativeAddress);
 
 			// The policy comes from the configured timeout and the value 2, and is rebuilt on
 			// every call.
@@ -119,9 +113,7 @@ namespace MobilKredit.Symenex.Services
 
 			var responseContent = await response.Content.ReadAsStringAsync();
 			// An empty body or the JSON null gives default(TResult).
-			var output = JsonConvert.DeserializeObject<TResult>(responseContent);
-
-			return output;
+			return JsonConvert.DeserializeObject<TResult>(responseContent);
 		}
 	}
 }

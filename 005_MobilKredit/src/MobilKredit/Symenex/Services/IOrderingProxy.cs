@@ -22,7 +22,7 @@ namespace MobilKredit.Symenex.Services
 
         Task<bool> IsExistSession(CancellationToken token = default(CancellationToken));
         Task<Collection<PictogramItemDto>> GetPictogramsAsync(CancellationToken token);
-        Task<CampaignQuestionItemDto> SetAnswerAsync(int idQuestion, int question, CancellationToken token);
+        Task<CampaignQuestionItemDto> SetAnswerAsync(int idQuestion, int idAnswer, CancellationToken token);
         Task<Collection<CampaignQuestionItemDto>> GetCampaignsAllAsync(CancellationToken token);
         Task<GdprModelDto> GetGdprModelAsync(CancellationToken token);
         /// <summary>

@@ -31,7 +31,7 @@ namespace MobilKredit.Symenex.Services
         private string _password;
         private string _relativeAddress;
         private readonly Lazy<ILogger<OrderingProxy>> _logger;
-        private readonly SessionTokenService _sesstionTokenService;
+        private readonly SessionTokenService _sessionTokenService;
         private readonly PolicyClientFactory _policyClient;
         private int _callCount;
         private string _sessionName;
@@ -44,12 +44,12 @@ namespace MobilKredit.Symenex.Services
             IHttpClientFactory httpClientFactory, 
             IServerConfigProvider serverConfigProvider, 
             ICatchException catchException, 
-            SessionTokenService sesstionTokenService,
+            SessionTokenService sessionTokenService,
             PolicyClientFactory policyClient,
             Lazy<ILogger<OrderingProxy>> logger)
         {
             _logger = logger;
-            _sesstionTokenService = sesstionTokenService;
+            _sessionTokenService = sessionTokenService;
             _policyClient = policyClient;
             _httpClientFactory = httpClientFactory;
             _serverConfigProvider = serverConfigProvider;
@@ -176,7 +176,7 @@ namespace MobilKredit.Symenex.Services
 
             // The image is read as raw bytes, bypassing the retry policy and the status-code
             // mapping that the JSON calls use.
-            using (var httpClient = _httpClientFactory.CreateWithAuth(_sesstionTokenService.CreateSessionToken(_username, _password)))
+            using (var httpClient = _httpClientFactory.CreateWithAuth(_sessionTokenService.CreateSessionToken(_username, _password)))
             {
                 var serverUri = new Uri(_serverConfigProvider.ServerUri + "/" + uri);
                 var response = await httpClient.GetAsync(serverUri, token);
@@ -188,11 +188,7 @@ namespace MobilKredit.Symenex.Services
 
         public async Task<Collection<OrderingDate>> GetOrderingDatesAsync(CancellationToken token)
         {
-            // Reading SessionName here makes a missing login throw before the request is built.
-            var session = SessionName;
-            
-            var data = await GetJsonAsync<Collection<OrderingDate>>($"{SessionName}/dates", token);
-            return data;
+            return await GetJsonAsync<Collection<OrderingDate>>($"{SessionName}/dates", token);
         }
 
         public async Task<ServiceInfoItemDto> GetServiceInfoAsync(CancellationToken token)
@@ -272,8 +268,7 @@ namespace MobilKredit.Symenex.Services
             if (endDate.HasValue)
                 uri = uri + $"&endDate={endDate.Value:yyyy-MM-ddTHH:mm:ss}";
 
-            var orderItemDtos = await GetJsonAsync<Collection<OrderItemDto>>(uri, token);
-            return orderItemDtos;
+            return await GetJsonAsync<Collection<OrderItemDto>>(uri, token);
         }
 
         public async Task CancelOrderAsync(int idOrder, CancellationToken token)
@@ -354,7 +349,7 @@ namespace MobilKredit.Symenex.Services
             CancellationToken token,
             Func<HttpClient, Uri, CancellationToken, Task<HttpResponseMessage>> serverAction)
         {
-            using (var httpClient = _httpClientFactory.CreateWithAuth(_sesstionTokenService.CreateSessionToken(_username, _password)))
+            using (var httpClient = _httpClientFactory.CreateWithAuth(_sessionTokenService.CreateSessionToken(_username, _password)))
                 return await CallClientWithResultAsync<TResult>(httpClient, relativeAddress, token, serverAction);
         }
 
@@ -407,7 +402,7 @@ namespace MobilKredit.Symenex.Services
         private async Task CallClientAsync(string relativeAddress, CancellationToken token,
             Func<HttpClient, Uri, CancellationToken, Task<HttpResponseMessage>> serverAction)
         {
-            using (var httpClient = _httpClientFactory.CreateWithAuth(_sesstionTokenService.CreateSessionToken(_username, _password)))
+            using (var httpClient = _httpClientFactory.CreateWithAuth(_sessionTokenService.CreateSessionToken(_username, _password)))
             {
                 // A null ServerUri yields just "/" plus the path, which the Uri constructor
                 // rejects as not absolute.
